@@ -1,0 +1,12 @@
+using System.Net.NetworkInformation;
+
+
+namespace IBookComposer.Logic
+{
+    class PingTester
+    {
+        public PingTester()
+        {
+        }
+    }
+}

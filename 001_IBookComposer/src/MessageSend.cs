@@ -1,0 +1,124 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing.Imaging;
+using System.Runtime.InteropServices;
+using System.Diagnostics;
+namespace IBookComposer
+{
+    class MessageSend
+    {
+        [DllImport("user32", EntryPoint = "SendMessageA")]
+        private static extern int SendMessage(IntPtr Hwnd,
+               int wMsg, int wParam, int lParam);
+
+
+        /// <summary>
+        /// Standard Windows message numbers for WM_COPYDATA and WM_CLOSE.
+        /// </summary>
+        static int WM_COPYDATA = 0x4a;
+        static internal int WM_CLOSE = 0x0010;
+        internal struct COPYDATASTRUCT
+        {
+            internal int dwData;
+            internal int cbData;
+            internal int lpData;
+        }
+
+        int VarPtr(object e)
+        {
+            GCHandle GC = GCHandle.Alloc(e, GCHandleType.Pinned);
+            int gcH = GC.AddrOfPinnedObject().ToInt32();
+            GC.Free();
+            return gcH;
+        }
+
+        #region Metody pro Poslání stránky
+        /// <summary>
+        /// Sends the word with WM_COPYDATA to the last visible window whose title matches one of
+        /// the menu titles below. If none matches, the handle stays zero.
+        /// </summary>
+        internal void SendWord(string word)
+        {
+            COPYDATASTRUCT cds;
+            cds = new COPYDATASTRUCT();
+
+            string w = word + '\0';
+            cds.dwData = 0x547;
+            cds.lpData = VarPtr(w);
+            // cbData counts the bytes of UTF-16 text including the terminator: "dům" plus '\0' is
+            // 4 chars, so 8 bytes.
+            cds.cbData = w.Length * 2;
+
+            EnumWindows windows = new EnumWindows();
+            windows.GetWindows();
+            EnumWindowsCollection enWindows = windows.Items;
+
+            IntPtr myHandle = (IntPtr)0;
+            foreach (EnumWindowsItem window in enWindows)
+            {
+                if (window.Visible)
+                {
+                    switch (window.Text)
+                    {
+                        case "Hlavné menu": break;
+                        case "Menu cvičení": break;
+                        case "Menu slovníka": break;
+                        case "O Programe": break;
+                        case "Pre prvákov": break;
+                        case "Pre druhákov a tretiakov (ť)": break;
+                        case "Pre druhákov a tretiakov (ľ)": break;
+                        default: continue;
+
+                    }
+
+                    myHandle = window.Handle;
+                }//if window vis
+            }//foreach
+            //jednou by to melo stacit, pokud v menu je, protoze v puvodni aplikaci je v jednom metode jedno posilani
+            string processName = IBsettings.MenuProcessName;
+            Process[] ps = Process.GetProcessesByName(processName);
+            if (ps.Length > 0)
+            {
+                int count = 0;
+                foreach (Process p in ps)
+                {
+                    // The same message goes to the same handle once per running process with the
+                    // menu name, so two such processes mean the word arrives twice.
+                    count++; SendMessage(myHandle, WM_COPYDATA, 0, VarPtr(cds));
+
+                }
+            }
+
+
+
+        }
+        #endregion
+
+        #region Metody pro zavreni aplikace
+
+        /// <summary>
+        /// Sends eventConst, such as WM_CLOSE, with zero parameters to the main window of every
+        /// process named app.
+        /// </summary>
+        internal void SendEvent(string app,int eventConst)
+        {
+             EnumWindows windows = new EnumWindows();
+            windows.GetWindows();
+            EnumWindowsCollection enWindows = windows.Items;
+
+             IntPtr myHandle = (IntPtr)0;
+            string processName = app;
+            Process[] ps = Process.GetProcessesByName(processName);
+            if (ps.Length > 0)
+            {
+                int count = 0;
+                foreach (Process p in ps)
+                {
+                    count++; SendMessage(p.MainWindowHandle, eventConst, 0, 0);
+
+                }
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,38 @@
+namespace IBookComposer.Presentation
+{
+    internal partial class ImageSelectionForm
+    {
+        /// <summary>
+        /// Kontejner komponent formu.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Uvolní použité prostředky.
+        /// </summary>
+        /// <param name="disposing">true, pokud se mají uvolnit spravované prostředky.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
+        /// Inicializace prvků formu.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ImageSelectionForm));
+            this.SuspendLayout();
+            resources.ApplyResources(this, "$this");
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
+            this.Name = "ImageSelectionForm";
+            this.ResumeLayout(false);
+        }
+    }
+}
