@@ -42,6 +42,7 @@ namespace InteractiveAnimationViewer
         {
             try
             {
+                flash.Play();
                 return true;
             }
             catch (AxHost.InvalidActiveXStateException)
