@@ -31,7 +31,7 @@ namespace IBookComposer
                 return "IBookComposer.exe";
         }
         /// <summary>
-        /// Defaults to viewer mode. The composer has to clear this flag itself.
+        /// Defaults to viewer mode. The composer clears this flag in Program.Main.
         /// </summary>
         internal static bool IsViewerMode = true;
         internal static bool LayerToImport = false;

@@ -16,6 +16,8 @@ namespace IBookComposer
             // PDFNet must be initialized before any form uses it. It is terminated only after
             // Application.Run returns, once the main form has closed.
             PDFNet.Initialize("PDFNET_LICENSE_KEY_PLACEHOLDER");
+            // This program is the composer, not the viewer.
+            IBsettings.IsViewerMode = false;
            
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);

@@ -106,7 +106,7 @@ namespace IBookComposer.Logic
                 {
                     insertQuery = InsertRectangleQueryStaticPart + "(" + newLinkID + ",'" + rect.x1 + "','" + rect.y1 +
                                   "','" + rect.x2 + "','" + rect.y2 + "')";
-                    newLinkID = dbConnection.SetSqlWithGetIDQuery(insertQuery);
+                    dbConnection.SetSqlQuery(insertQuery);
 
                 }
             }
@@ -142,7 +142,7 @@ namespace IBookComposer.Logic
 
                 }
             }
-            // Added links are written under whatever ID the branch above left in newLinkID.
+            // Added links are written under the new link's ID.
             WriteAddedLink(link.AddedLinks, newLinkID);
             return newLinkID;
 

@@ -149,14 +149,14 @@ namespace IBookComposer.Logic
             //Definiše alat za ekstraktovanje teksta
             TextExtractor txt = new TextExtractor();
 
-            //postavlja iteratore prve i poslednje stranice u kojoj se vrši pretraga reči
+            //postavlja iteratore prve stranice i stranice iza poslednje, da bi se pretražila i poslednja
             PageIterator startPageIterator = pdfDoc.GetPageIterator(startPage);
-            PageIterator endPageIterator = pdfDoc.GetPageIterator(endPage);
+            PageIterator endPageIterator = pdfDoc.GetPageIterator(endPage + 1);
 
             //Inicijalizuje promenljivu u koju će se učitavati kordinate pojedinačnih pronađenih reči
             pdftron.PDF.Rect lineRect = new pdftron.PDF.Rect();
 
-            //Iteracije se vrše do iteratora poslednje stranice
+            //Iteracije se vrše zaključno sa poslednjom stranicom
             for (PageIterator itr = startPageIterator; itr != endPageIterator; itr.Next())
             {
                 // Matches count only if they fall inside this page's content area, which is the

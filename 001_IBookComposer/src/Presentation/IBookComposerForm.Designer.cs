@@ -11,6 +11,10 @@ namespace IBookComposer.Presentation
         private System.Windows.Forms.OpenFileDialog bookOpenFileDialog;
         private System.Windows.Forms.OpenFileDialog licenseOpenFileDialog;
         private System.Windows.Forms.MenuStrip menuStrip;
+        private System.Windows.Forms.ToolStripMenuItem newBookToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem openBookToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem closeBookToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem layersToolStripMenuItem;
         private MouseHookComponent mouseHooK;
         private System.Windows.Forms.PictureBox themesPictureBox;
         private System.Windows.Forms.PictureBox abecedaPictureBox;
@@ -62,6 +66,10 @@ namespace IBookComposer.Presentation
             this.bookOpenFileDialog = new System.Windows.Forms.OpenFileDialog();
             this.licenseOpenFileDialog = new System.Windows.Forms.OpenFileDialog();
             this.menuStrip = new System.Windows.Forms.MenuStrip();
+            this.newBookToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.openBookToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.closeBookToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.layersToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.themesPictureBox = new System.Windows.Forms.PictureBox();
             this.abecedaPictureBox = new System.Windows.Forms.PictureBox();
             this.gamesPictureBox = new System.Windows.Forms.PictureBox();
@@ -114,7 +122,37 @@ namespace IBookComposer.Presentation
             // menuStrip
             // 
             resources.ApplyResources(this.menuStrip, "menuStrip");
+            this.menuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.newBookToolStripMenuItem,
+            this.openBookToolStripMenuItem,
+            this.closeBookToolStripMenuItem,
+            this.layersToolStripMenuItem});
             this.menuStrip.Name = "menuStrip";
+            this.menuStrip.Visible = false;
+            // 
+            // newBookToolStripMenuItem
+            // 
+            this.newBookToolStripMenuItem.Name = "newBookToolStripMenuItem";
+            this.newBookToolStripMenuItem.Text = "Nová učebnica...";
+            this.newBookToolStripMenuItem.Click += new System.EventHandler(this.newBookToolStripMenuItem_Click);
+            // 
+            // openBookToolStripMenuItem
+            // 
+            this.openBookToolStripMenuItem.Name = "openBookToolStripMenuItem";
+            this.openBookToolStripMenuItem.Text = "Otvoriť učebnicu...";
+            this.openBookToolStripMenuItem.Click += new System.EventHandler(this.openToolStripBtn_Click);
+            // 
+            // closeBookToolStripMenuItem
+            // 
+            this.closeBookToolStripMenuItem.Name = "closeBookToolStripMenuItem";
+            this.closeBookToolStripMenuItem.Text = "Zavrieť učebnicu";
+            this.closeBookToolStripMenuItem.Click += new System.EventHandler(this.closeBookToolStripMenuItem_Click);
+            // 
+            // layersToolStripMenuItem
+            // 
+            this.layersToolStripMenuItem.Name = "layersToolStripMenuItem";
+            this.layersToolStripMenuItem.Text = "Vrstvy...";
+            this.layersToolStripMenuItem.Click += new System.EventHandler(this.layersToolStripMenuItem_Click);
             // 
             // themesPictureBox
             // 

@@ -52,9 +52,16 @@ namespace IBookComposer.Presentation
         {
             InitializeComponent();
 
-            // A single "first_part" or "second_part" argument opens the book at that section. Any
-            // other argument list opens page 1.
+            // A single "first_part" or "second_part" argument opens the book at that section. Two
+            // arguments, "<book.wcb>" <page>, open that book at that page, as pdfView_BookToOpen
+            // starts a new instance. Any other argument list opens the default book at page 1.
             int page = 1;
+            string book = IBsettings.BookName;
+            if (args.Length == 2)
+            {
+                book = args[0];
+                page = int.Parse(args[1], CultureInfo.CurrentCulture);
+            }
             if (args.Length == 1)
             {
                 if (args[0] == "first_part")
@@ -68,7 +75,7 @@ namespace IBookComposer.Presentation
             }
             // This runs before Load, so the book is opened while the form still has its designer
             // size and position.
-            OpenBook(IBsettings.BookName, page);
+            OpenBook(book, page);
         }
 
         public void WndProc(ref Message m, ref bool doDefault)
@@ -301,7 +308,7 @@ namespace IBookComposer.Presentation
 
             if (!openedViaFile)
             {
-                behaviourMode = BehaviourMode.Presentation;
+                behaviourMode = IBsettings.IsViewerMode ? BehaviourMode.Presentation : BehaviourMode.Edit;
             }
 
             new MDIClientWindow(this, this.Handle);
@@ -386,7 +393,7 @@ namespace IBookComposer.Presentation
                         // Load book
                         DatabaseConnection.PelmetecDatabasePath = dbName;
                         LoadPDF(pdfPath, pdfCaption, licence.Name, page);
-                        behaviourMode = BehaviourMode.Presentation;
+                        behaviourMode = IBsettings.IsViewerMode ? BehaviourMode.Presentation : BehaviourMode.Edit;
                     }
                     else
                     {
@@ -417,7 +424,7 @@ namespace IBookComposer.Presentation
                 // Load book - not multilicence
                 DatabaseConnection.PelmetecDatabasePath = dbName;
                 LoadPDF(pdfPath, pdfCaption, "", page);
-                behaviourMode = BehaviourMode.Presentation;
+                behaviourMode = IBsettings.IsViewerMode ? BehaviourMode.Presentation : BehaviourMode.Edit;
             }
         }
 
@@ -495,6 +502,7 @@ namespace IBookComposer.Presentation
             pdfView.FormClosed += new FormClosedEventHandler(pdfView_FormClosed);
             pdfView.BookToOpen += new EventHandler<BookToOpenEventArgs>(pdfView_BookToOpen);
             pdfView.PageChanged += new EventHandler<EventArgs>(pdfViewFrm_PageChanged);
+            pdfView.MainMenuStripVisibilityChange += new EventHandler<EventArgs>(pdfView_MainMenuStripVisibilityChange);
 
             // If OpenPDF fails, the view is not shown, but the page count is still read from it.
             if (pdfView.OpenPDF(path, pdfCaption, userName, page))
@@ -575,6 +583,11 @@ namespace IBookComposer.Presentation
             Process.Start(newInstance);
         }
 
+        private void pdfView_MainMenuStripVisibilityChange(object sender, EventArgs e)
+        {
+            menuStrip.Visible = !menuStrip.Visible;
+        }
+
         private void pdfView_FormClosed(object sender, FormClosedEventArgs e)
         {
             // Drops the cached DatabaseConnection instances whenever the book view closes,
@@ -618,6 +631,26 @@ namespace IBookComposer.Presentation
                 catch (InvalidOperationException) { }
 
                 System.Threading.Thread.Sleep(2000);
+            }
+        }
+
+        private void newBookToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            WizardDialog wizard = new WizardDialog();
+            wizard.ShowDialog(this);
+            if (wizard.BookIsCreated)
+            {
+                OpenBook(wizard.BookFolder + "\\" + wizard.BookName + ".wcb", 1);
+            }
+        }
+
+        private void layersToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            PDFViewForm pdfViewFrm = (PDFViewForm)ActiveMdiChild;
+
+            if (pdfViewFrm != null)
+            {
+                pdfViewFrm.OpenLayerManager();
             }
         }
 

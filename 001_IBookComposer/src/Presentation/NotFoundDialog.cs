@@ -82,6 +82,7 @@ namespace IBookComposer.Presentation
 
         private void NotFoundDialog_Shown(object sender, EventArgs e)
         {
+            PlayNotFoundSound();
         }
 
         private void NotFoundDialog_KeyPress(object sender, KeyPressEventArgs e)

@@ -197,6 +197,7 @@ namespace IBookComposer.Presentation
             pdfView.MainIconsToolStripVisibilityChange += new EventHandler<EventArgs>(pdfView_MainIconsToolStripVisibilityChange);
             pdfView.MainMenuStripVisibilityChange += new EventHandler<EventArgs>(pdfView_MainMenuStripVisibilityChange);
             pdfView.TextStructSelected += new EventHandler<EventArgs>(pdfView_TextStructSelected);
+            pdfView.NextToSearch += new EventHandler<EventArgs>(pdfView_NextToSearch);
 
             // Runs last, so the designer-created menu, timer and dialog exist only after the
             // handlers above are attached. None of those handlers may fire before this point.
@@ -260,6 +261,28 @@ namespace IBookComposer.Presentation
             NotFoundDialog nfd = new NotFoundDialog();
             nfd.Show(this);
             return false;
+        }
+
+        /// <summary>
+        /// F3: shows the hits on the next page after the shown hits, like SearchText shows the
+        /// first ones, or the not-found dialog.
+        /// </summary>
+        private void pdfView_NextToSearch(object sender, EventArgs e)
+        {
+            if (pdfView.searchedWordsContext != null && pdfView.searchedWordsContext.Count > 0)
+            {
+                TextExtract textExtract = new TextExtract();
+                List<SearchedWordContext> searchedWordsContext = textExtract.FindNextTextBox(pdfDoc, pdfView.searchedWordsContext[0].Page, pdfView.searchedWordsContext, false);
+                if (searchedWordsContext != null)
+                {
+                    SelectTextInRectangle(searchedWordsContext);
+                    return;
+                }
+
+                pdfView.searchedWordsContext = null;
+                NotFoundDialog nfd = new NotFoundDialog();
+                nfd.Show(this);
+            }
         }
 
         /// <summary>
