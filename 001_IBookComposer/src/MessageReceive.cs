@@ -7,6 +7,7 @@ namespace IBookComposer
 {
     class MessageReceive
     {
+        internal const int WM_COPYDATA = 0x4A;
         [DllImport("kernel32.dll", SetLastError = true)]
         static extern IntPtr LocalFree(IntPtr p);
         internal struct COPYDATASTRUCT : IDisposable

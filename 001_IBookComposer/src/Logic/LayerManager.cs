@@ -209,7 +209,7 @@ namespace IBookComposer.Logic
                     if (blnResult)
                     {
                         string conString = "Provider=Microsoft.Jet.OLEDB.4.0; Data Source="
-                        + newDbFileName + "; Jet OLEDB:Database Password=" + Utils.dbAc;
+                        + newDbFileName + "; Jet OLEDB:Database Password=" + Utils.DatabaseAccessKey;
                         OleDbConnection objConnection = new OleDbConnection(conString);
 
                         // Open a connection to the database.
@@ -367,7 +367,7 @@ namespace IBookComposer.Logic
 
                     listLink.Add(objLink);
                 }
-                else if ((LinkTypeEnum)myReader[3] != LinkTypeEnum.Overlay)
+                else if ((LinkTypeEnum)myReader[3] != LinkTypeEnum.CustomShape)
                 {
                     Link objLink = new Link(
                     (int)myReader[0],
@@ -384,7 +384,7 @@ namespace IBookComposer.Logic
                         );
                     listLink.Add(objLink);
                 }
-                else if ((LinkTypeEnum)myReader[3] == LinkTypeEnum.Overlay)
+                else if ((LinkTypeEnum)myReader[3] == LinkTypeEnum.CustomShape)
                 {
                     List<Rect> xypoints = new List<Rect>();
                     List<int> pagelinks = new List<int>();
@@ -533,7 +533,7 @@ namespace IBookComposer.Logic
 
 
 
-            else if ((int)link.LinkType != (int)LinkTypeEnum.Overlay)
+            else if ((int)link.LinkType != (int)LinkTypeEnum.CustomShape)
             {
                 strQuerry = strDbQryFirstPart +
                             "(" + link.LinkID + "," + link.Page + "," + link.LayerID +
@@ -546,7 +546,7 @@ namespace IBookComposer.Logic
                 OleDbCommand oleCmd = new OleDbCommand(strQuerry, oleConnection);
                 oleCmd.ExecuteNonQuery();
             }
-            else if ((int)link.LinkType == (int)LinkTypeEnum.Overlay)
+            else if ((int)link.LinkType == (int)LinkTypeEnum.CustomShape)
             {
                 strQuerry = strDbQryFirstPartCrShNav +
                             "(" + link.LinkID + "," + link.Page + "," + link.LayerID +
@@ -632,7 +632,7 @@ namespace IBookComposer.Logic
             {
                 // Get the Layer from the new file.
                 string conString = "Provider=Microsoft.Jet.OLEDB.4.0; Data Source="
-+ newDbFileName + "; Jet OLEDB:Database Password=" + Utils.dbAc;
++ newDbFileName + "; Jet OLEDB:Database Password=" + Utils.DatabaseAccessKey;
                 OleDbConnection objConnection = new OleDbConnection(conString);
 
                 // Open a connection to the database.
@@ -810,7 +810,7 @@ namespace IBookComposer.Logic
                         myReader[11].ToString());
                     listLink.Add(objLink);
                 }
-                else if ((LinkTypeEnum)myReader[3] != LinkTypeEnum.Overlay)
+                else if ((LinkTypeEnum)myReader[3] != LinkTypeEnum.CustomShape)
                 {
                     Link objLink = new Link(
                     (int)myReader[0],
@@ -827,7 +827,7 @@ namespace IBookComposer.Logic
                         );
                     listLink.Add(objLink);
                 }
-                else if ((LinkTypeEnum)myReader[3] == LinkTypeEnum.Overlay)
+                else if ((LinkTypeEnum)myReader[3] == LinkTypeEnum.CustomShape)
                 {
                     List<Rect> xypoints = new List<Rect>();
                     List<int> pagelinks = new List<int>();
@@ -1003,7 +1003,7 @@ namespace IBookComposer.Logic
 
 
 
-            else if ((int)link.LinkType != (int)LinkTypeEnum.Overlay)
+            else if ((int)link.LinkType != (int)LinkTypeEnum.CustomShape)
             {
                 strQuerry = strDbQryFirstPart +
                             "(" + link.LinkID + "," + link.Page + "," + link.LayerID +
@@ -1032,7 +1032,7 @@ namespace IBookComposer.Logic
                     return;
                 }
             }
-            else if ((int)link.LinkType == (int)LinkTypeEnum.Overlay)
+            else if ((int)link.LinkType == (int)LinkTypeEnum.CustomShape)
             {
                 strQuerry = strDbQryFirstPartCrShNav +
                             "(" + link.LinkID + "," + link.Page + "," + link.LayerID +

@@ -353,7 +353,7 @@ namespace IBookComposer.Presentation
                 return;
             }
 
-            if (link.LinkType == Data.LinkTypeEnum.CustomShapeLink)
+            if (link.LinkType == Data.LinkTypeEnum.CustomShape)
                 PrepareCorners();
 
             if (!isExternalGeneralFile)
