@@ -50,7 +50,7 @@ namespace Tests
                 var page = builder.AddPage(PageSize.A4);
                 page.AddText("strana" + i, 12, new PdfPoint(100, 700), font);
                 if (Words.ContainsKey(i))
-                    page.AddText(Words[i], 12, new PdfPoint(100, 400), font);
+                    page.AddText(Words[i], 12, new PdfPoint(100, 300 + i), font);
             }
             return builder.Build();
         }

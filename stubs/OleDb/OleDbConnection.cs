@@ -70,7 +70,15 @@ namespace System.Data.OleDb
                 throw new OleDbException("Could not find file '" + this.path + "'.", null);
             }
             SqliteConnection sqliteConnection = new SqliteConnection("Data Source=" + this.path);
-            sqliteConnection.Open();
+            try
+            {
+                sqliteConnection.Open();
+            }
+            catch (SqliteException ex)
+            {
+                sqliteConnection.Dispose();
+                throw new OleDbException(ex.Message, ex);
+            }
             this.connection = sqliteConnection;
         }
 
