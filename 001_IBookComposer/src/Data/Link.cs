@@ -175,18 +175,10 @@ namespace IBookComposer.Data
         /// </summary>
         internal Link(int linkID, int page, int layerID, LinkTypeEnum linkType, string path, string offlineFile,
             int linkToPageNr, string ean, double xLocation, double yLocation, string textInfo)
+            : this(linkID, page, layerID, linkType, path, offlineFile, linkToPageNr, ean, new List<Rect>(), new List<int>(), textInfo)
         {
-            this.linkID = linkID;
-            this.page = page;
-            this.layerID = layerID;
-            this.linkType = linkType;
-            this.path = path;
-            this.offlineFile = offlineFile;
-            this.linkToPageNr = linkToPageNr;
-            this.ean = ean;
             this.xLocation = xLocation;
             this.yLocation = yLocation;
-            this.textInfo = textInfo;
         }
 
         /// <summary>
@@ -194,18 +186,10 @@ namespace IBookComposer.Data
         /// </summary>
         internal Link(int linkID, int page, int layerID, LinkTypeEnum linkType, string path, string offlineFile,
             List<Rect> customShapeRectangles, List<int> rectanglesID, List<Corner> cornersList, bool whiteStripe, string textInfo)
+            : this(linkID, page, layerID, linkType, path, offlineFile, 0, null, customShapeRectangles, rectanglesID, textInfo)
         {
-            this.linkID = linkID;
-            this.page = page;
-            this.layerID = layerID;
-            this.linkType = linkType;
-            this.path = path;
-            this.offlineFile = offlineFile;
-            this.customShapeRectangles = customShapeRectangles;
-            this.rectanglesID = rectanglesID;
             this.cornersList = cornersList;
             this.whiteStripe = whiteStripe;
-            this.textInfo = textInfo;
         }
 
         /// <summary>
