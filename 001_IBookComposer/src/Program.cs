@@ -13,15 +13,21 @@ namespace IBookComposer
         [STAThread]
         static void Main(string[] args)
         {
-            // PDFNet must be initialized before any form uses it. It is terminated only after
-            // Application.Run returns, once the main form has closed.
+            // PDFNet must be initialized before any form uses it. It is terminated once the main
+            // form has closed.
             PDFNet.Initialize("PDFNET_LICENSE_KEY_PLACEHOLDER");
             // This program is the composer, not the viewer.
             IBsettings.IsViewerMode = false;
            
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new IBookComposer.Presentation.IBookComposerForm(args));
+            IBookComposer.Presentation.IBookComposerForm mainForm = new IBookComposer.Presentation.IBookComposerForm(args);
+            // Cancelling the licence prompt closes the form while it is constructed: then the
+            // program ends without running it.
+            if (!mainForm.IsDisposed)
+            {
+                Application.Run(mainForm);
+            }
             PDFNet.Terminate();
         }
     }

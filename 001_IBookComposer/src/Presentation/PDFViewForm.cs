@@ -1354,14 +1354,18 @@ namespace IBookComposer.Presentation
             backLink.BringToFront();
         }
 
-        /// <summary>
-        /// Unlike the other launchers, errors from Process.Start are not caught here.
-        /// </summary>
         private static void CustomShapeExecute(Link link)
         {
-            ProcessStartInfo startInfo = new ProcessStartInfo(IBsettings.OpenedBookDir + @"\" + link.Path);
-            startInfo.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            Process.Start(startInfo);
+            try
+            {
+                ProcessStartInfo startInfo = new ProcessStartInfo(IBsettings.OpenedBookDir + @"\" + link.Path);
+                startInfo.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
+                Process.Start(startInfo);
+            }
+            catch (ObjectDisposedException) { }
+            catch (System.ComponentModel.Win32Exception) { }
+            catch (ArgumentException) { }
+            catch (InvalidOperationException) { }
         }
 
         void settings_FinishLinkCreation(object sender, LinkCreateEventArgs e)
