@@ -42,6 +42,9 @@ namespace IBookComposer
         internal AddRenameLayerForm(int id)
         {
             InitializeComponent();
+            // The spinner only shows the layer's own ID here, which may lie below the range offered
+            // for new layers (a new book's layer has ID 1).
+            layerIDNumericUpDown.Minimum = Math.Min(id, layerIDNumericUpDown.Minimum);
             layerIDNumericUpDown.Value = (int)id;
             layerIDNumericUpDown.Enabled = false;
         }

@@ -83,7 +83,17 @@ namespace IBookComposer
         {
 
             DirectoryInfo dir = new DirectoryInfo(directory);
-            AuthorizationRuleCollection acl = dir.GetAccessControl().GetAccessRules(true, true, typeof(NTAccount));
+            AuthorizationRuleCollection acl;
+            try
+            {
+                acl = dir.GetAccessControl().GetAccessRules(true, true, typeof(NTAccount));
+            }
+            catch (PlatformNotSupportedException)
+            {
+                // Mono keeps no ACLs. It marks a folder read-only when the user may not write to
+                // it, and write access is the only right asked for.
+                return (dir.Attributes & FileAttributes.ReadOnly) == 0;
+            }
             
             string loggedUser = WindowsIdentity.GetCurrent().Name.ToUpper();
             foreach (FileSystemAccessRule rule in acl)

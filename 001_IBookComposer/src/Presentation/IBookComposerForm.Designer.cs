@@ -383,6 +383,7 @@ namespace IBookComposer.Presentation
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.White;
+            this.Controls.Add(this.menuStrip);
             this.Controls.Add(this.helpPictureBox);
             this.Controls.Add(this.minimizePictureBox);
             this.Controls.Add(this.separator3PictureBox);
@@ -403,7 +404,6 @@ namespace IBookComposer.Presentation
             this.Controls.Add(this.gamesPictureBox);
             this.Controls.Add(this.abecedaPictureBox);
             this.Controls.Add(this.themesPictureBox);
-            this.Controls.Add(this.menuStrip);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.IsMdiContainer = true;
             this.Name = "IBookComposerForm";
