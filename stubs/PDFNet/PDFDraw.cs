@@ -1,5 +1,5 @@
 // Stands for the PDF SDK's page rasterizer pdftron.PDF.PDFDraw, done with PDFium through Docnet.Core:
-// the page's crop box (also one set in memory) at the chosen DPI, on white.
+// the page's crop box (also one set in memory) at the chosen DPI, on white, with that DPI as its resolution.
 using System;
 using System.Drawing;
 
@@ -31,6 +31,7 @@ namespace pdftron.PDF
                 // The rendered image shows the file's crop box; its top-left corner is (file.x1, file.y2).
                 g.DrawImageUnscaled(whole, (int)Math.Round((file.x1 - crop.x1) * scale), (int)Math.Round((crop.y2 - file.y2) * scale));
             }
+            result.SetResolution((float)this.dpi, (float)this.dpi);
             return result;
         }
     }

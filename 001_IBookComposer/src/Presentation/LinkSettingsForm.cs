@@ -203,6 +203,9 @@ namespace IBookComposer.Presentation
 
                         this.currentImageBtn.Select();
 
+                        // Windows checks a radio button that gets the focus; Mono does not.
+                        this.currentImageBtn.Checked = true;
+
                         try
                         {
                             var fileStream = new FileStream(IBsettings.OpenedBookDir + "\\" + link.Path, FileMode.Open, FileAccess.Read);
@@ -555,7 +558,9 @@ namespace IBookComposer.Presentation
             // Returns null when no JPEG encoder is installed.
             ImageCodecInfo ici = GetEncoderInfo("image/jpeg");
 
-            image.Save(szFileName, ici, eps);
+            // Saved through a stream: GDI+ on Mono would take the book path's '\' as part of the name.
+            using (var stream = new FileStream(szFileName, FileMode.Create))
+                image.Save(stream, ici, eps);
         }
 
         // Save Image with Compression param for binary data stream

@@ -397,6 +397,20 @@ namespace IBookComposer.Presentation
         }
 
         /// <summary>
+        /// Disposes the context menus with the view. Mono's ContextMenuStrip does not join the
+        /// components container, and a menu text box left to its finalizer ends the process there.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                linkEditContextMenuStrip.Dispose();
+                cornerEditContextMenuStrip.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
         /// Vykreslí pozadí, výběry a pomocné prvky nad dokumentem
         /// </summary>
         /// <param name="e"></param>

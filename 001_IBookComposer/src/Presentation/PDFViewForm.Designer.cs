@@ -49,6 +49,8 @@ namespace IBookComposer.Presentation
                 {
                     components.Dispose();
                 }
+                // Mono's ContextMenuStrip does not join components (see PDFViewComponent.Dispose).
+                btnContextMenuStrip.Dispose();
             }
             base.Dispose(disposing);
         }
