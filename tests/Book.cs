@@ -17,7 +17,7 @@ namespace Tests
     /// </summary>
     class Book : IDisposable
     {
-        internal const string Ean = "8580000000017";
+        internal const string Ean = "8580000000016";
         internal static readonly Dictionary<int, string> Words = new Dictionary<int, string>
         {
             { 73, "auto" }, { 88, "slon" }, { 90, "slon" }
