@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using IBookComposer;
 using IBookComposer.Data;
 using IBookComposer.Presentation;
@@ -70,6 +71,11 @@ namespace Tests
             IBsettings.OpenedBookName = "Test.wcb";
             Priv.Call(Main, "LoadPDF", Wcp, "Testovacia kniha", "", page);
             return (PDFViewForm)Main.ActiveMdiChild;
+        }
+
+        internal static LinkButton BackButton(PDFViewForm view)
+        {
+            return view.Controls.OfType<LinkButton>().Single(b => b.BtnLink.LinkType == LinkTypeEnum.BackNavigation);
         }
 
         public void Dispose()

@@ -12,19 +12,9 @@ namespace Tests
     [Collection("UI")]
     public class BookViewTests
     {
-        static void Click(object form, string handler)
-        {
-            Priv.Call(form, handler, form, EventArgs.Empty);
-        }
-
         static void Mouse(Control control, int msg, int x, int y)
         {
             Priv.Call(control, "WndProc", Message.Create(control.Handle, msg, (IntPtr)1, (IntPtr)((y << 16) | x)));
-        }
-
-        static LinkButton BackButton(PDFViewForm view)
-        {
-            return view.Controls.OfType<LinkButton>().Single(b => b.BtnLink.LinkType == LinkTypeEnum.BackNavigation);
         }
 
         [Fact]
@@ -51,9 +41,9 @@ namespace Tests
             {
                 PDFViewForm view = book.Open(11);
                 var pdfView = Priv.Get<PDFViewComponent>(view, "pdfView");
-                Click(book.Main, "nextPictureBox_Click");
+                Priv.Click(book.Main, "nextPictureBox_Click");
                 Assert.Equal(13, view.GetCurrentPage());
-                Click(book.Main, "prevPictureBox_Click");
+                Priv.Click(book.Main, "prevPictureBox_Click");
                 Priv.Call(pdfView, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 0, 0, -120));
                 Assert.Equal(13, view.GetCurrentPage());
                 double x = 300, y = 20;
@@ -62,13 +52,13 @@ namespace Tests
                 Mouse(pdfView, 0x202, (int)x, (int)y);
                 Assert.Equal(15, view.GetCurrentPage());
 
-                Click(book.Main, "firstPictureBox_Click");
+                Priv.Click(book.Main, "firstPictureBox_Click");
                 Assert.Equal(1, view.GetCurrentPage());
-                Priv.Call(view, "backBtn_Click", BackButton(view), EventArgs.Empty);
+                Priv.Call(view, "backBtn_Click", Book.BackButton(view), EventArgs.Empty);
                 Assert.Equal(15, view.GetCurrentPage());
-                Click(book.Main, "lastPictureBox_Click");
+                Priv.Click(book.Main, "lastPictureBox_Click");
                 Assert.Equal(95, view.GetCurrentPage());
-                Assert.Equal(15, BackButton(view).BtnLink.LinkToPageNr);
+                Assert.Equal(15, Book.BackButton(view).BtnLink.LinkToPageNr);
             }
         }
 
@@ -105,9 +95,9 @@ namespace Tests
             using (var book = new Book())
             {
                 PDFViewForm view = book.Open(1);
-                Click(book.Main, "themesPictureBox_Click");
+                Priv.Click(book.Main, "themesPictureBox_Click");
                 Assert.Equal(IBsettings.FirstPartPage, view.GetCurrentPage());
-                Click(book.Main, "abecedaPictureBox_Click");
+                Priv.Click(book.Main, "abecedaPictureBox_Click");
                 Assert.Equal(IBsettings.SecondPartPage, view.GetCurrentPage());
             }
         }
@@ -120,11 +110,11 @@ namespace Tests
                 PDFViewForm view = book.Open(1);
                 var pdfView = Priv.Get<PDFViewComponent>(view, "pdfView");
                 double fit = pdfView.GetZoom();
-                Click(book.Main, "zoomInPictureBox_Click");
-                Click(book.Main, "zoomInPictureBox_Click");
+                Priv.Click(book.Main, "zoomInPictureBox_Click");
+                Priv.Click(book.Main, "zoomInPictureBox_Click");
                 double zoomed = pdfView.GetZoom();
                 Assert.True(zoomed > fit);
-                Click(book.Main, "zoomOutPictureBox_Click");
+                Priv.Click(book.Main, "zoomOutPictureBox_Click");
                 Assert.InRange(pdfView.GetZoom(), fit * 1.01, zoomed * 0.99);
 
                 double h = pdfView.GetHScrollPos(), v = pdfView.GetVScrollPos();
@@ -134,7 +124,7 @@ namespace Tests
                 Assert.NotEqual(h, pdfView.GetHScrollPos());
                 Assert.NotEqual(v, pdfView.GetVScrollPos());
 
-                Click(book.Main, "fitPagePictureBox_Click");
+                Priv.Click(book.Main, "fitPagePictureBox_Click");
                 Assert.Equal(fit, pdfView.GetZoom(), 3);
             }
         }

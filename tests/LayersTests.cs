@@ -19,11 +19,6 @@ namespace Tests
     [Collection("UI")]
     public class LayersTests
     {
-        static void Click(object form, string handler)
-        {
-            Priv.Call(form, handler, form, EventArgs.Empty);
-        }
-
         static void Press(Form form, string button)
         {
             Priv.Get<Button>(form, button).PerformClick();
@@ -76,7 +71,7 @@ namespace Tests
                 Priv.Call(pdfView, "OnKeyUp", new KeyEventArgs(Keys.F9));
                 Assert.False(menu.Visible);
 
-                Click(book.Main, "closeBookToolStripMenuItem_Click");
+                Priv.Click(book.Main, "closeBookToolStripMenuItem_Click");
                 Assert.True(view.IsDisposed);
                 Assert.Null(book.Main.ActiveMdiChild);
             }
@@ -103,7 +98,7 @@ namespace Tests
                     Press(w, "nextBtn");
                 };
 
-                List<string> seen = Run(() => Click(book.Main, "newBookToolStripMenuItem_Click"),
+                List<string> seen = Run(() => Priv.Click(book.Main, "newBookToolStripMenuItem_Click"),
                     steps, DialogResult.OK, DialogResult.OK, DialogResult.Cancel);
 
                 Assert.Equal(Messages.LicenseFileWrongShort, seen.Last());
@@ -125,7 +120,7 @@ namespace Tests
                 string keyTitle = Priv.Get<OpenFileDialog>(book.Main, "licenseOpenFileDialog").Title;
                 open.FileName = book.Wcb;
 
-                List<string> seen = Run(() => Click(book.Main, "openToolStripBtn_Click"),
+                List<string> seen = Run(() => Priv.Click(book.Main, "openToolStripBtn_Click"),
                     DialogResult.OK, DialogResult.OK, DialogResult.Cancel);
 
                 Assert.Equal(new[] { open.Title, Messages.LicenseFileWrongShort, keyTitle }, seen);
@@ -145,7 +140,7 @@ namespace Tests
                 Directory.CreateDirectory(dest);
                 File.WriteAllText(Path.Combine(media, "a.png"), "png");
                 PDFViewForm view = book.Open();
-                Click(book.Main, "layersToolStripMenuItem_Click");
+                Priv.Click(book.Main, "layersToolStripMenuItem_Click");
                 LayerManagerForm window = Application.OpenForms.OfType<LayerManagerForm>().Single();
                 var list = Priv.Get<CheckedListBox>(window, "layersEvidenceCheckedListBox");
 

@@ -21,11 +21,6 @@ namespace Tests
     {
         const string OtherEan = "9990000000011";
 
-        static void Click(object form, string handler)
-        {
-            Priv.Call(form, handler, form, EventArgs.Empty);
-        }
-
         static void Press(PDFViewForm view, string path)
         {
             LinkButton button = view.Controls.OfType<LinkButton>().Single(b => b.BtnLink.Path == path);
@@ -42,11 +37,6 @@ namespace Tests
             IntPtr point = (IntPtr)(((int)y << 16) | (int)x);
             Priv.Call(pdfView, "WndProc", Message.Create(pdfView.Handle, 0x201, (IntPtr)1, point));
             Priv.Call(pdfView, "WndProc", Message.Create(pdfView.Handle, 0x202, IntPtr.Zero, point));
-        }
-
-        static LinkButton BackButton(PDFViewForm view)
-        {
-            return view.Controls.OfType<LinkButton>().Single(b => b.BtnLink.LinkType == LinkTypeEnum.BackNavigation);
         }
 
         /// <summary>
@@ -141,10 +131,10 @@ namespace Tests
                 Assert.Equal(21, view.GetCurrentPage());
                 Assert.True(popup.IsDisposed);
 
-                Priv.Call(view, "backBtn_Click", BackButton(view), EventArgs.Empty);
+                Priv.Call(view, "backBtn_Click", Book.BackButton(view), EventArgs.Empty);
                 Press(view, "nav");
                 Assert.Equal(41, view.GetCurrentPage());
-                Assert.Equal(3, BackButton(view).BtnLink.LinkToPageNr);
+                Assert.Equal(3, Book.BackButton(view).BtnLink.LinkToPageNr);
             }
         }
 
@@ -177,7 +167,7 @@ namespace Tests
 
                     ClickArea(view, 5, 350, 650);
                     Assert.Equal(41, view.GetCurrentPage());
-                    Priv.Call(view, "backBtn_Click", BackButton(view), EventArgs.Empty);
+                    Priv.Call(view, "backBtn_Click", Book.BackButton(view), EventArgs.Empty);
                     Assert.Equal(5, view.GetCurrentPage());
                 }
                 finally
@@ -196,11 +186,11 @@ namespace Tests
                 // Without a window manager the window is not minimized here. With no menu running,
                 // the games button starts it and waits 2 s for it.
                 Stopwatch watch = Stopwatch.StartNew();
-                Click(book.Main, "gamesPictureBox_Click");
+                Priv.Click(book.Main, "gamesPictureBox_Click");
                 Assert.InRange(watch.ElapsedMilliseconds, 1900, 10000);
-                Click(book.Main, "helpPictureBox_Click");
-                Click(book.Main, "minimizePictureBox_Click");
-                Click(book.Main, "closePictureBox_Click");
+                Priv.Click(book.Main, "helpPictureBox_Click");
+                Priv.Click(book.Main, "minimizePictureBox_Click");
+                Priv.Click(book.Main, "closePictureBox_Click");
                 Assert.True(book.Main.IsDisposed);
             }
         }

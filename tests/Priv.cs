@@ -21,6 +21,14 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// A click on a control whose Click the designer wires to this handler of the form.
+        /// </summary>
+        internal static void Click(object form, string handler)
+        {
+            Call(form, handler, form, System.EventArgs.Empty);
+        }
+
         internal static T Get<T>(object target, string name)
         {
             return (T)target.GetType().GetField(name, All).GetValue(target);

@@ -43,12 +43,12 @@ namespace Tests
         {
             using (var form = new InteractiveAnimationViewerFrm(new[] { movie }))
             {
-                Priv.Call(form, "zoomInBtn_Click", form, EventArgs.Empty);
+                Priv.Click(form, "zoomInBtn_Click");
                 Assert.Equal(1.25, AnimationManager.GetScale(Flash(form)));
-                Priv.Call(form, "zoomOutBtn_Click", form, EventArgs.Empty);
-                Priv.Call(form, "zoomOutBtn_Click", form, EventArgs.Empty);
+                Priv.Click(form, "zoomOutBtn_Click");
+                Priv.Click(form, "zoomOutBtn_Click");
                 Assert.Equal(0.75, AnimationManager.GetScale(Flash(form)));
-                Priv.Call(form, "normalBtn_Click", form, EventArgs.Empty);
+                Priv.Click(form, "normalBtn_Click");
                 Assert.Equal(1, AnimationManager.GetScale(Flash(form)));
             }
         }
@@ -59,11 +59,11 @@ namespace Tests
             using (var form = new InteractiveAnimationViewerFrm(new[] { movie }))
             {
                 form.Show();
-                Priv.Call(form, "closeBtn_Click", form, EventArgs.Empty);
+                Priv.Click(form, "closeBtn_Click");
                 MenuDialog menu = (MenuDialog)form.OwnedForms[0];
                 AnimationManager.Stop(Flash(form));
                 Flash(form).Forward();
-                Priv.Call(menu, "playAgainPictureBox_Click", menu, EventArgs.Empty);
+                Priv.Click(menu, "playAgainPictureBox_Click");
                 Assert.True(Flash(form).Playing);
                 Assert.Equal(0, Flash(form).FrameNum);
                 Assert.True(menu.IsDisposed);
@@ -78,10 +78,10 @@ namespace Tests
         {
             var form = new InteractiveAnimationViewerFrm(new[] { movie });
             form.Show();
-            Priv.Call(form, "helpBtn_Click", form, EventArgs.Empty);
-            Priv.Call(form, "closeBtn_Click", form, EventArgs.Empty);
+            Priv.Click(form, "helpBtn_Click");
+            Priv.Click(form, "closeBtn_Click");
             MenuDialog menu = (MenuDialog)form.OwnedForms[0];
-            Priv.Call(menu, action, menu, EventArgs.Empty);
+            Priv.Click(menu, action);
             Assert.True(form.IsDisposed);
         }
     }
