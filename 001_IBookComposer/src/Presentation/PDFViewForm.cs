@@ -1084,7 +1084,7 @@ namespace IBookComposer.Presentation
             switch (e.InteractivityLink.LinkType)
             { 
                 case LinkTypeEnum.CustomShape:
-                    CustomShapeExecute(link);
+                    DefaultExecute(link);
                     break;
                 case LinkTypeEnum.Document:
                     DocumentExecute(link);
@@ -1354,18 +1354,14 @@ namespace IBookComposer.Presentation
             backLink.BringToFront();
         }
 
+        /// <summary>
+        /// Unlike the other launchers, errors from Process.Start are not caught here.
+        /// </summary>
         private static void CustomShapeExecute(Link link)
         {
-            try
-            {
-                ProcessStartInfo startInfo = new ProcessStartInfo(IBsettings.OpenedBookDir + @"\" + link.Path);
-                startInfo.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
-                Process.Start(startInfo);
-            }
-            catch (ObjectDisposedException) { }
-            catch (System.ComponentModel.Win32Exception) { }
-            catch (ArgumentException) { }
-            catch (InvalidOperationException) { }
+            ProcessStartInfo startInfo = new ProcessStartInfo(IBsettings.OpenedBookDir + @"\" + link.Path);
+            startInfo.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            Process.Start(startInfo);
         }
 
         void settings_FinishLinkCreation(object sender, LinkCreateEventArgs e)
