@@ -59,6 +59,9 @@ namespace Tests
             using (var form = new InteractiveAnimationViewerFrm(new[] { movie }))
             {
                 form.Show();
+                var strip = Priv.Get<System.Windows.Forms.ToolStrip>(form, "toolStrip");
+                foreach (string button in new[] { "closeBtn", "minimizeBtn" })
+                    Assert.True(strip.DisplayRectangle.Contains(Priv.Get<System.Windows.Forms.ToolStripItem>(form, button).Bounds), button);
                 Priv.Click(form, "closeBtn_Click");
                 MenuDialog menu = (MenuDialog)form.OwnedForms[0];
                 AnimationManager.Stop(Flash(form));

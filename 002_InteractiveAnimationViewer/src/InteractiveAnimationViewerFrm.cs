@@ -91,7 +91,9 @@ namespace InteractiveAnimationViewer
             this.Name = "InteractiveAnimationViewerFrm";
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "Interaktívna animácia";
-            toolStrip.ResumeLayout(false);
+            // Mono places a right-aligned button by its width before the layout: a second layout keeps close and minimize inside the strip.
+            toolStrip.ResumeLayout(true);
+            toolStrip.PerformLayout();
             this.ResumeLayout(false);
         }
 
