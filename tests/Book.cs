@@ -14,7 +14,7 @@ namespace Tests
 {
     /// <summary>
     /// A small book of the tests' own: Kniha/Test.wcb, Kniha/EAN/Test.wcp (a 100-page PDF with a
-    /// word per page and a few extra words) and Kniha/EAN/Test.wcd (a copy of BaseDB.mdb).
+    /// word per page and a few extra words, all at one place) and Kniha/EAN/Test.wcd (a copy of BaseDB.mdb).
     /// </summary>
     class Book : IDisposable
     {
@@ -51,20 +51,23 @@ namespace Tests
                 var page = builder.AddPage(PageSize.A4);
                 page.AddText("strana" + i, 12, new PdfPoint(100, 700), font);
                 if (Words.ContainsKey(i))
-                    page.AddText(Words[i], 12, new PdfPoint(100, 300 + i), font);
+                    page.AddText(Words[i], 12, new PdfPoint(100, 300), font);
             }
             return builder.Build();
         }
 
         /// <summary>
         /// Opens the book view as the main form does once the licence check has passed: the
-        /// check itself stays and refuses every book here, so this starts behind it.
+        /// check itself stays and refuses every book here, so this starts behind it. Another EAN
+        /// opens the same files as another book.
         /// </summary>
-        internal PDFViewForm Open(int page = 1)
+        internal PDFViewForm Open(int page = 1, string ean = Ean)
         {
+            if (Main != null)
+                Main.Dispose();
             Main = new IBookComposerForm(new string[0]);
             Main.Show();
-            IBsettings.BookEan = Ean;
+            IBsettings.BookEan = ean;
             IBsettings.IsOddFirstPage = false;
             IBsettings.OpenedBookDir = Dir;
             IBsettings.OpenedBookPath = Wcb;

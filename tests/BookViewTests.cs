@@ -24,6 +24,7 @@ namespace Tests
             {
                 LinkManager.WriteLink(new Link(0, 3, 1, LinkTypeEnum.Web, "http://example.org", "", 0, Book.Ean, 200, 300, ""));
                 PDFViewForm view = book.Open(4);
+                Assert.Equal(new System.Drawing.Point(0, IBsettings.MenuHeight), view.Location);
                 Assert.Equal(3, view.GetCurrentPage());
                 Assert.Equal(" / 95", Priv.Get<Label>(book.Main, "numberOfPagesLbl").Text);
                 Assert.Equal("3", Priv.Get<TextBox>(book.Main, "pageSetTxtBox").Text);
@@ -78,10 +79,13 @@ namespace Tests
                     return !e.Handled;
                 };
                 box.Text = "";
+                box.Focus();
                 Assert.True(type('1'));
+                Assert.True(box.Focused);
                 Assert.True(type('6'));
                 Assert.False(type('0'));
                 Assert.False(type('x'));
+                Assert.False(type('.'));
                 type('\r');
                 Assert.Equal(15, view.GetCurrentPage());
                 box.Text = "9";

@@ -74,6 +74,9 @@ namespace Tests
                 Priv.Click(book.Main, "closeBookToolStripMenuItem_Click");
                 Assert.True(view.IsDisposed);
                 Assert.Null(book.Main.ActiveMdiChild);
+                // With no book open, the main window takes F9.
+                Priv.Call(book.Main, "OnKeyUp", new KeyEventArgs(Keys.F9));
+                Assert.True(menu.Visible);
             }
         }
 

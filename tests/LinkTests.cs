@@ -110,7 +110,7 @@ namespace Tests
                 var images = new Link(0, 3, 1, LinkTypeEnum.Image, "obr.png", "", 0, Book.Ean, 300, 100, "");
                 images.AddedLinks.Add(new AddedLink(LinkTypeEnum.Image, "obr2.png", "", 0, null, "Obrázok 2"));
                 LinkManager.WriteLink(images);
-                var multi = new Link(0, 3, 1, LinkTypeEnum.Document, "multi.txt", "", 0, Book.Ean, 350, 100, "Hlavný");
+                var multi = new Link(0, 3, 1, LinkTypeEnum.Document, "multi.txt", "", 0, Book.Ean, 350, 830, "Hlavný");
                 multi.AddedLinks.Add(new AddedLink(LinkTypeEnum.Navigation, "", "", 21, null, "Strana 21"));
                 LinkManager.WriteLink(multi);
                 File.WriteAllText(Path.Combine(book.Dir, "doc.txt"), "dokument");
@@ -126,6 +126,9 @@ namespace Tests
 
                 Press(view, "multi.txt");
                 MultiLinkFrm popup = view.OwnedForms.OfType<MultiLinkFrm>().Single();
+                // No room above the button: the popup opens below it.
+                LinkButton multiButton = view.Controls.OfType<LinkButton>().Single(b => b.BtnLink.Path == "multi.txt");
+                Assert.Equal(multiButton.RectangleToScreen(multiButton.ClientRectangle).Bottom, popup.Top);
                 Control added = popup.Controls.Cast<Control>().Single(p => p.Name.StartsWith("added")).Controls[1];
                 Priv.Call(popup, "panel_MouseClick", added, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
                 Assert.Equal(21, view.GetCurrentPage());
@@ -144,15 +147,18 @@ namespace Tests
             using (var book = new Book())
             {
                 Area(LinkTypeEnum.CustomShape, "obr.png", 0, null, 100, 700);
-                Area(LinkTypeEnum.CustomShapeNavigation, "", 41, Book.Ean, 300, 700);
-                Area(LinkTypeEnum.CustomShapeNavigation, "", 7, OtherEan, 300, 500);
+                Area(LinkTypeEnum.CustomShapeNavigation, "", 41, OtherEan, 300, 700);
+                Area(LinkTypeEnum.CustomShapeNavigation, "", 7, Book.Ean, 300, 500);
+                Area(LinkTypeEnum.CustomShapeNavigation, "", 7, "9990000000028", 500, 500);
                 Area(LinkTypeEnum.SoundToPlay, "zvuk.mp3", 0, Book.Ean, 100, 500);
                 File.WriteAllText(Path.Combine(book.Dir, "zvuk.mp3"), "ID3");
                 File.WriteAllText(Path.Combine(book.Dir, "obr.png"), "PNG");
                 string registry = IBsettings.BooksRegFolder + "\\" + IBsettings.BooksRegFileName;
-                Directory.CreateDirectory(IBsettings.BooksRegFolder);
-                File.WriteAllText(registry, "<Books><Book><EAN>" + OtherEan + "</EAN><Path>" + book.Wcb + "</Path></Book></Books>");
-                PDFViewForm view = book.Open(5);
+                if (Directory.Exists(IBsettings.BooksRegFolder))
+                    Directory.Delete(IBsettings.BooksRegFolder, true);
+                // Once opened, the book is registered; opened as another book, its links find it.
+                book.Open(1);
+                PDFViewForm view = book.Open(5, OtherEan);
                 MultimediaDataLoader.MultimediaDataLoaderInstance = null;
                 try
                 {
@@ -163,6 +169,8 @@ namespace Tests
                     Process other = Started(book.Wcb + "\0" + "7");
                     Assert.NotNull(other);
                     other.Kill();
+                    // A book never opened falls back to the light viewer, which is absent here.
+                    ClickArea(view, 5, 550, 450);
                     Assert.Equal(5, view.GetCurrentPage());
 
                     ClickArea(view, 5, 350, 650);

@@ -22,7 +22,7 @@ namespace Tests
                 Assert.Equal(88, found[0].Page);
                 Rect box = found[0].WordBoxes[0];
                 Assert.InRange(box.x1, 99, 101);
-                Assert.InRange((box.y1 + box.y2) / 2, 386, 396);
+                Assert.InRange((box.y1 + box.y2) / 2, 298, 308);
                 Assert.Null(new TextExtract().FindTextBox(doc, 1, 72, "slon"));
             }
         }

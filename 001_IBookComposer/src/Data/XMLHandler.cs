@@ -37,6 +37,10 @@ namespace IBookComposer.Data
             catch (UnauthorizedAccessException)
             {
             }
+            // Mono keeps no ACLs: the file is written, its rule is not.
+            catch (PlatformNotSupportedException)
+            {
+            }
         }
 
         internal static void UpdateOrAppendBook() {
@@ -77,7 +81,7 @@ namespace IBookComposer.Data
                 XmlElement xmlElement1 = xmlDoc.CreateElement("EAN");
                 xmlElement1.InnerText = IBsettings.BookEan;
                 XmlElement xmlElement2 = xmlDoc.CreateElement("Path");
-                xmlElement2.InnerText = IBsettings.OpenedBookDir + "\\" + IBsettings.OpenedBookName;
+                xmlElement2.InnerText = IBsettings.OpenedBookPath;
 
                 XmlElement xmlElement3 = xmlDoc.CreateElement("Book");
                 xmlElement3.AppendChild(xmlElement1);

@@ -325,7 +325,8 @@ namespace IBookComposer.Logic
                                             // Boxes are matched by exact coordinate equality, so
                                             // only the identical box extracted from the same page
                                             // counts as already found.
-                                            if (box.x1 == lineRect.x1 &&
+                                            if (swContext.Page == itr.GetPageNumber() &&
+                                                box.x1 == lineRect.x1 &&
                                                 box.y1 == lineRect.y1 &&
                                                 box.x2 == lineRect.x2 &&
                                                 box.y2 == lineRect.y2)
@@ -363,7 +364,8 @@ namespace IBookComposer.Logic
                                         {
                                             foreach (pdftron.PDF.Rect box in swContext.WordBoxes)
                                             {
-                                                if (box.x1 == lineRect.x1 &&
+                                                if (swContext.Page == itr.GetPageNumber() &&
+                                                    box.x1 == lineRect.x1 &&
                                                     box.y1 == lineRect.y1 &&
                                                     box.x2 == lineRect.x2 &&
                                                     box.y2 == lineRect.y2)

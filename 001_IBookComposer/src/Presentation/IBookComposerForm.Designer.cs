@@ -406,9 +406,11 @@ namespace IBookComposer.Presentation
             this.Controls.Add(this.themesPictureBox);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.IsMdiContainer = true;
+            this.KeyPreview = true;
             this.Name = "IBookComposerForm";
             this.TransparencyKey = System.Drawing.Color.Fuchsia;
             this.Load += new System.EventHandler(this.IBookComposer_Load);
+            this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.IBookComposerForm_KeyUp);
             ((System.ComponentModel.ISupportInitialize)(this.themesPictureBox)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.abecedaPictureBox)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.gamesPictureBox)).EndInit();

@@ -508,6 +508,13 @@ namespace IBookComposer.Presentation
             if (pdfView.OpenPDF(path, pdfCaption, userName, page))
             {
                 pdfView.Show();
+                // The book is registered by its EAN, so links in other books can open it.
+                if (!File.Exists(IBsettings.BooksRegFolder + "\\" + IBsettings.BooksRegFileName))
+                {
+                    Directory.CreateDirectory(IBsettings.BooksRegFolder);
+                    XMLHandler.CreateBookRegFile();
+                }
+                XMLHandler.UpdateOrAppendBook();
             }
 
             numberOfPages = pdfView.GetNumberOfPages();
@@ -586,6 +593,15 @@ namespace IBookComposer.Presentation
         private void pdfView_MainMenuStripVisibilityChange(object sender, EventArgs e)
         {
             menuStrip.Visible = !menuStrip.Visible;
+        }
+
+        private void IBookComposerForm_KeyUp(object sender, KeyEventArgs e)
+        {
+            // The book view handles F9 itself; with no book open, F9 reaches the menu here.
+            if (e.KeyCode == Keys.F9 && this.ActiveMdiChild == null)
+            {
+                menuStrip.Visible = !menuStrip.Visible;
+            }
         }
 
         private void pdfView_FormClosed(object sender, FormClosedEventArgs e)
@@ -925,11 +941,8 @@ namespace IBookComposer.Presentation
             if (pdfViewFrm != null)
             {
                 // checking whether handled key is NOT Backspace
-                // or percent (because of numeric keypad)
                 // or Enter.
-                if (e.KeyChar != 8 && e.KeyChar != '.' &&
-                    e.KeyChar != '%' && e.KeyChar != '\'' &&
-                    e.KeyChar != '\r')
+                if (e.KeyChar != 8 && e.KeyChar != '\r')
                 {
                     //checking whether the entered charackter is digit
                     Regex regex = new Regex("^([0-9])[0-9]*$");
@@ -996,6 +1009,8 @@ namespace IBookComposer.Presentation
 
                 // The book view is re-activated after every key press, including rejected digits.
                 pdfViewFrm.Activate();
+                // Under Mono, Activate also takes the focus from the box; on Windows it stays there.
+                pageSetTxtBox.Focus();
             }
             else
             {

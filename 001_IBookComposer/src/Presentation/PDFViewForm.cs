@@ -663,7 +663,7 @@ namespace IBookComposer.Presentation
             //if right multilink border out of screen, change x property
             if (multiX - linkBtn.Width - 2 + multiLinkFrm.Width > Screen.PrimaryScreen.WorkingArea.Width)
                 multiX = (int)linkX + linkBtn.Width - multiLinkFrm.Width;
-            if (multiY - multiLinkFrm.Height < 0) multiY = (int)linkY + linkBtn.Height;
+            if (multiY - multiLinkFrm.Height < 0) multiY = (int)linkY + linkBtn.Height + multiLinkFrm.Height;
 
             // PointToScreen is needed because Location of an owned, non-child form is in screen
             // coordinates. For example, a button at view (400, 300) with width 30 and a dialog 200
