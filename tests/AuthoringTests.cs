@@ -202,14 +202,16 @@ namespace Tests
             {
                 PDFViewForm view = book.Open(10);
                 LinkSettingsForm settings = DrawArea(view, new[] { 90.0, 720, 200, 690 }, new[] { 90.0, 500, 200, 450 });
+                Priv.Get<TextBox>(settings, "textInfoTxtBox").Text = "Strana 42";
                 using (Answer(d => EnterPage(d, "42")))
                     Priv.Get<RadioButton>(settings, "navigationRadioBtn").PerformClick();
-                settings.Close();
+                Assert.True(settings.IsDisposed);
 
                 view = Reopen(book, 10);
                 Link link = Links(view).Single();
                 Assert.Equal(LinkTypeEnum.CustomShapeNavigation, link.LinkType);
                 Assert.Equal(42, link.LinkToPageNr);
+                Assert.Equal("Strana 42", link.TextInfo);
                 Assert.Equal(2, link.CustomShapeRectangles.Count);
                 Mouse(view, "OnMouseDown", MouseButtons.Left, 150, 470);
                 Assert.Equal(41, view.GetCurrentPage());
@@ -324,6 +326,9 @@ namespace Tests
                 RightClick(view, 92, 657);
                 Menu(view, "setCornerValuesToolStripMenuItem");
                 Type<SetCornerParamsForm>("xTxtBox", "101");
+                // A left click elsewhere after the corner's menu leaves the corner where it is.
+                Mouse(view, "OnMouseDown", MouseButtons.Left, 450, 200);
+                Mouse(view, "OnMouseUp", MouseButtons.Left, 450, 200);
                 RightClick(view, 185, 625);
                 Menu(view, "addRectToolStripMenuItem");
                 Drag(view, 300, 500, 350, 450);
@@ -350,6 +355,27 @@ namespace Tests
                 Rect added = link.CustomShapeRectangles.Single();
                 Assert.InRange(added.x1, 295, 305);
                 Assert.Equal(new[] { added.x1, added.y1, added.x2, added.y2 }, link.CornersList.SelectMany(c => new[] { c.X, c.Y }).ToArray());
+            }
+        }
+
+        [Fact]
+        public void AddNextLinkOnAButtonsMenuStoresTheFileWithTheTextInfoGiven()
+        {
+            using (var book = new Book())
+            {
+                string doc = Path.Combine(book.Root, "clanok.txt");
+                File.WriteAllText(doc, "text");
+                LinkManager.WriteLink(new Link(0, 10, 1, LinkTypeEnum.Document, @"Media\L1\Dokument\a.pdf", "", 0, Book.Ean, 300, 300, "dok"));
+                PDFViewForm view = book.Open(10);
+                Key(view, Keys.Control | Keys.M);
+                Priv.Call(view, "btn_MouseDown", view.Controls.OfType<LinkButton>().Single(), new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+                Priv.Get<OpenFileDialog>(view, "linkFileOpenFileDialog").FileName = doc;
+                using (Answer(d => { if (d is TextInfoAddDialog) Priv.Get<Button>(d, "okBtn").PerformClick(); else Open(d); }, 1000))
+                    Priv.Get<ToolStripMenuItem>(view, "addNextToolStripMenuItem").PerformClick();
+
+                AddedLink added = Links(Reopen(book, 10)).Single().AddedLinks.Single();
+                Assert.Equal(@"Media\L1\Dokument\clanok.txt", added.Path);
+                Assert.Equal("clanok", added.TextInfo);
             }
         }
 

@@ -142,7 +142,7 @@ namespace Tests
                 Directory.CreateDirectory(media);
                 Directory.CreateDirectory(dest);
                 File.WriteAllText(Path.Combine(media, "a.png"), "png");
-                PDFViewForm view = book.Open();
+                PDFViewForm view = book.Open(3);
                 Priv.Click(book.Main, "layersToolStripMenuItem_Click");
                 LayerManagerForm window = Application.OpenForms.OfType<LayerManagerForm>().Single();
                 var list = Priv.Get<CheckedListBox>(window, "layersEvidenceCheckedListBox");
@@ -159,6 +159,7 @@ namespace Tests
                 Assert.Equal("Cvičenia", list.Items[0]);
                 Assert.Equal("Cvičenia", layer.LayerName);
                 Assert.True(layer.Locked);
+                Assert.Single(view.Controls.OfType<LinkButton>());
 
                 list.SelectedIndex = 0;
                 Run(() => Press(window, "exportLayerBtn"), (Action<Form>)(f =>
@@ -167,6 +168,9 @@ namespace Tests
                     f.AcceptButton.PerformClick();
                 }));
                 Assert.Equal("png", File.ReadAllText(Path.Combine(dest, Book.Ean, "Media", "L1", "Obrazky", "a.png")));
+                Priv.Click(book.Main, "nextPictureBox_Click");
+                Priv.Click(book.Main, "prevPictureBox_Click");
+                Assert.Single(view.Controls.OfType<LinkButton>());
                 DatabaseConnection.PelmetecDatabasePath = Path.Combine(dest, Book.Ean, "Default.wcd");
                 DatabaseConnection.FirstInstance = null;
                 Assert.Equal(1, (int)DatabaseConnection.FirstInstance.ScalarSqlQuerry("SELECT COUNT(*) FROM Link WHERE Layer=1 AND Path='http://example.org'"));

@@ -148,10 +148,6 @@ namespace IBookComposer.Logic
             DatabaseConnection objDatabaseConnection = DatabaseConnection.FirstInstance;
             string strQuerry = "";
 
-            // This also empties the cached list that GetLayers fills, so LayersEvidence is empty
-            // until GetLayers runs again.
-            layersEvidence.Clear();
-
             // Read the layer with the given ID from the database
             strQuerry = "SELECT * FROM Layer WHERE ID=" + id;
 

@@ -1028,15 +1028,21 @@ namespace IBookComposer.Presentation
                             link.LinkToPageNr = pageNr;
                         }
 
-                    // The type is set and creation raised even when neither branch applied. This
-                    // dialog stays open.
+                    // The type is set and creation raised even when neither branch applied. The
+                    // link is then finished as Create finishes one.
                     link.LinkType = Data.LinkTypeEnum.CustomShapeNavigation;
+                    link.TextInfo = textInfoTxtBox.Text;
 
                     FinishLinkCreation(this, new LinkCreateEventArgs(link));
 
                     var toolModeEvent = new ToolModeEventArgs(toolModeBeforeWindow);
 
                     OnToolModeChanged(toolModeEvent);
+
+                    Close();
+
+                    if (Owner != null)
+                        Owner.Activate();
                 }
             }
         }

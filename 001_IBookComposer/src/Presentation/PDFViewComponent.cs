@@ -1234,7 +1234,8 @@ namespace IBookComposer.Presentation
                 // dragging. Without it the corner would jump under the cursor.
                 x_offset_on_client_control = e.X - (int)xLoc;
                 y_offset_on_client_control = e.Y - (int)yLoc;
-                cornerIsToMove = true;
+                // Only a left press starts a corner move; a right press opens the corner's menu.
+                cornerIsToMove = e.Button == MouseButtons.Left;
                 if (e.Button == MouseButtons.Right)
                 {
                     cornerEditContextMenuStrip.Show(e.Location);

@@ -1439,7 +1439,7 @@ namespace IBookComposer.Presentation
 
         /// <summary>
         /// Hiding a layer removes only that layer's buttons. Showing one rebuilds all buttons
-        /// without removing the old ones first.
+        /// after removing the old ones.
         /// </summary>
         void layerManagerFrm_LayerToChange(object sender, LayerChangeEventArgs e)
         {
@@ -1451,7 +1451,10 @@ namespace IBookComposer.Presentation
                 
             }
             else
+            {
+                RemoveButtons();
                 RenewButtons();
+            }
 
             pdfView.Refresh();
         }
@@ -2039,6 +2042,7 @@ namespace IBookComposer.Presentation
                                 TextInfoAddDialog addDlg = new TextInfoAddDialog(fInfo.Name.Remove(fInfo.Name.Length - 4, 4), true);
                                 if (addDlg.ShowDialog(this) == DialogResult.OK)
                                 {
+                                    textInfo = addDlg.TextInfo;
                                     DirectoryInfo dirInfo = new DirectoryInfo(IBsettings.OpenedBookDir + @"\Media\L" + 
                                         layerManager.ActiveLayerID + @"\Dokument");
                                     if (!dirInfo.Exists) dirInfo.Create();
@@ -2071,6 +2075,7 @@ namespace IBookComposer.Presentation
                                 TextInfoAddDialog addDlg = new TextInfoAddDialog(fInfo.Name.Remove(fInfo.Name.Length - 4, 4), true);
                                 if (addDlg.ShowDialog(this) == DialogResult.OK)
                                 {
+                                    textInfo = addDlg.TextInfo;
                                     // Images are stored with the .fro extension, so "mapa.png"
                                     // becomes "mapa.fro". Video and animation become .frv, audio
                                     // .frz and interactive files .frf.
@@ -2107,6 +2112,7 @@ namespace IBookComposer.Presentation
                                 TextInfoAddDialog addDlg = new TextInfoAddDialog(fInfo.Name.Remove(fInfo.Name.Length - 4, 4), true);
                                 if (addDlg.ShowDialog(this) == DialogResult.OK)
                                 {
+                                    textInfo = addDlg.TextInfo;
                                     string destName = fInfo.Name.Remove(fInfo.Name.Length - 4) + ".frz";
                                     DirectoryInfo dirInfo = new DirectoryInfo(IBsettings.OpenedBookDir + @"\Media\L" + 
                                         layerManager.ActiveLayerID + @"\Audio");
@@ -2140,6 +2146,7 @@ namespace IBookComposer.Presentation
                                 TextInfoAddDialog addDlg = new TextInfoAddDialog(fInfo.Name.Remove(fInfo.Name.Length - 4, 4), true);
                                 if (addDlg.ShowDialog(this) == DialogResult.OK)
                                 {
+                                    textInfo = addDlg.TextInfo;
                                     string destName = fInfo.Name.Remove(fInfo.Name.Length - 4) + ".frv";
                                     DirectoryInfo dirInfo = new DirectoryInfo(IBsettings.OpenedBookDir + @"\Media\L" +
                                         layerManager.ActiveLayerID + @"\Video");
@@ -2163,6 +2170,7 @@ namespace IBookComposer.Presentation
                                 TextInfoAddDialog addDlg = new TextInfoAddDialog(fInfo.Name.Remove(fInfo.Name.Length - 4, 4), true);
                                 if (addDlg.ShowDialog(this) == DialogResult.OK)
                                 {
+                                    textInfo = addDlg.TextInfo;
                                     string destName = fInfo.Name.Remove(fInfo.Name.Length - 4) + ".frv";
                                     DirectoryInfo dirInfo = new DirectoryInfo(IBsettings.OpenedBookDir + @"\Media\L" + 
                                         layerManager.ActiveLayerID + @"\Animace");
@@ -2196,6 +2204,7 @@ namespace IBookComposer.Presentation
                                 TextInfoAddDialog addDlg = new TextInfoAddDialog(fInfo.Name.Remove(fInfo.Name.Length - 4, 4), true);
                                 if (addDlg.ShowDialog(this) == DialogResult.OK)
                                 {
+                                    textInfo = addDlg.TextInfo;
                                     DirectoryInfo dirInfo = new DirectoryInfo(IBsettings.OpenedBookDir + @"\Media\L" +
                                         layerManager.ActiveLayerID + @"\Interaktivni");
                                     if (!dirInfo.Exists) dirInfo.Create();
