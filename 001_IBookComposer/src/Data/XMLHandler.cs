@@ -17,6 +17,8 @@ namespace IBookComposer.Data
 
 
         internal static void CreateBookRegFile() { 
+            // The folder under CommonApplicationData may not exist yet.
+            Directory.CreateDirectory(IBsettings.BooksRegFolder);
             FileStream fileStream = new FileStream(IBsettings.BooksRegFolder + "\\"+ IBsettings.BooksRegFileName, FileMode.Create, FileAccess.Write);
             XmlWriter xmlWriter = new XmlTextWriter(fileStream, Encoding.UTF8);
 

@@ -511,7 +511,6 @@ namespace IBookComposer.Presentation
                 // The book is registered by its EAN, so links in other books can open it.
                 if (!File.Exists(IBsettings.BooksRegFolder + "\\" + IBsettings.BooksRegFileName))
                 {
-                    Directory.CreateDirectory(IBsettings.BooksRegFolder);
                     XMLHandler.CreateBookRegFile();
                 }
                 XMLHandler.UpdateOrAppendBook();
@@ -600,7 +599,7 @@ namespace IBookComposer.Presentation
             // The book view handles F9 itself; with no book open, F9 reaches the menu here.
             if (e.KeyCode == Keys.F9 && this.ActiveMdiChild == null)
             {
-                menuStrip.Visible = !menuStrip.Visible;
+                pdfView_MainMenuStripVisibilityChange(this, e);
             }
         }
 
