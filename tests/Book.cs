@@ -40,6 +40,7 @@ namespace Tests
             DatabaseConnection.FirstInstance = DatabaseConnection.SecondInstance = DatabaseConnection.ThirdInstance = null;
             DatabaseConnection.PelmetecDatabasePath = Wcd;
             IBsettings.IsViewerMode = false;
+            IBsettings.BookEan = Ean;
         }
 
         internal static byte[] Pdf(int pages)

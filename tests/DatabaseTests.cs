@@ -70,6 +70,18 @@ namespace Tests
         }
 
         [Fact]
+        public void MovedWebLinkChangesOnlyItsOwnRow()
+        {
+            using (var book = new Book())
+            {
+                int id = LinkManager.WriteLink(new Link(0, 3, 1, LinkTypeEnum.Web, "http://a.sk", "", 0, Book.Ean, 50, 60, "a"));
+                LinkManager.WriteLink(new Link(0, 8, 1, LinkTypeEnum.Web, "http://b.sk", "", 0, Book.Ean, 50, 60, "b"));
+                LinkManager.UpdateLink(new Link(id, 3, 1, LinkTypeEnum.Web, "http://a.sk", "", 0, Book.Ean, 70, 60, "a"), 50, 60);
+                Assert.Equal(1, (int)DatabaseConnection.FirstInstance.ScalarSqlQuerry("SELECT COUNT(*) FROM Link WHERE X1=50 AND Page=8 AND TextInfo='b'"));
+            }
+        }
+
+        [Fact]
         public void OldLinkTableGetsTextInfoAndOfflineFile()
         {
             using (var book = new Book())

@@ -113,6 +113,42 @@ namespace Tests
         }
 
         [Fact]
+        public void WizardRefusesAnExistingBookFolderAfterANameEditAndSaysWhenCreationFails()
+        {
+            using (var book = new Book())
+            {
+                book.Open();
+                string pdf = Path.Combine(book.Root, "Kniha.pdf"), taken = Path.Combine(book.Root, "8580000000023");
+                File.WriteAllBytes(pdf, Book.Pdf(2));
+                Directory.CreateDirectory(taken);
+                bool nextAfterEdit = true;
+                Action<Form> steps = w =>
+                {
+                    Priv.Get<OpenFileDialog>(w, "sourcePDFOpenFileDialog").FileName = pdf;
+                    Press(w, "selectPDFBtn");
+                    Priv.Get<TextBox>(w, "eanTxtBox").Text = "8580000000023";
+                    Press(w, "nextBtn");
+                    Priv.Get<FolderBrowserDialog>(w, "iBookPathFolderBrowserDialog").SelectedPath = book.Root;
+                    Press(w, "destinationFolderBtn");
+                    Priv.Get<TextBox>(w, "bookNameTxtBox").Text = "Ina";
+                    nextAfterEdit = Priv.Get<Button>(w, "nextBtn").Enabled;
+                    Directory.Delete(taken);
+                    File.WriteAllText(taken, "");
+                    Priv.Get<TextBox>(w, "bookNameTxtBox").Text = "Ina2";
+                    Press(w, "nextBtn");
+                    Press(w, "nextBtn");
+                    w.DialogResult = DialogResult.Cancel;
+                };
+
+                List<string> seen = Run(() => Priv.Click(book.Main, "newBookToolStripMenuItem_Click"),
+                    steps, DialogResult.OK, DialogResult.OK, DialogResult.OK, DialogResult.OK, DialogResult.OK);
+
+                Assert.False(nextAfterEdit);
+                Assert.Equal(new[] { Messages.BookExistShort, Messages.BookExistShort, Messages.BookNotCreatedShort }, seen.Skip(3));
+            }
+        }
+
+        [Fact]
         public void OpenBookAsksForAKeyAndOpensNoViewWithoutOne()
         {
             using (var book = new Book())
@@ -160,6 +196,8 @@ namespace Tests
                 Assert.Equal("Cvičenia", layer.LayerName);
                 Assert.True(layer.Locked);
                 Assert.Single(view.Controls.OfType<LinkButton>());
+                using (var form = new AddRenameLayerForm())
+                    Assert.Equal(11, form.LayerID);
 
                 list.SelectedIndex = 0;
                 Run(() => Press(window, "exportLayerBtn"), (Action<Form>)(f =>
@@ -168,6 +206,8 @@ namespace Tests
                     f.AcceptButton.PerformClick();
                 }));
                 Assert.Equal("png", File.ReadAllText(Path.Combine(dest, Book.Ean, "Media", "L1", "Obrazky", "a.png")));
+                view.LayerManager.AddLayer(Path.Combine(dest, Book.Ean));
+                Assert.Equal(1, (int)DatabaseConnection.FirstInstance.ScalarSqlQuerry("SELECT COUNT(*) FROM Link WHERE Layer=1 AND Path='http://example.org'"));
                 Priv.Click(book.Main, "nextPictureBox_Click");
                 Priv.Click(book.Main, "prevPictureBox_Click");
                 Assert.Single(view.Controls.OfType<LinkButton>());

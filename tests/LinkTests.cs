@@ -220,6 +220,8 @@ namespace Tests
             MultimediaDataLoader player = MultimediaDataLoader.MultimediaDataLoaderInstance;
             string sound = Path.GetTempFileName();
             player.PlayAudio(sound + ".chyba");
+            player.PlayAudio(null);
+            player.PlayAudio("");
             player.StopAudio();
             player.PlayAudio(sound);
             player.StopAudio();

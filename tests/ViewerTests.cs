@@ -33,6 +33,9 @@ namespace Tests
             {
                 Assert.Equal(movie, Flash(form).Movie);
                 Assert.True(Flash(form).Playing);
+                AnimationManager.Pause(Flash(form));
+                Assert.False(Flash(form).Playing);
+                Assert.Equal(0, Flash(form).FrameNum);
             }
             using (var form = new InteractiveAnimationViewerFrm(new[] { movie + ".missing" }))
                 Assert.Null(Flash(form).Movie);

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -19,13 +19,13 @@ namespace IBookComposer
         private System.Windows.Forms.NumericUpDown layerIDNumericUpDown;
 
         /// <summary>
-        /// Updated only by ValueChanged. It holds 0 until the spinner value actually changes.
+        /// Updated only by ValueChanged, which the designer wires after setting the first value.
         /// </summary>
         private int layerID;
 
         internal int LayerID
         {
-            get { return layerID; }
+            get { return (int)layerIDNumericUpDown.Value; }
         }
 
         /// <summary>

@@ -10,6 +10,9 @@ namespace IBookComposer
         [DllImport("user32", EntryPoint = "SendMessageA")]
         private static extern int SendMessage(IntPtr Hwnd,
                int wMsg, int wParam, int lParam);
+        [DllImport("user32", EntryPoint = "SendMessageA")]
+        private static extern IntPtr SendMessage(IntPtr Hwnd,
+               int wMsg, IntPtr wParam, IntPtr lParam);
 
 
         /// <summary>
@@ -19,16 +22,21 @@ namespace IBookComposer
         static internal int WM_CLOSE = 0x0010;
         internal struct COPYDATASTRUCT
         {
-            internal int dwData;
+            internal IntPtr dwData;
             internal int cbData;
-            internal int lpData;
+            internal IntPtr lpData;
         }
 
-        int VarPtr(object e)
+        /// <summary>
+        /// Copies the text or the structure into unmanaged memory, which stays where it is until
+        /// the caller frees it with Marshal.FreeHGlobal once the message has been sent.
+        /// </summary>
+        IntPtr VarPtr(object e)
         {
-            GCHandle GC = GCHandle.Alloc(e, GCHandleType.Pinned);
-            int gcH = GC.AddrOfPinnedObject().ToInt32();
-            GC.Free();
+            if (e is string)
+                return Marshal.StringToHGlobalUni((string)e);
+            IntPtr gcH = Marshal.AllocHGlobal(Marshal.SizeOf(e));
+            Marshal.StructureToPtr(e, gcH, false);
             return gcH;
         }
 
@@ -43,7 +51,7 @@ namespace IBookComposer
             cds = new COPYDATASTRUCT();
 
             string w = word + '\0';
-            cds.dwData = 0x547;
+            cds.dwData = (IntPtr)0x547;
             cds.lpData = VarPtr(w);
             // cbData counts the bytes of UTF-16 text including the terminator: "dům" plus '\0' is
             // 4 chars, so 8 bytes.
@@ -82,12 +90,15 @@ namespace IBookComposer
                 int count = 0;
                 foreach (Process p in ps)
                 {
-                    // The same message goes to the same handle once per running process with the
-                    // menu name, so two such processes mean the word arrives twice.
-                    count++; SendMessage(myHandle, WM_COPYDATA, 0, VarPtr(cds));
-
+                    // The word goes to the chosen window once, however many processes have the
+                    // menu name.
+                    IntPtr pCds = VarPtr(cds);
+                    count++; SendMessage(myHandle, WM_COPYDATA, IntPtr.Zero, pCds);
+                    Marshal.FreeHGlobal(pCds);
+                    break;
                 }
             }
+            Marshal.FreeHGlobal(cds.lpData);
 
 
 

@@ -55,7 +55,7 @@ namespace InteractiveAnimationViewer
         {
             try
             {
-                flash.Forward();
+                flash.Stop();
                 return true;
             }
             catch (AxHost.InvalidActiveXStateException)

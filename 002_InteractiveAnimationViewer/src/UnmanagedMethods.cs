@@ -10,12 +10,14 @@ namespace InteractiveAnimationViewer
     /// </summary>
     class UnmanagedMethods
     {
-        /// <summary>
-        /// Pointers are passed here as 32-bit ints, so this signature and COPYDATASTRUCT fit only a
-        /// 32-bit process.
-        /// </summary>
         [DllImport("user32", EntryPoint = "SendMessageA")]
         private static extern int SendMessage(IntPtr Hwnd, int wMsg, int wParam, int lParam);
+        /// <summary>
+        /// Pointers are passed as IntPtr, so this signature and COPYDATASTRUCT fit a 32-bit and a
+        /// 64-bit process.
+        /// </summary>
+        [DllImport("user32", EntryPoint = "SendMessageA")]
+        private static extern IntPtr SendMessage(IntPtr Hwnd, int wMsg, IntPtr wParam, IntPtr lParam);
 
         [DllImport("user32.dll", EntryPoint = "ShowWindow")]
         private static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
@@ -23,7 +25,7 @@ namespace InteractiveAnimationViewer
         [DllImport("User32.dll", EntryPoint = "GetDC")]
         public static extern IntPtr GetDC(IntPtr hwnd);
         [DllImport("User32.dll", EntryPoint = "ReleaseDC")]
-        public static extern void ReleaseDC(IntPtr dc);
+        public static extern void ReleaseDC(IntPtr hwnd, IntPtr dc);
 
         /// <summary>
         /// The field order must match the Win32 COPYDATASTRUCT layout (dwData, cbData, lpData),
@@ -31,9 +33,9 @@ namespace InteractiveAnimationViewer
         /// </summary>
         internal struct COPYDATASTRUCT
         {
-            internal int dwData;
+            internal IntPtr dwData;
             internal int cbData;
-            internal int lpData;
+            internal IntPtr lpData;
         }
 
         /// <summary>
@@ -50,13 +52,15 @@ namespace InteractiveAnimationViewer
         /// </summary>
         internal static int SW_RESTORE = 9;
 
-        // Prepočíta adresu Dim param As String tak, aby sa dala odoslať cez SendMessage ako param
-        private int VarPtr(object __obj)
+        // Prepočíta adresu Dim param As String tak, aby sa dala odoslať cez SendMessage ako param:
+        // a copy in unmanaged memory that stays put until the caller frees it with
+        // Marshal.FreeHGlobal once the message has been sent.
+        private IntPtr VarPtr(object __obj)
         {
-            System.Runtime.InteropServices.GCHandle gch = System.Runtime.InteropServices.GCHandle.Alloc(__obj, System.Runtime.InteropServices.GCHandleType.Pinned); ;  // soft pin it
-            // ToInt32 throws OverflowException if the address does not fit in 32 bits.
-            int pObject = gch.AddrOfPinnedObject().ToInt32();   // get object address
-            gch.Free(); // release pinned object
+            if (__obj is string)
+                return Marshal.StringToHGlobalUni((string)__obj);
+            IntPtr pObject = Marshal.AllocHGlobal(Marshal.SizeOf(__obj));
+            Marshal.StructureToPtr(__obj, pObject, false);
             return pObject;
         }
 
@@ -75,7 +79,7 @@ namespace InteractiveAnimationViewer
             // it.
             string cmd = param + "\0";
 
-            cds.dwData = 1351;
+            cds.dwData = (IntPtr)1351;
             cds.lpData = VarPtr(cmd);
             // .NET strings use two bytes per char, so "pes" becomes "pes\0", which is 4 chars and
             // 8 bytes.
@@ -115,14 +119,18 @@ namespace InteractiveAnimationViewer
                     }
                     //odosielam spravu MpsSjMenu
                     Process[] procs = Process.GetProcessesByName(app);
-                    // The same ihnd gets one message per running menu process. The method returns
-                    // early only when the menu process exists.
+                    // ihnd gets the message once, however many menu processes run. The method
+                    // returns early only when the menu process exists.
                     if (procs.Length > 0)
                     {
                         foreach (Process proc in procs)
                         {
-                            SendMessage(ihnd, UnmanagedMethods.WM_COPYDATA, 0, VarPtr(cds));
+                            IntPtr pCds = VarPtr(cds);
+                            SendMessage(ihnd, UnmanagedMethods.WM_COPYDATA, IntPtr.Zero, pCds);
+                            Marshal.FreeHGlobal(pCds);
+                            break;
                         }
+                        Marshal.FreeHGlobal(cds.lpData);
                         return;//ukončim metódu po úspešnom odoslaní správy
                     }
                 }
@@ -135,10 +143,13 @@ namespace InteractiveAnimationViewer
                         foreach (Process proc in procs)
                         {
                             //odosielam spravu hlavnemu oknu procesu
-                            SendMessage(proc.MainWindowHandle, UnmanagedMethods.WM_COPYDATA, 0, VarPtr(cds));
+                            IntPtr pCds = VarPtr(cds);
+                            SendMessage(proc.MainWindowHandle, UnmanagedMethods.WM_COPYDATA, IntPtr.Zero, pCds);
+                            Marshal.FreeHGlobal(pCds);
                         }
                     }
                 }
+                Marshal.FreeHGlobal(cds.lpData);
              }
         }
 

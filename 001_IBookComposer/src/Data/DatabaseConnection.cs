@@ -300,17 +300,17 @@ namespace IBookComposer.Data
         /// <param name="query">Dotaz do databáze</param>
         internal int SetSqlQueryWithoutRefresh(string query)
         {
-            // Returns 0 on success and also on InvalidOperationException. An OleDbException
-            // returns its ErrorCode (HRESULT). No refresh follows, so readers on this connection
+            // Returns 0 on success. An InvalidOperationException returns its HResult and an
+            // OleDbException its ErrorCode. No refresh follows, so readers on this connection
             // stay open.
             try
             {
                 this.oleCommand = new OleDbCommand(query, this.oleConnection);
                 this.oleCommand.ExecuteNonQuery();
             }
-            catch (InvalidOperationException)
+            catch (InvalidOperationException ex)
             {
-                return 0;
+                return ex.HResult;
             }
             catch (OleDbException ex)
             {

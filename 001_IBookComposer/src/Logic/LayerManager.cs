@@ -849,7 +849,8 @@ namespace IBookComposer.Logic
         }
 
         /// <summary>
-        /// The reader closes the package connection when it is closed.
+        /// The reader closes the package connection when it is closed, so it is reopened for the
+        /// caller's next query.
         /// </summary>
         private List<AddedLink> GetAddedLinksFromLayerDB(int layerID, OleDbConnection oleConnection)
         {
@@ -878,6 +879,8 @@ namespace IBookComposer.Logic
                 listAdd.Add(objLink);
             }
             myReader.Close();
+            // Reopen.
+            oleConnection.Open();
             return listAdd;
         }
 
@@ -1101,10 +1104,10 @@ namespace IBookComposer.Logic
             // Update an existing Rectangle.
             if (intResult == DUPLICATE_KEY)
             {
-                // Only coordinates are updated, so a duplicate rectangle keeps its existing
-                // LinkID.
+                // The imported rectangle takes the place of the existing one, with its link.
                 strQuerry = "UPDATE Rectangle SET " +
-                "X1 = '" + rectangleData.X1 + "'"
+                "LinkID = " + rectangleData.LinkID
+                + ", X1 = '" + rectangleData.X1 + "'"
                 + ", Y1='" + rectangleData.Y1 + "'"
                 + ", X2='" + rectangleData.X2 + "'"
                 + ", Y2='" + rectangleData.Y2 + "'"
@@ -1132,9 +1135,11 @@ namespace IBookComposer.Logic
             // Update an existing Corner.
             if (intResult == DUPLICATE_KEY)
             {
-                // Only the position is updated, so the corner keeps its existing type and LinkID.
+                // The imported corner takes the place of the existing one, with its type and link.
                 strQuerry = "UPDATE Corner SET " +
-                "X='" + cornerData.X + "'"
+                "LinkID = " + cornerData.LinkID
+                + ", Type = " + ((int)cornerData.CornerType)
+                + ", X='" + cornerData.X + "'"
                 + ", Y='" + cornerData.Y + "'"
                 + " WHERE Corner.ID=" + cornerData.ID;
 

@@ -216,9 +216,9 @@ namespace IBookComposer.Logic
             {
                 if (link.LinkType != LinkTypeEnum.CustomShape)
                 {
-                    // Web and offline web links are found by their old X1/Y1 position rather than
-                    // by ID, so oldLocationX and oldLocationY must be the stored position before
-                    // the move. Type and Path are not changed for these links.
+                    // Web and offline web links are found by their ID and their old X1/Y1 position,
+                    // so oldLocationX and oldLocationY must be the stored position before the
+                    // move. Type and Path are not changed for these links.
                     if((link.LinkType == LinkTypeEnum.Web)||(link.LinkType== LinkTypeEnum.OfflineWeb))
                     {
                         // The WHERE values are written with the en-US format so the decimal
@@ -227,7 +227,7 @@ namespace IBookComposer.Logic
                         CultureInfo cultureInfo = new CultureInfo("en-US");
                         updateQuery = "UPDATE Link SET Page = " + link.Page + ", Layer = " + link.LayerID +
                               ", X1 = '" + link.XLocation + "', Y1 = '" + link.YLocation + "', Ean='" + SqlText(link.Ean) + "', TextInfo='" + SqlText(link.TextInfo)
-                              + "' WHERE X1=" + oldLocationX.ToString(cultureInfo.NumberFormat) + " AND Y1=" + oldLocationY.ToString(cultureInfo.NumberFormat);
+                              + "' WHERE X1=" + oldLocationX.ToString(cultureInfo.NumberFormat) + " AND Y1=" + oldLocationY.ToString(cultureInfo.NumberFormat) + " AND ID=" + link.LinkID;
                     }
                     else
                     {
@@ -401,6 +401,7 @@ namespace IBookComposer.Logic
                                 (double)rectanglesReader[3], (double)rectanglesReader[4]);
                             rectanglesList.Add(rect);
                         }
+                        rectanglesReader.Close();
                         selectQuery =
                             "SELECT Corner.ID,Corner.Type,Corner.X,Corner.Y FROM Corner WHERE Corner.LinkID =" +
                             (int) linksReader[0];
@@ -414,6 +415,7 @@ namespace IBookComposer.Logic
                                     (CornerTypes) cornersReader[1], (double) cornersReader[2], (double) cornersReader[3]);
                                 cornersList.Add(corner);
                             }
+                            cornersReader.Close();
                             readedLink = new Link((int) linksReader[0], (int) linksReader[1],
                                 (int) linksReader[2], (LinkTypeEnum) linksReader[3], linksReader[4].ToString(),
                                 linksReader[12].ToString(), rectanglesList, rectanglesIDList, cornersList,

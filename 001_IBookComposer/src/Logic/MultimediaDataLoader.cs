@@ -60,7 +60,7 @@ namespace IBookComposer.Logic
         /// <param name="fileName">Audio resource filepath</param>
         internal void PlayAudio(string fileName)
         {
-            FileInfo fileInfo = new FileInfo(fileName);
+            FileInfo fileInfo = null;
 
             if (!string.IsNullOrEmpty(fileName))
             {
@@ -70,8 +70,9 @@ namespace IBookComposer.Logic
                 {
                     try
                     {
-                        // Each call builds a new filter graph and replaces references to the
-                        // previous one.
+                        // Each call stops and drops the previous filter graph, then builds a new
+                        // one.
+                        this.ClearTemporaryData();
                         this.graphManager =
                             new FilgraphManager();
 

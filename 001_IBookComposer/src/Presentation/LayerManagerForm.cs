@@ -281,6 +281,7 @@ namespace IBookComposer.Presentation
                     LayerChangeEventArgs ea = new LayerChangeEventArgs(lEvidence);
                     this.OnLayerToChange(ea);
                 }
+                layerForm.Dispose();
             }
         }
 
@@ -318,11 +319,17 @@ namespace IBookComposer.Presentation
                 this.exportLayerProgressBar.Visible = true;
                 this.Cursor = Cursors.WaitCursor;
 
-                // The cursor and progress bar are reset as soon as this call returns.
-                this.layerManager.ExportLayer(lEvidence.LayerID, extractDestFolderBrowserDialog.SelectedPath);
-                this.Cursor = Cursors.Arrow;
+                // The cursor and progress bar are reset as soon as this call returns or throws.
+                try
+                {
+                    this.layerManager.ExportLayer(lEvidence.LayerID, extractDestFolderBrowserDialog.SelectedPath);
+                }
+                finally
+                {
+                    this.Cursor = Cursors.Arrow;
 
-                this.exportLayerProgressBar.Visible = false;
+                    this.exportLayerProgressBar.Visible = false;
+                }
             }
         }
 

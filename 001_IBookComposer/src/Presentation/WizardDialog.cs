@@ -419,13 +419,20 @@ namespace IBookComposer.Presentation
                     this.nextBtn.Text = Descriptions.NextBtnFinish;
                     this.currentWizardState = WizardState.Finish;
                     break; 
-                // If creation fails, the dialog stays open on Finish and bookIsCreated stays
-                // false, so the user can go back or try again.
+                // If creation fails, the user is told, the dialog stays open on Finish and
+                // bookIsCreated stays false, so the user can go back or try again.
                 case WizardState.Finish:
                     if (CreateBook())
                     {
                         this.bookIsCreated = true;
                         this.Close();
+                    }
+                    else
+                    {
+                        this.Cursor = Cursors.Arrow;
+                        MessageBox.Show(this, Messages.BookNotCreatedLong, Messages.BookNotCreatedShort,
+                            MessageBoxButtons.OK, MessageBoxIcon.Error,
+                            MessageBoxDefaultButton.Button1, Utils.GetMessageBoxOptions(sender));
                     }
                     break; 
             }// switch
@@ -490,7 +497,7 @@ namespace IBookComposer.Presentation
 						this.bookCaptionTextBox.Visible = true;
 
 						this.previouseBtn.Visible = true;
-                        this.nextBtn.Text = Descriptions.NextBtnFinish;
+                        this.nextBtn.Text = Descriptions.NextBtnNext;
                         this.nextBtn.DialogResult = DialogResult.None;
                         this.currentWizardState = WizardState.PathAndName;
                         break;
@@ -553,8 +560,9 @@ namespace IBookComposer.Presentation
 				this.isBookNameSet = true;
 				if(this.isFolderSet)
 				{
-					// This check uses destinationFolder plus the book name.
-					string bookPath = destinationFolder + @"\" + bookName;
+					// This check uses the barcode text, the same folder name that CreateBook
+					// creates.
+					string bookPath = destinationFolder + @"\" + this.eanTxtBox.Text;
 					// The DirectoryInfo constructor throws ArgumentException for a path with
 					// invalid characters. That is reported as an invalid book name.
 					try
@@ -666,7 +674,7 @@ namespace IBookComposer.Presentation
         /// <summary>
         /// Creates destinationFolder\&lt;barcode&gt;, then copies the PDF into it as
         /// &lt;bookName&gt;.wcp, overwriting any existing file. Returns false on the caught
-        /// exceptions; other exceptions reach the caller.
+        /// exceptions, I/O errors among them; other exceptions reach the caller.
         /// </summary>
         private bool CreateBook()
         {
@@ -709,6 +717,10 @@ namespace IBookComposer.Presentation
                 return false;
             }
             catch (UnauthorizedAccessException)
+            {
+                return false;
+            }
+            catch (IOException)
             {
                 return false;
             }

@@ -72,6 +72,18 @@ namespace IBookComposer.Properties {
             }
         }
         
+        internal static string BookNotCreatedLong {
+            get {
+                return ResourceManager.GetString("BookNotCreatedLong", resourceCulture);
+            }
+        }
+        
+        internal static string BookNotCreatedShort {
+            get {
+                return ResourceManager.GetString("BookNotCreatedShort", resourceCulture);
+            }
+        }
+        
         internal static string BookNameNotValidLong {
             get {
                 return ResourceManager.GetString("BookNameNotValidLong", resourceCulture);
