@@ -196,6 +196,21 @@ namespace Tests
         }
 
         [Fact]
+        public void PreciseModeClickAfterTheWheelTurnedThePageIsIgnored()
+        {
+            using (var book = new Book())
+            {
+                PDFViewForm view = book.Open(10);
+                Key(view, Keys.Control | Keys.I);
+                Drag(view, 90, 720, 200, 690);
+                Priv.Call(Pdf(view), "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 0, 0, -120));
+                Priv.Call(Pdf(view), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 300, 300, 0));
+                Priv.Call(Pdf(view), "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 300, 300, 0));
+                Assert.Equal(IBsettings.CustomToolMode.Precise, IBsettings.toolMode);
+            }
+        }
+
+        [Fact]
         public void NavigationAreaLinkWithTwoRectanglesReloadsWithBothAndAClickNavigates()
         {
             using (var book = new Book())
@@ -229,6 +244,12 @@ namespace Tests
                 int textWidth = settings.selectedImage.Width;
                 Priv.Get<RadioButton>(settings, "imageCutBtn").PerformClick();
                 Assert.InRange(settings.selectedImage.Width * IBsettings.TextDPI, (textWidth - 1) * IBsettings.ImageDPI, (textWidth + 1) * IBsettings.ImageDPI);
+                // A block dragged from lower right to upper left holds both pictures.
+                Priv.Get<Button>(settings, "rectangleSelectBtn").PerformClick();
+                using (Answer(f => Priv.Call(f, "pictureBox_Click", f.Controls[0], EventArgs.Empty)))
+                    Drag(view, 280, 590, 90, 660);
+                Color picked = ((Bitmap)settings.selectedImage).GetPixel(20, 15);
+                Assert.True(picked.R > 200 && picked.B < 50);
                 using (Answer(f => Priv.Call(f, "pictureBox_Click", f.Controls[1], EventArgs.Empty)))
                     Priv.Get<RadioButton>(settings, "imageExtractBtn").PerformClick();
                 Priv.Get<Button>(settings, "createBtn").PerformClick();
@@ -308,6 +329,21 @@ namespace Tests
                 Link moved = Links(view).Single(l => l.LinkType == LinkTypeEnum.Document);
                 Assert.InRange(moved.XLocation, 340, 370);
                 Assert.InRange(moved.YLocation, 250, 275);
+            }
+        }
+
+        [Fact]
+        public void CtrlMDragReleasedBesideThePagesKeepsTheRectangleWhereTheDragLeftIt()
+        {
+            using (var book = new Book())
+            {
+                PDFViewForm view = book.Open(10);
+                AreaLinkInCtrlM(view);
+                Mouse(view, "OnMouseDown", MouseButtons.Left, 185, 625);
+                Mouse(view, "OnMouseMove", MouseButtons.Left, 185, 525);
+                Priv.Call(Pdf(view), "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+                Assert.False(Priv.Get<bool>(Pdf(view), "moving"));
+                Assert.InRange(Links(Reopen(book, 10)).Single().CustomShapeRectangles.Single().y1, 555, 565);
             }
         }
 

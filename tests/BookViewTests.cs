@@ -130,6 +130,15 @@ namespace Tests
 
                 Priv.Click(book.Main, "fitPagePictureBox_Click");
                 Assert.Equal(fit, pdfView.GetZoom(), 3);
+
+                // A click of the zoom tools without a drag leaves the zoom as it is.
+                foreach (var tool in new[] { IBsettings.CustomToolMode.ZoomIn, IBsettings.CustomToolMode.ZoomOut })
+                {
+                    view.SetToolMode(tool);
+                    Mouse(pdfView, 0x201, 400, 400);
+                    Mouse(pdfView, 0x202, 400, 400);
+                    Assert.Equal(fit, pdfView.GetZoom(), 3);
+                }
             }
         }
     }

@@ -171,6 +171,9 @@ namespace IBookComposer.Logic
 
                 string tmp = "";
                 string prevTmp = "";
+                // A hyphenated fragment at the end of the previous page is not joined with this
+                // page's first word, so its box is dropped too.
+                wordBoxes.Clear();
                 List<SearchedWordContext> SearchedWordsContext = new List<SearchedWordContext>();
 
                 // Počinje ekstrakcija teksta
@@ -295,6 +298,7 @@ namespace IBookComposer.Logic
 
                     string tmp = "";
                     string prevTmp = "";
+                    wordBoxes.Clear();
                     List<SearchedWordContext> SearchedWordsContext = new List<SearchedWordContext>();
 
                     for (TextExtractor.Line line = txt.GetFirstLine(); line.IsValid(); line = line.GetNextLine())

@@ -717,6 +717,8 @@ namespace IBookComposer.Presentation
                 // kreslí se šedé plný linky
                 g.DrawLine(graySolid, topPoint, rightPoint);
             }
+            graySolid.Dispose();
+            grayLight.Dispose();
         }
 
 
@@ -799,6 +801,8 @@ namespace IBookComposer.Presentation
                         // kreslí se světlešedé plný linky
                         g.DrawLine(grayLight, bottomPoint, topPoint);
                     }
+                    graySolid.Dispose();
+                    grayLight.Dispose();
                 }
             }
         }
@@ -842,6 +846,8 @@ namespace IBookComposer.Presentation
                     g.FillRectangle(fillRectBrush, (float)polygonLeftX, (float)polygonTopY, (float) (polygonRightX - polygonLeftX), (float)(polygonBottomY - polygonTopY));
                     g.DrawRectangle(myPen, (float)polygonLeftX, (float)polygonTopY, (float)(polygonRightX - polygonLeftX), (float)(polygonBottomY - polygonTopY));
                 }
+                myPen.Dispose();
+                fillRectBrush.Dispose();
             }
         }
 
@@ -894,6 +900,7 @@ namespace IBookComposer.Presentation
 
                             g.DrawEllipse(myPen, ellipseRectF);
                         }
+                    myPen.Dispose();
                 }
             }
             else if (iterationsCounter < 2)
@@ -906,75 +913,78 @@ namespace IBookComposer.Presentation
         private void DrawButton(Graphics g)
         {
 
-            Bitmap b = new Bitmap(IBookComposer.Properties.Resources.dokument);
+            // Each Resources property already gives a new bitmap; the one taken is disposed after
+            // drawing, because this runs on every paint.
+            Bitmap b = null;
 
             switch (IBsettings.linkType)
             {
                 case IBookComposer.Data.LinkTypeEnum.ExcerciseBook:
 
-                    b = new Bitmap(IBookComposer.Properties.Resources.cviceni_cervena);
+                    b = IBookComposer.Properties.Resources.cviceni_cervena;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.ExcerciseSheet:
 
-                    b = new Bitmap(IBookComposer.Properties.Resources.cviceni_modra);
+                    b = IBookComposer.Properties.Resources.cviceni_modra;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.ExcerciseOther:
 
-                    b = new Bitmap(IBookComposer.Properties.Resources.cviceni_seda);
+                    b = IBookComposer.Properties.Resources.cviceni_seda;
                     break;
 
 
                 case IBookComposer.Data.LinkTypeEnum.Test:
 
-                    b = new Bitmap(IBookComposer.Properties.Resources.test);
+                    b = IBookComposer.Properties.Resources.test;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.Web:
 
                     if (IBsettings.IsConnected)
-                        b = new Bitmap(IBookComposer.Properties.Resources.internet);
+                        b = IBookComposer.Properties.Resources.internet;
                     else
-                        b = new Bitmap(IBookComposer.Properties.Resources.internet_offline);
+                        b = IBookComposer.Properties.Resources.internet_offline;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.Navigation:
 
-                    b = new Bitmap(IBookComposer.Properties.Resources.skok_mistni);
+                    b = IBookComposer.Properties.Resources.skok_mistni;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.Document:
 
-                    b = new Bitmap(IBookComposer.Properties.Resources.dokument);
+                    b = IBookComposer.Properties.Resources.dokument;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.Image:
 
-                    b = new Bitmap(IBookComposer.Properties.Resources.obrazek);
+                    b = IBookComposer.Properties.Resources.obrazek;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.Audio:
 
-                    b = new Bitmap(IBookComposer.Properties.Resources.audio);
+                    b = IBookComposer.Properties.Resources.audio;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.Video:
 
-                    b = new Bitmap(IBookComposer.Properties.Resources.video);
+                    b = IBookComposer.Properties.Resources.video;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.Animation:
 
-                    b = new Bitmap(IBookComposer.Properties.Resources.animace);
+                    b = IBookComposer.Properties.Resources.animace;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.Interactive:
 
-                    b = new Bitmap(IBookComposer.Properties.Resources.animace_interaktivni);
+                    b = IBookComposer.Properties.Resources.animace_interaktivni;
                     break;
 
                 default:
+                    b = IBookComposer.Properties.Resources.dokument;
                     break;
             }
             
@@ -989,6 +999,7 @@ namespace IBookComposer.Presentation
                 
                 g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
                 g.DrawImage(b, new Rectangle(t.X, t.Y, imgWidthResized, imgHeightResized), new Rectangle(0, 0, b.Width, b.Height), GraphicsUnit.Pixel);
+                b.Dispose();
             
             
         }
@@ -1238,7 +1249,7 @@ namespace IBookComposer.Presentation
                 cornerIsToMove = e.Button == MouseButtons.Left;
                 if (e.Button == MouseButtons.Right)
                 {
-                    cornerEditContextMenuStrip.Show(e.Location);
+                    cornerEditContextMenuStrip.Show(this, e.Location);
                 }
                 break;
             }
@@ -1317,7 +1328,7 @@ namespace IBookComposer.Presentation
                         {
                             linkedFileMenuItem.Text += ": " + hittedLink.LinkToPageNr;
                         }
-                        linkEditContextMenuStrip.Show(e.Location);
+                        linkEditContextMenuStrip.Show(this, e.Location);
                     }
                 }
             }
@@ -1621,13 +1632,13 @@ namespace IBookComposer.Presentation
             multiLinkFrm.Show();
 
             // The window opens 50 px below the click. It moves to the left of the click when it
-            // would pass the control's right edge.
+            // would pass the control's right edge. An owned form is placed in screen coordinates.
             System.Drawing.Point formLocation = new System.Drawing.Point(clickLocation.X, clickLocation.Y + 50);
             if (formLocation.X + multiLinkFrm.Width > Location.X + Size.Width)
             {
                 formLocation = new System.Drawing.Point(clickLocation.X - multiLinkFrm.Width, clickLocation.Y + 50);
             }
-            multiLinkFrm.Location = formLocation;
+            multiLinkFrm.Location = PointToScreen(formLocation);
             return multiLinkFrm;
         }
 
@@ -2067,11 +2078,9 @@ namespace IBookComposer.Presentation
                                 FileInfo sourceFile = new FileInfo(linkFileOpenFileDialog.FileName);
                                 if (sourceFile.Exists)
                                 {
-                                    // The last four characters are dropped as ".ext" and the
-                                    // book's own extension is added. For example, "pic.png"
-                                    // becomes "pic.fro". This assumes the name has at least four
-                                    // characters.
-                                    string targetName = sourceFile.Name.Remove(sourceFile.Name.Length - 4) + ".fro";
+                                    // The extension is replaced by the book's own. For example,
+                                    // "pic.png" and "pic.jpeg" become "pic.fro".
+                                    string targetName = Path.GetFileNameWithoutExtension(sourceFile.Name) + ".fro";
                                     DirectoryInfo mediaDir = CreateMediaDirectory("Obrazky");
                                     try
                                     {
@@ -2804,6 +2813,10 @@ namespace IBookComposer.Presentation
                 int page = GetPageNumberFromScreenPt(e.X, e.Y);
                 if (page < 1)
                 {
+                    // Released outside the pages: the rectangle stays where the drag last left it.
+                    moving = false;
+                    LinkManager.UpdateRectangle(rectToMove, movingRectID);
+                    UpdateRectangleValues();
                     return;
                 }
                 ConvScreenPtToPagePt(ref rectLeftX, ref rectTopY, page);
@@ -2838,6 +2851,10 @@ namespace IBookComposer.Presentation
                 int page = GetPageNumberFromScreenPt(e.X, e.Y);
                 if (page < 1)
                 {
+                    // Released outside the pages: the corner stays where the drag last left it.
+                    cornerIsToMove = false;
+                    LinkManager.UpdateCorners(linkToMove.CornersList);
+                    UpdateCornerValues();
                     return;
                 }
                 ConvScreenPtToPagePt(ref cornerX, ref cornerY, page);
@@ -2881,7 +2898,12 @@ namespace IBookComposer.Presentation
             }
 
             double zoom_factor = Math.Min(x_factor, y_factor) * GetZoom();
-            SetZoom((int)(_start_pt.X + deltaX / 2), (int)(_start_pt.Y + deltaY / 2), zoom_factor);
+            // A click without a drag (or a zoom-out drag along one axis only) gives no box to zoom
+            // to, only an infinite or zero factor, so the zoom stays as it is.
+            if (zoom_factor > 0 && !double.IsInfinity(zoom_factor))
+            {
+                SetZoom((int)(_start_pt.X + deltaX / 2), (int)(_start_pt.Y + deltaY / 2), zoom_factor);
+            }
 
             lastZoom = GetZoom();
             // The zoom and its centre are remembered so that leaving precise mode with the right
@@ -2908,13 +2930,16 @@ namespace IBookComposer.Presentation
                 double endY = _end_pt.Y;
                 ConvScreenPtToPagePt(ref startX, ref startY, _cur_page);
                 ConvScreenPtToPagePt(ref endX, ref endY, _cur_page);
-                ExtractImagesFromRectangle(new Rect(startX, startY, endX, endY));
+                // The block is dragged in any direction; y1 is its upper edge and y2 its lower.
+                ExtractImagesFromRectangle(new Rect(Math.Min(startX, endX), Math.Max(startY, endY), Math.Max(startX, endX), Math.Min(startY, endY)));
             }
         }
 
         private void MouseUpPrecise(MouseEventArgs e)
         {
-            if (e.Button != MouseButtons.Left)
+            // A wheel page turn (ClearWindow) empties the rectangles but keeps precise mode, so
+            // then there is no rectangle to adjust.
+            if (e.Button != MouseButtons.Left || customShapeRectangles.Count == 0)
             {
                 return;
             }
@@ -3653,7 +3678,7 @@ namespace IBookComposer.Presentation
                 // The image's unit square is mapped through its CTM: (m_h, m_v) is where (0,0)
                 // lands and (x, y) is where (1,1) lands. The image counts only when both corners
                 // lie strictly inside the block, with y1 as the upper edge and y2 as the lower.
-                if (ctm.m_h > rect.x1 && ctm.m_v < rect.y1 && x < rect.x2 && y > rect.y2)
+                if (ctm.m_h > rect.x1 && ctm.m_v > rect.y2 && x < rect.x2 && y < rect.y1)
                 {
                     switch (element.GetType())
                     {
