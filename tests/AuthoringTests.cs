@@ -372,10 +372,53 @@ namespace Tests
                 Priv.Get<OpenFileDialog>(view, "linkFileOpenFileDialog").FileName = doc;
                 using (Answer(d => { if (d is TextInfoAddDialog) Priv.Get<Button>(d, "okBtn").PerformClick(); else Open(d); }, 1000))
                     Priv.Get<ToolStripMenuItem>(view, "addNextToolStripMenuItem").PerformClick();
+                Assert.Single(view.Controls.OfType<LinkButton>());
 
                 AddedLink added = Links(Reopen(book, 10)).Single().AddedLinks.Single();
                 Assert.Equal(@"Media\L1\Dokument\clanok.txt", added.Path);
                 Assert.Equal("clanok", added.TextInfo);
+            }
+        }
+
+        [Fact]
+        public void AddNextVideoWhoseCopyCannotBeWrittenStoresNothing()
+        {
+            using (var book = new Book())
+            {
+                string video = Path.Combine(book.Root, "film.avi");
+                File.WriteAllText(video, "avi");
+                string copy = Path.Combine(Directory.CreateDirectory(Path.Combine(book.Dir, "Media", "L1", "Video")).FullName, "film.frv");
+                LinkManager.WriteLink(new Link(0, 10, 1, LinkTypeEnum.Video, @"Media\L1\Video\a.frv", "", 0, Book.Ean, 300, 300, "video"));
+                PDFViewForm view = book.Open(10);
+                Key(view, Keys.Control | Keys.M);
+                Priv.Call(view, "btn_MouseDown", view.Controls.OfType<LinkButton>().Single(), new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+                Priv.Get<OpenFileDialog>(view, "linkFileOpenFileDialog").FileName = video;
+                // The copy is locked, as by a player that plays it.
+                using (new FileStream(copy, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
+                using (Answer(d => { if (d is TextInfoAddDialog) Priv.Get<Button>(d, "okBtn").PerformClick(); else Open(d); }, 1000))
+                    Priv.Get<ToolStripMenuItem>(view, "addNextToolStripMenuItem").PerformClick();
+
+                Assert.Empty(Links(Reopen(book, 10)).Single().AddedLinks);
+            }
+        }
+
+        [Fact]
+        public void TextInfoEnterAndRemovingAnAddedLinkOnAButtonsMenuLeaveOneButton()
+        {
+            using (var book = new Book())
+            {
+                var link = new Link(0, 10, 1, LinkTypeEnum.Document, @"Media\L1\Dokument\a.pdf", "", 0, Book.Ean, 300, 300, "dok");
+                link.AddedLinks.Add(new AddedLink(LinkTypeEnum.Navigation, "NavLink", "", 21, null, "Strana 21"));
+                LinkManager.WriteLink(link);
+                PDFViewForm view = book.Open(10);
+                Key(view, Keys.Control | Keys.M);
+                Priv.Call(view, "btn_MouseDown", view.Controls.OfType<LinkButton>().Single(), new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+                Priv.Get<ToolStripTextBox>(view, "textInfoBtnTxtBox").Text = "dokument";
+                Priv.Call(view, "textInfoBtnTxtBox_KeyPress", null, new KeyPressEventArgs('\r'));
+                Assert.Single(view.Controls.OfType<LinkButton>());
+                Priv.Get<ToolStripComboBox>(view, "addedLinksToolStripComboBox").SelectedIndex = 0;
+                Priv.Get<ToolStripMenuItem>(view, "removeAddedLinkToolStripMenuItem").PerformClick();
+                Assert.Single(view.Controls.OfType<LinkButton>());
             }
         }
 

@@ -168,9 +168,11 @@ namespace Tests
                     f.AcceptButton.PerformClick();
                 }));
                 Assert.Equal("png", File.ReadAllText(Path.Combine(dest, Book.Ean, "Media", "L1", "Obrazky", "a.png")));
+                LinkButton shown = view.Controls.OfType<LinkButton>().Single();
                 Priv.Click(book.Main, "nextPictureBox_Click");
                 Priv.Click(book.Main, "prevPictureBox_Click");
                 Assert.Single(view.Controls.OfType<LinkButton>());
+                Assert.True(shown.IsDisposed);
                 DatabaseConnection.PelmetecDatabasePath = Path.Combine(dest, Book.Ean, "Default.wcd");
                 DatabaseConnection.FirstInstance = null;
                 Assert.Equal(1, (int)DatabaseConnection.FirstInstance.ScalarSqlQuerry("SELECT COUNT(*) FROM Link WHERE Layer=1 AND Path='http://example.org'"));

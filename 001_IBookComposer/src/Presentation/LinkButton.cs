@@ -82,7 +82,7 @@ namespace IBookComposer.Presentation
         {
             // Only the PDF position is kept; the screen location is worked out again from the view
             // in SetNewLocation.
-            btnLink = new Link(buttonNumber, buttonPage, buttonLayer, buttonType, path, string.Empty, linkToPage, ean, xPDFLocation, xPDFLocation, textInfo);
+            btnLink = new Link(buttonNumber, buttonPage, buttonLayer, buttonType, path, string.Empty, linkToPage, ean, xPDFLocation, yPDFLocation, textInfo);
             this.xPDFLocation = xPDFLocation;
             this.yPDFLocation = yPDFLocation;
         }
@@ -135,8 +135,8 @@ namespace IBookComposer.Presentation
                     // assignment: Width 25 gives x = 8, Height 22 gives y = 22 / 5 - 1 = 3.
                     x = this.Width / 3;
                     y = (this.Height / 5) - 1;
-                    Font font = new Font("Arial Narrow", this.Font.Size, FontStyle.Bold, GraphicsUnit.Point);
-                    pevent.Graphics.DrawString(btnLink.LinkToPageNr.ToString(), font, Brushes.Black, x, y);
+                    using (Font font = new Font("Arial Narrow", this.Font.Size, FontStyle.Bold, GraphicsUnit.Point))
+                        pevent.Graphics.DrawString(btnLink.LinkToPageNr.ToString(), font, Brushes.Black, x, y);
                 }
                 else
                 {
@@ -144,8 +144,8 @@ namespace IBookComposer.Presentation
                     // / 4 + 2 = 8, Height 22 gives y = 5 - 1.5 = 3.5.
                     x = (this.Width / 4) + 2;
                     y = (this.Height / 4) - (float)1.5;
-                    Font font = new Font("Arial Narrow", this.Font.Size, FontStyle.Bold, GraphicsUnit.Point);
-                    pevent.Graphics.DrawString(btnLink.LinkToPageNr.ToString(), font, Brushes.Black,x, y);
+                    using (Font font = new Font("Arial Narrow", this.Font.Size, FontStyle.Bold, GraphicsUnit.Point))
+                        pevent.Graphics.DrawString(btnLink.LinkToPageNr.ToString(), font, Brushes.Black,x, y);
                 }
                 }
             // In edit mode a red frame marks buttons that have no TextInfo yet. Null and empty

@@ -737,9 +737,9 @@ namespace IBookComposer.Presentation
                     // contextMenuLinkedBtn.
                     contextMenuLinkedBtn = linkedBtn;
 
-                    // ContextMenuStrip.Show(int, int) expects screen coordinates. The values
-                    // passed here are the button's client location plus the cursor offset.
-                    btnContextMenuStrip.Show(absBtnX, absBtnY);
+                    // ContextMenuStrip.Show(Point) expects screen coordinates, so the button's
+                    // client location plus the cursor offset is converted to the screen first.
+                    btnContextMenuStrip.Show(PointToScreen(new Point(absBtnX, absBtnY)));
                 }
             }
         }
@@ -818,6 +818,7 @@ namespace IBookComposer.Presentation
             // from the updated list.
             AddNextAddedLink(btn.BtnLink);
             RenewAddedLinksComboBox(btn.BtnLink.AddedLinks);
+            RemoveButtons();
             RenewButtons();
         }
 
@@ -831,6 +832,7 @@ namespace IBookComposer.Presentation
                 AddedLink addedLink = btn.BtnLink.AddedLinks[addedLinksToolStripComboBox.SelectedIndex];
                 DeleteAddedLink(addedLink);
                 RenewAddedLinksComboBox(btn.BtnLink.AddedLinks);
+                RemoveButtons();
                 RenewButtons();
             }
         }
@@ -844,6 +846,7 @@ namespace IBookComposer.Presentation
                 contextMenuLinkedBtn.BtnLink.TextInfo = textInfoBtnTxtBox.Text;
                 LinkManager.UpdateTextInfo(contextMenuLinkedBtn.BtnLink);
                 textInfoBtnTxtBox.SelectAll();
+                RemoveButtons();
                 RenewButtons();
             }
         }
@@ -1354,14 +1357,18 @@ namespace IBookComposer.Presentation
             backLink.BringToFront();
         }
 
-        /// <summary>
-        /// Unlike the other launchers, errors from Process.Start are not caught here.
-        /// </summary>
         private static void CustomShapeExecute(Link link)
         {
-            ProcessStartInfo startInfo = new ProcessStartInfo(IBsettings.OpenedBookDir + @"\" + link.Path);
-            startInfo.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            Process.Start(startInfo);
+            try
+            {
+                ProcessStartInfo startInfo = new ProcessStartInfo(IBsettings.OpenedBookDir + @"\" + link.Path);
+                startInfo.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
+                Process.Start(startInfo);
+            }
+            catch (ObjectDisposedException) { }
+            catch (System.ComponentModel.Win32Exception) { }
+            catch (ArgumentException) { }
+            catch (InvalidOperationException) { }
         }
 
         void settings_FinishLinkCreation(object sender, LinkCreateEventArgs e)
@@ -1763,7 +1770,14 @@ namespace IBookComposer.Presentation
                     }
                 }
                 if (delete)
+                {
                     this.Controls.Remove(foundBtn);
+                    // A removed button is never shown again: its picture, font and window go with it.
+                    if (foundBtn.BackgroundImage != null)
+                        foundBtn.BackgroundImage.Dispose();
+                    foundBtn.Font.Dispose();
+                    foundBtn.Dispose();
+                }
             }
 
         }
@@ -1796,7 +1810,14 @@ namespace IBookComposer.Presentation
                     }
                 }
                 if (delete)
+                {
                     this.Controls.Remove(foundBtn);
+                    // A removed button is never shown again: its picture, font and window go with it.
+                    if (foundBtn.BackgroundImage != null)
+                        foundBtn.BackgroundImage.Dispose();
+                    foundBtn.Font.Dispose();
+                    foundBtn.Dispose();
+                }
             }
         }
 
@@ -2072,14 +2093,14 @@ namespace IBookComposer.Presentation
                             if (fInfo.Exists)
                             {
                                 //copy to destination
-                                TextInfoAddDialog addDlg = new TextInfoAddDialog(fInfo.Name.Remove(fInfo.Name.Length - 4, 4), true);
+                                TextInfoAddDialog addDlg = new TextInfoAddDialog(Path.GetFileNameWithoutExtension(fInfo.Name), true);
                                 if (addDlg.ShowDialog(this) == DialogResult.OK)
                                 {
                                     textInfo = addDlg.TextInfo;
                                     // Images are stored with the .fro extension, so "mapa.png"
                                     // becomes "mapa.fro". Video and animation become .frv, audio
                                     // .frz and interactive files .frf.
-                                    string destName = fInfo.Name.Remove(fInfo.Name.Length - 4) + ".fro";
+                                    string destName = Path.GetFileNameWithoutExtension(fInfo.Name) + ".fro";
                                     DirectoryInfo dirInfo = new DirectoryInfo(IBsettings.OpenedBookDir + @"\Media\L" + 
                                         layerManager.ActiveLayerID + @"\Obrazky");
                                     if (!dirInfo.Exists) dirInfo.Create();
@@ -2152,8 +2173,17 @@ namespace IBookComposer.Presentation
                                         layerManager.ActiveLayerID + @"\Video");
                                     if (!dirInfo.Exists) dirInfo.Create();
 
-                                    fInfo.CopyTo(dirInfo.FullName + @"\" + destName, true);
-                                    path = @"Media\L" + layerManager.ActiveLayerID + @"\Video\" + destName;
+                                    try
+                                    {
+                                        fInfo.CopyTo(dirInfo.FullName + @"\" + destName, true);
+                                        path = @"Media\L" + layerManager.ActiveLayerID + @"\Video\" + destName;
+                                    }
+                                    catch (ArgumentException) { }
+                                    catch (System.Security.SecurityException) { }
+                                    catch (PathTooLongException) { }
+                                    catch (IOException) { }
+                                    catch (NotSupportedException) { }
+                                    catch (UnauthorizedAccessException) { }
                                 }
                             }
                         }
@@ -2267,7 +2297,11 @@ namespace IBookComposer.Presentation
             linkBtn.Size = new Size(tempWidth, tempHeigth);
 
             //change button font size
+            Font oldFont = linkBtn.Font;
             linkBtn.Font = new Font("Courier", IBsettings.DefaultNavigationBtnFontSize * (float)zoom, FontStyle.Bold, GraphicsUnit.Point);
+            // A new button still shows the shared default font, which stays; its own older font goes.
+            if (oldFont != Control.DefaultFont)
+                oldFont.Dispose();
             linkBtn.TextAlign = ContentAlignment.BottomCenter;
         }
         #endregion
