@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -208,9 +208,11 @@ namespace Tests
                 Assert.Equal("png", File.ReadAllText(Path.Combine(dest, Book.Ean, "Media", "L1", "Obrazky", "a.png")));
                 view.LayerManager.AddLayer(Path.Combine(dest, Book.Ean));
                 Assert.Equal(1, (int)DatabaseConnection.FirstInstance.ScalarSqlQuerry("SELECT COUNT(*) FROM Link WHERE Layer=1 AND Path='http://example.org'"));
+                LinkButton shown = view.Controls.OfType<LinkButton>().Single();
                 Priv.Click(book.Main, "nextPictureBox_Click");
                 Priv.Click(book.Main, "prevPictureBox_Click");
                 Assert.Single(view.Controls.OfType<LinkButton>());
+                Assert.True(shown.IsDisposed);
                 DatabaseConnection.PelmetecDatabasePath = Path.Combine(dest, Book.Ean, "Default.wcd");
                 DatabaseConnection.FirstInstance = null;
                 Assert.Equal(1, (int)DatabaseConnection.FirstInstance.ScalarSqlQuerry("SELECT COUNT(*) FROM Link WHERE Layer=1 AND Path='http://example.org'"));
