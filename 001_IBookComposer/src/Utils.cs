@@ -197,7 +197,7 @@ namespace IBookComposer
                 RegistryKey regkey=key.OpenSubKey(valueName, true);
                 if (regkey==null)
                 {
-                    key.CreateSubKey(valueName);
+                    key.CreateSubKey(valueName).Close();
                     regkey = key.OpenSubKey(valueName, true);
 
                 }

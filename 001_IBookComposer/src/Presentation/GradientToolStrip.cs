@@ -21,7 +21,7 @@ namespace IBookComposer.Presentation
         }
        protected override void OnPaintBackground(System.Windows.Forms.PaintEventArgs e)  
         {  
-            base.OnPaint(e);  
+            base.OnPaintBackground(e);  
             // define the gradient  
              LinearGradientBrush lgb = new LinearGradientBrush(new Point(0, 0), new Point(0, this.Height), startColor, endColor );  
             // fill the rectangle with the gradient  

@@ -112,7 +112,7 @@ namespace IBookComposer.Presentation
             // 
             // bookOpenFileDialog
             // 
-            this.bookOpenFileDialog.DefaultExt = "*.wcb";
+            this.bookOpenFileDialog.DefaultExt = "wcb";
             resources.ApplyResources(this.bookOpenFileDialog, "bookOpenFileDialog");
             // 
             // licenseOpenFileDialog

@@ -258,8 +258,8 @@ namespace IBookComposer.Presentation
                         break;
                 }
 
-                Pen p = new Pen(Color.FromArgb(255, 255, 255), 2.5f);
-                g.DrawRectangle(p, rect);
+                using (Pen p = new Pen(Color.FromArgb(255, 255, 255), 2.5f))
+                    g.DrawRectangle(p, rect);
             }
         }
 
@@ -955,9 +955,10 @@ namespace IBookComposer.Presentation
                         if (!string.IsNullOrEmpty(pageSetTxtBox.SelectedText))
                         {
                             // A typed digit replaces the selected text, so the selection is taken
-                            // out first. Otherwise a fully selected "12" followed by "3" would be
-                            // checked as 123.
-                            pageSetTxtBox.Text = pageSetTxtBox.Text.Replace(pageSetTxtBox.SelectedText, "");
+                            // out first and the caret put at the end, where the digit is added.
+                            // Otherwise a fully selected "12" followed by "3" would be checked as 123.
+                            pageSetTxtBox.Text = pageSetTxtBox.Text.Remove(pageSetTxtBox.SelectionStart, pageSetTxtBox.SelectionLength);
+                            pageSetTxtBox.SelectionStart = pageSetTxtBox.Text.Length;
                         }
 
                         // The candidate page is the current text followed by the new digit, so "1"

@@ -29,6 +29,7 @@ namespace IBookComposer.Presentation
                     y = this.Height / 5 - 1;
                     drawFont = new Font("Arial Narrow", this.Font.Size, FontStyle.Bold, GraphicsUnit.Point);
                     pe.Graphics.DrawString(navPage.ToString(), drawFont, Brushes.Black, x, y);
+                    drawFont.Dispose();
                 
                 }
                 else { 
@@ -36,6 +37,7 @@ namespace IBookComposer.Presentation
                     y = this.Height / 4 - 1.5F;
                     drawFont = new Font("Arial Narrow", this.Font.Size, FontStyle.Bold, GraphicsUnit.Point);
                     pe.Graphics.DrawString(navPage.ToString(), drawFont, Brushes.Black, x, y);
+                    drawFont.Dispose();
 
                 }
             

@@ -17,6 +17,16 @@ namespace IBookComposer.Presentation
             {
                 components.Dispose();
             }
+            // The picture boxes show copies of the images (CreatePictureBox), which go with the form.
+            if (disposing)
+            {
+                foreach (System.Windows.Forms.Control control in this.Controls)
+                {
+                    System.Windows.Forms.PictureBox pictureBox = control as System.Windows.Forms.PictureBox;
+                    if (pictureBox != null && pictureBox.Image != null)
+                        pictureBox.Image.Dispose();
+                }
+            }
 
             base.Dispose(disposing);
         }

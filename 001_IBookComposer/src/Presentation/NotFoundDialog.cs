@@ -59,6 +59,8 @@ namespace IBookComposer.Presentation
             e.Graphics.DrawString(
                 "Zapíš si ho do svojho zoznamu na voľnů linajku v knihe.",
                 mainFont, Brushes.Black, new PointF(60, 125));
+            titleFont.Dispose();
+            mainFont.Dispose();
         }
 
         /// <summary>
