@@ -1772,10 +1772,12 @@ namespace IBookComposer.Presentation
                 if (delete)
                 {
                     this.Controls.Remove(foundBtn);
-                    // A removed button is never shown again: its picture, font and window go with it.
+                    // A removed button is never shown again: its picture, own font and window go
+                    // with it; the shared default font of a button never sized stays.
                     if (foundBtn.BackgroundImage != null)
                         foundBtn.BackgroundImage.Dispose();
-                    foundBtn.Font.Dispose();
+                    if (foundBtn.Font != Control.DefaultFont)
+                        foundBtn.Font.Dispose();
                     foundBtn.Dispose();
                 }
             }
@@ -1812,10 +1814,12 @@ namespace IBookComposer.Presentation
                 if (delete)
                 {
                     this.Controls.Remove(foundBtn);
-                    // A removed button is never shown again: its picture, font and window go with it.
+                    // A removed button is never shown again: its picture, own font and window go
+                    // with it; the shared default font of a button never sized stays.
                     if (foundBtn.BackgroundImage != null)
                         foundBtn.BackgroundImage.Dispose();
-                    foundBtn.Font.Dispose();
+                    if (foundBtn.Font != Control.DefaultFont)
+                        foundBtn.Font.Dispose();
                     foundBtn.Dispose();
                 }
             }
