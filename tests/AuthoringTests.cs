@@ -219,6 +219,36 @@ namespace Tests
         }
 
         [Fact]
+        public void NavigationAreaLinkToThePdfOfAnotherBookTakesThatBooksEan()
+        {
+            using (var book = new Book())
+            {
+                string pdf = Path.Combine(book.Root, "ina.pdf");
+                File.WriteAllBytes(pdf, Book.Pdf(3));
+                PDFViewForm view = book.Open(10);
+                LinkSettingsForm settings = DrawArea(view, new[] { 90.0, 720, 200, 690 });
+                bool picked = false;
+                using (Answer(d =>
+                {
+                    if (!picked)
+                    {
+                        picked = true;
+                        Priv.Get<TextBox>(d, "eanTxtBox").Text = "4006381333931";
+                        Priv.Get<OpenFileDialog>(d, "pdfOpenFileDialog").FileName = pdf;
+                        using (Answer(f => { if (f != d) Open(f); }, 1000))
+                            Priv.Get<Button>(d, "externalPdfBtn").PerformClick();
+                        EnterPage(d, "2");
+                    }
+                }))
+                    Priv.Get<RadioButton>(settings, "navigationRadioBtn").PerformClick();
+
+                Link link = Links(view).Single();
+                Assert.Equal(@"Media\L1\PDF\ina.pdf", link.Path);
+                Assert.Equal("4006381333931", link.Ean);
+            }
+        }
+
+        [Fact]
         public void ImageCutoutAndAPictureOfThePageChosenInImageSelectionForm()
         {
             using (var book = new Book())
@@ -272,10 +302,18 @@ namespace Tests
 
                 Assert.Equal(3, File.ReadAllBytes(Path.Combine(book.Dir, "Media", "L1", "0010", "#000-zvuk.frz")).Length);
                 Assert.True(File.Exists(Path.Combine(book.Dir, "Media", "L1", "Obrazky", "foto.fro")));
-                Link link = Links(Reopen(book, 10)).Single();
+                view = Reopen(book, 10);
+                Link link = Links(view).Single();
                 Assert.Equal(@"Media\L1\0010\#000-zvuk.frz", link.Path);
                 Assert.Equal(new[] { "NavLink", @"Media\L1\Obrazky\foto.fro" }, link.AddedLinks.Select(a => a.Path).ToArray());
                 Assert.Equal(new[] { "42", "foto.fro" }, link.AddedLinks.Select(a => a.TextInfo).ToArray());
+
+                // Cancel on the link edited leaves the files of its saved added links.
+                Key(view, Keys.Control | Keys.M);
+                RightClick(view, 150, 705);
+                Menu(view, "editLinkToolStripMenuItem");
+                Priv.Get<Button>(Application.OpenForms.OfType<LinkSettingsForm>().Single(f => !f.IsDisposed), "cancelBtn").PerformClick();
+                Assert.True(File.Exists(Path.Combine(book.Dir, "Media", "L1", "Obrazky", "foto.fro")));
             }
         }
 
@@ -355,6 +393,84 @@ namespace Tests
                 Rect added = link.CustomShapeRectangles.Single();
                 Assert.InRange(added.x1, 295, 305);
                 Assert.Equal(new[] { added.x1, added.y1, added.x2, added.y2 }, link.CornersList.SelectMany(c => new[] { c.X, c.Y }).ToArray());
+            }
+        }
+
+        [Fact]
+        public void ExternalEditOfAStripedLinkAddsNoSecondStripeAndAFailedUseKeepsTheEditedFile()
+        {
+            using (var book = new Book())
+            {
+                PDFViewForm view = book.Open(10);
+                AreaLinkInCtrlM(view);
+                string fro = Path.Combine(book.Dir, "Media", "L1", "0010", "T000.fro");
+                string temp = Path.Combine(book.Dir, "!Temp", "0010", "T000.jpg");
+                int height;
+                using (var image = new Bitmap(fro))
+                    height = image.Height;
+                RightClick(view, 185, 625);
+                Menu(view, "editLinkToolStripMenuItem");
+                LinkSettingsForm settings = Application.OpenForms.OfType<LinkSettingsForm>().Single(f => !f.IsDisposed);
+                Button edit = Priv.Get<Button>(settings, "externalEditBtn");
+                string editor = IBookComposer.Properties.Settings.Default.ExternalEditorPath;
+                IBookComposer.Properties.Settings.Default.ExternalEditorPath = "/bin/true";
+                try
+                {
+                    edit.PerformClick();
+                    Assert.Equal(height, settings.selectedImage.Height);
+                    using (new FileStream(fro, FileMode.Open, FileAccess.Read, FileShare.None))
+                        edit.PerformClick();
+                    Assert.True(File.Exists(temp));
+                    edit.PerformClick();
+                    Assert.False(File.Exists(temp));
+                    Assert.True(Priv.Get<Button>(settings, "createBtn").Enabled);
+                    settings.Close();
+                }
+                finally
+                {
+                    IBookComposer.Properties.Settings.Default.ExternalEditorPath = editor;
+                }
+            }
+        }
+
+        [Fact]
+        public void EditingALinkWhoseImageFileIsUnreadableOpensWithNoImage()
+        {
+            using (var book = new Book())
+            {
+                PDFViewForm view = book.Open(10);
+                AreaLinkInCtrlM(view);
+                File.WriteAllText(Path.Combine(book.Dir, "Media", "L1", "0010", "T000.fro"), "poskodeny");
+                RightClick(view, 185, 625);
+                Menu(view, "editLinkToolStripMenuItem");
+                LinkSettingsForm settings = Application.OpenForms.OfType<LinkSettingsForm>().Single(f => !f.IsDisposed);
+                Assert.Null(settings.selectedImage);
+                settings.Close();
+            }
+        }
+
+        [Fact]
+        public void EditedLinkNameTakesThePrefixOfEachSourceChosen()
+        {
+            using (var book = new Book())
+            {
+                PDFViewForm view = book.Open(10);
+                LinkSettingsForm settings = DrawArea(view, new[] { 90.0, 660, 280, 590 });
+                // Two '-' in the name leave its fixed part empty when the link is edited.
+                Priv.Get<TextBox>(settings, "fileNameCustomPartTxtBox").Text = "a-b";
+                Priv.Get<Button>(settings, "createBtn").PerformClick();
+                Key(view, Keys.Control | Keys.M);
+                RightClick(view, 185, 625);
+                Menu(view, "editLinkToolStripMenuItem");
+                settings = Application.OpenForms.OfType<LinkSettingsForm>().Single(f => !f.IsDisposed);
+                var names = new List<string>();
+                foreach (string source in new[] { "textCutBtn", "imageCutBtn", "textCutBtn", "imageCutBtn" })
+                {
+                    Priv.Get<RadioButton>(settings, source).PerformClick();
+                    names.Add(Priv.Get<TextBox>(settings, "fileNameFixPartTxtBox").Text);
+                }
+                Assert.Equal(new[] { "T000", "#000", "T000", "#000" }, names);
+                settings.Close();
             }
         }
 

@@ -76,10 +76,12 @@ namespace IBookComposer.Presentation
       if (!string.IsNullOrEmpty(this.hyperlink))
       {
         // Every non-empty link replaces the shown text, so the text must be edited after the link.
-        // The flag stays true once set, even if the link is cleared.
+        // Clearing the link clears the flag again.
         this.textInfoTxtBox.Text = this.hyperlink;
         this.isHyperlinkSet = true;
       }
+      else
+        this.isHyperlinkSet = false;
 
       // Create is re-evaluated only here; editing the text box alone does not change it.
       if (this.isHyperlinkSet == true && !string.IsNullOrEmpty(this.textInfoTxtBox.Text))
@@ -180,7 +182,7 @@ namespace IBookComposer.Presentation
     //
     // pdfOpenFileDialog
     // 
-      this.pdfOpenFileDialog.DefaultExt = "*.pdf";
+      this.pdfOpenFileDialog.DefaultExt = "pdf";
     //
     // textInfoTxtBox
     // 

@@ -102,6 +102,10 @@ namespace IBookComposer.Presentation
                             {
                                 okBtn.Enabled = true;
                             }
+                            else
+                            {
+                                okBtn.Enabled = false;
+                            }
                         }
                     }
                     else
@@ -109,6 +113,11 @@ namespace IBookComposer.Presentation
                         this.isEanSet = false;
                         this.okBtn.Enabled = false;
                     }
+                }
+                else
+                {
+                    this.isEanSet = false;
+                    this.okBtn.Enabled = false;
                 }
             }
             else
@@ -180,7 +189,7 @@ namespace IBookComposer.Presentation
                 {
                     pdfToCopy = pdfFileToCopy.FullName;
                     isExternalPdfSet = true;
-                    if (isEanSet && !isPageNrSet)
+                    if (isEanSet && isPageNrSet)
                     {
                         okBtn.Enabled = true;
                     }
@@ -197,13 +206,17 @@ namespace IBookComposer.Presentation
                 {
                     pdfPath = pdfFileToCopy.FullName;
                     // The PDF goes to Media\L{layerID}\PDF under the opened book and is
-                    // overwritten if a file with that name exists.
+                    // overwritten if a file with that name exists; one picked from that folder
+                    // itself is already in place, and copying it onto itself fails.
                     DirectoryInfo pdfToCopyDir = new DirectoryInfo(IBsettings.OpenedBookDir + @"\Media\L" + layerID + @"\PDF");
                     if(!pdfToCopyDir.Exists)
                     {
                         pdfToCopyDir.Create();
                     }
-                    pdfFileToCopy.CopyTo(pdfToCopyDir.FullName + "\\" + pdfFileToCopy.Name, true);
+                    if (!String.Equals(pdfFileToCopy.DirectoryName, pdfToCopyDir.FullName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        pdfFileToCopy.CopyTo(pdfToCopyDir.FullName + "\\" + pdfFileToCopy.Name, true);
+                    }
                     // The stored path is relative to the book folder. For layer 2 and "intro.pdf"
                     // it is Media\L2\PDF\intro.pdf.
                     this.pdfPath = @"Media\L" + layerID + @"\PDF\" + pdfFileToCopy.Name;
@@ -213,12 +226,13 @@ namespace IBookComposer.Presentation
         }
 
         /// <summary>
-        /// KeyPreview lets the form see Enter from any child control. This repeats the OK steps and
-        /// closes with OK, so changes to the copy logic must be made in both handlers.
+        /// KeyPreview lets the form see Enter from any child control. While OK is enabled this
+        /// repeats the OK steps and closes with OK, so changes to the copy logic must be made in
+        /// both handlers.
         /// </summary>
         private void NavigationDialog_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == '\r')
+            if (e.KeyChar == '\r' && okBtn.Enabled)
             {
                 if (!String.IsNullOrEmpty(pdfToCopy))
                 {
@@ -231,7 +245,10 @@ namespace IBookComposer.Presentation
                         {
                             pdfToCopyDir.Create();
                         }
-                        pdfFileToCopy.CopyTo(pdfToCopyDir.FullName + "\\" + pdfFileToCopy.Name, true);
+                        if (!String.Equals(pdfFileToCopy.DirectoryName, pdfToCopyDir.FullName, StringComparison.OrdinalIgnoreCase))
+                        {
+                            pdfFileToCopy.CopyTo(pdfToCopyDir.FullName + "\\" + pdfFileToCopy.Name, true);
+                        }
                         this.pdfPath = @"Media\L" + layerID + @"\PDF\" + pdfFileToCopy.Name;
                     }
                 }

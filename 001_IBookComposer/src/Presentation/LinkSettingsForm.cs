@@ -208,11 +208,9 @@ namespace IBookComposer.Presentation
 
                         try
                         {
-                            var fileStream = new FileStream(IBsettings.OpenedBookDir + "\\" + link.Path, FileMode.Open, FileAccess.Read);
-
-                            selectedImage = System.Drawing.Image.FromStream(fileStream);
-                            
-                            fileStream.Close();
+                            // An image read from a stream needs that stream while it is used, so it
+                            // reads from a copy of the file in memory and leaves no file open.
+                            selectedImage = System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(IBsettings.OpenedBookDir + "\\" + link.Path)));
                         }
                         catch (UnauthorizedAccessException) { }
                         catch (ArgumentOutOfRangeException) { }
@@ -236,7 +234,11 @@ namespace IBookComposer.Presentation
                             isWhiteStripeInImage = false;
                         }
 
-                        cutoutPictureBox.Image = new Bitmap(selectedImage);
+                        // An unreadable file leaves no image to show.
+                        if (selectedImage != null)
+                            cutoutPictureBox.Image = new Bitmap(selectedImage);
+                        else
+                            cutoutPictureBox.Image = Properties.Resources.NoImage;
                     }
                     else
                     {
@@ -285,8 +287,8 @@ namespace IBookComposer.Presentation
 
         /// <summary>
         /// Renders only the link area by setting the page crop box to the link rectangle and
-        /// rendering that box. The original crop box is put back before returning. Returns null on
-        /// a PDFNet error.
+        /// rendering that box. The original crop box is put back before returning, also after a
+        /// PDFNet error, which returns null.
         /// </summary>
         private System.Drawing.Image GetImageCutout(int dpi)
         {
@@ -297,13 +299,16 @@ namespace IBookComposer.Presentation
                 var cropBox = page.GetCropBox();
                 page.SetCropBox(link.GetWholeRectangle());
 
-                pdfImage.SetPageBox(Page.Box.e_crop);
-                pdfImage.SetDPI(dpi);
-                var temp = pdfImage.GetBitmap(page);
-
-                page.SetCropBox(cropBox);
-
-                return temp;
+                try
+                {
+                    pdfImage.SetPageBox(Page.Box.e_crop);
+                    pdfImage.SetDPI(dpi);
+                    return pdfImage.GetBitmap(page);
+                }
+                finally
+                {
+                    page.SetCropBox(cropBox);
+                }
             }
             catch (pdftron.Common.PDFNetException)
             {
@@ -723,11 +728,13 @@ namespace IBookComposer.Presentation
 
                     //for save
 
-                    if (!useOriginalFileName)
+                    // An original name whose fixed part is empty gets a new one; otherwise its first
+                    // character, the prefix, is replaced.
+                    if (!useOriginalFileName || fileNameFixPartTxtBox.Text.Length == 0)
                         fileNameFixPartTxtBox.Text = Properties.Descriptions.TextImageNamePrefix + String.Format(CultureInfo.CurrentCulture, "{0:000}", link.OnPageLinkNr);
                     else
                         if (fileNameFixPartTxtBox.Text[0] != 'T')
-                            fileNameFixPartTxtBox.Text = 'T' + fileNameFixPartTxtBox.Text;
+                            fileNameFixPartTxtBox.Text = 'T' + fileNameFixPartTxtBox.Text.Remove(0, 1);
                 }
 
                 checkedImageType = CheckedImageType.Text;
@@ -754,11 +761,11 @@ namespace IBookComposer.Presentation
 
                     //for save
 
-                    if (!useOriginalFileName)
+                    if (!useOriginalFileName || fileNameFixPartTxtBox.Text.Length == 0)
                         fileNameFixPartTxtBox.Text = Properties.Descriptions.ImageNamePrefix + String.Format(CultureInfo.CurrentCulture, "{0:000}", link.OnPageLinkNr);
                     else
                         if (fileNameFixPartTxtBox.Text[0] != '#')
-                            fileNameFixPartTxtBox.Text = fileNameFixPartTxtBox.Text.Remove(0, 1);
+                            fileNameFixPartTxtBox.Text = '#' + fileNameFixPartTxtBox.Text.Remove(0, 1);
                 }
 
                 checkedImageType = CheckedImageType.Image;
@@ -788,11 +795,11 @@ namespace IBookComposer.Presentation
 
                     //for save
 
-                    if (!useOriginalFileName)
+                    if (!useOriginalFileName || fileNameFixPartTxtBox.Text.Length == 0)
                         fileNameFixPartTxtBox.Text = Properties.Descriptions.ImageNamePrefix + String.Format(CultureInfo.CurrentCulture, "{0:000}", link.OnPageLinkNr);
                     else
                         if (fileNameFixPartTxtBox.Text[0] != '#')
-                            fileNameFixPartTxtBox.Text = fileNameFixPartTxtBox.Text.Remove(0, 1);
+                            fileNameFixPartTxtBox.Text = '#' + fileNameFixPartTxtBox.Text.Remove(0, 1);
 
                     var param = new RectangleSelectEventArgs(rectangle);
 
@@ -831,11 +838,11 @@ namespace IBookComposer.Presentation
 
                             //for save
 
-                            if (!useOriginalFileName)
+                            if (!useOriginalFileName || fileNameFixPartTxtBox.Text.Length == 0)
                                 fileNameFixPartTxtBox.Text = Properties.Descriptions.ImageNamePrefix + String.Format(CultureInfo.CurrentCulture, "{0:000}", link.OnPageLinkNr);
                             else
                                 if (fileNameFixPartTxtBox.Text[0] != '#')
-                                    fileNameFixPartTxtBox.Text = fileNameFixPartTxtBox.Text.Remove(0, 1);
+                                    fileNameFixPartTxtBox.Text = '#' + fileNameFixPartTxtBox.Text.Remove(0, 1);
 
                             // Custom part is the chosen file name minus four characters. For
                             // example, "photo.png" gives "photo" and "photo.jpeg" gives "photo.".
@@ -1015,6 +1022,8 @@ namespace IBookComposer.Presentation
                     {
                         if (ean == null || ean.Length == 0)
                             link.Ean = IBsettings.BookEan;
+                        else
+                            link.Ean = ean;
 
                         link.Path = pdfPath;
 
@@ -1052,11 +1061,12 @@ namespace IBookComposer.Presentation
         //zrusi zavrit okno
         private void cancelBtn_Click(object sender, EventArgs e)
         {
-            // Deletes the file of every entry in link.AddedLinks, including entries loaded when
-            // editing, before the other handlers run.
+            // Deletes the file of every entry in link.AddedLinks added in this window, before the
+            // other handlers run; entries already saved (with an ID) keep theirs.
             foreach (Data.AddedLink addedLink in link.AddedLinks)
             {
-                ClearAddedLinkFile(addedLink);
+                if (addedLink.AddedLinkID == 0)
+                    ClearAddedLinkFile(addedLink);
             }            
 
             OnClearOnCancel(new EventArgs());
@@ -1101,10 +1111,14 @@ namespace IBookComposer.Presentation
             {
                 if (selectedImage != null)
                 {
-                    // With the bar wanted, it is baked into selectedImage before export so the
-                    // editor sees the final picture.
-                    if (link.WhiteStripe)
+                    // With the bar wanted and not yet in the image, it is baked into selectedImage
+                    // before export so the editor sees the final picture.
+                    if (link.WhiteStripe && !isWhiteStripeInImage)
+                    {
                         selectedImage = AddWhiteLineToImage(selectedImage);
+
+                        isWhiteStripeInImage = true;
+                    }
 
                     externalyEditedImagePath = SaveImage(selectedImage, ".jpg");
 
@@ -1197,18 +1211,20 @@ namespace IBookComposer.Presentation
                     link.Path = databaseFilePath;
 
                     // soubor se byl nucen kopirovat, jinak se k nemu nenasel pristup
+                    // A failed copy keeps the edited temp file and the Use state, so Use can be
+                    // pressed again.
                     try
                     {
                         externallyEditedFile.CopyTo(IBsettings.OpenedBookDir + "\\" + databaseFilePath, true);
                     }
-                    catch (ArgumentException) { }
-                    catch (System.Security.SecurityException) { }
-                    catch (System.IO.PathTooLongException) { }
-                    catch (System.IO.IOException) { }
-                    catch (NotSupportedException) { }
-                    catch (UnauthorizedAccessException) { }
+                    catch (ArgumentException) { return; }
+                    catch (System.Security.SecurityException) { return; }
+                    catch (System.IO.PathTooLongException) { return; }
+                    catch (System.IO.IOException) { return; }
+                    catch (NotSupportedException) { return; }
+                    catch (UnauthorizedAccessException) { return; }
 
-                    // The temp copy is removed after copying. Failures are swallowed.
+                    // The temp copy is removed after copying. Failures to delete it are swallowed.
                     try
                     {
                         externallyEditedFile.Delete();

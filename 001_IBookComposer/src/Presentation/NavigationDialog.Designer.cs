@@ -100,7 +100,7 @@ namespace IBookComposer.Presentation
             // 
             // pdfOpenFileDialog
             // 
-            this.pdfOpenFileDialog.DefaultExt = "*.pdf";
+            this.pdfOpenFileDialog.DefaultExt = "pdf";
             resources.ApplyResources(this.pdfOpenFileDialog, "pdfOpenFileDialog");
             // 
             // NavigationDialog

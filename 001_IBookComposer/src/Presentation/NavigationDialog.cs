@@ -157,6 +157,10 @@ namespace IBookComposer.Presentation
                             {
                                 this.okBtn.Enabled = true;
                             }
+                            else
+                            {
+                                this.okBtn.Enabled = false;
+                            }
                         }
                     }
                     else
@@ -164,6 +168,11 @@ namespace IBookComposer.Presentation
                         this.isEanSet = false;
                         this.okBtn.Enabled = false;
                     }
+                }
+                else
+                {
+                    this.isEanSet = false;
+                    this.okBtn.Enabled = false;
                 }
             }
             else
@@ -266,8 +275,12 @@ namespace IBookComposer.Presentation
                         sourceFolderInfo.Create();
                     }
 
-                    // Overwrites a file with the same name already in the layer folder.
-                    fileInfo.CopyTo(sourceFolderInfo.FullName + @"\" + fileInfo.Name, true);
+                    // Overwrites a file with the same name already in the layer folder; a PDF picked
+                    // from that folder itself is already in place, and copying it onto itself fails.
+                    if (!string.Equals(fileInfo.DirectoryName, sourceFolderInfo.FullName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        fileInfo.CopyTo(sourceFolderInfo.FullName + @"\" + fileInfo.Name, true);
+                    }
 
                     // PdfPath ends up relative to the book folder; for layer 2 and "a.pdf" it is
                     // "Media\L2\PDF\a.pdf".
@@ -278,12 +291,12 @@ namespace IBookComposer.Presentation
         }
 
         /// <summary>
-        /// KeyPreview is on, so Enter reaches the form even while a text box has focus; it runs the
-        /// same copy as okBtn_Click.
+        /// KeyPreview is on, so Enter reaches the form even while a text box has focus; while OK is
+        /// enabled it runs the same copy as okBtn_Click.
         /// </summary>
         private void NavigationDialog_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == (char)13)
+            if (e.KeyChar == (char)13 && this.okBtn.Enabled)
             {
                 if (!string.IsNullOrEmpty(this.pdfToCopy))
                 {
@@ -301,7 +314,10 @@ namespace IBookComposer.Presentation
                             sourceFolderInfo.Create();
                         }
 
-                        fileInfo.CopyTo(sourceFolderInfo.FullName + @"\" + fileInfo.Name, true);
+                        if (!string.Equals(fileInfo.DirectoryName, sourceFolderInfo.FullName, StringComparison.OrdinalIgnoreCase))
+                        {
+                            fileInfo.CopyTo(sourceFolderInfo.FullName + @"\" + fileInfo.Name, true);
+                        }
 
                         this.pdfPath =
                             "Media\\L" + this.layerID + "\\PDF\\" + fileInfo.Name;
