@@ -448,6 +448,10 @@ namespace Tests
                 Menu(view, "editLinkToolStripMenuItem");
                 LinkSettingsForm settings = Application.OpenForms.OfType<LinkSettingsForm>().Single(f => !f.IsDisposed);
                 Button edit = Priv.Get<Button>(settings, "externalEditBtn");
+                CheckBox bar = Priv.Get<CheckBox>(settings, "autoWhiteBarCheckBox");
+                Priv.Call(bar, "OnClick", EventArgs.Empty);
+                Assert.Equal(height - 30, Priv.Get<PictureBox>(settings, "cutoutPictureBox").Image.Height);
+                Priv.Call(bar, "OnClick", EventArgs.Empty);
                 string editor = IBookComposer.Properties.Settings.Default.ExternalEditorPath;
                 IBookComposer.Properties.Settings.Default.ExternalEditorPath = "/bin/true";
                 try

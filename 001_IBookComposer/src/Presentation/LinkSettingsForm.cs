@@ -644,7 +644,10 @@ namespace IBookComposer.Presentation
         {
             Bitmap temp = new Bitmap(bitmap.Width, bitmap.Height + 30, PixelFormat.Format24bppRgb);
 
-            temp.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
+            // Under Mono a JPEG read from a .fro reports 0 dpi, which SetResolution refuses; the
+            // copy then keeps the default resolution.
+            if (bitmap.HorizontalResolution > 0 && bitmap.VerticalResolution > 0)
+                temp.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
 
             Graphics graphics = Graphics.FromImage(temp);
 
@@ -666,7 +669,10 @@ namespace IBookComposer.Presentation
         {
             Bitmap temp = new Bitmap(bitmap.Width, bitmap.Height - 30, PixelFormat.Format24bppRgb);
 
-            temp.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
+            // Under Mono a JPEG read from a .fro reports 0 dpi, which SetResolution refuses; the
+            // copy then keeps the default resolution.
+            if (bitmap.HorizontalResolution > 0 && bitmap.VerticalResolution > 0)
+                temp.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
 
             Graphics graphics = Graphics.FromImage(temp);
 
@@ -687,7 +693,10 @@ namespace IBookComposer.Presentation
         {
             Bitmap temp = new Bitmap(bitmap.Width, bitmap.Height, PixelFormat.Format24bppRgb);
 
-            temp.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
+            // Under Mono a JPEG read from a .fro reports 0 dpi, which SetResolution refuses; the
+            // copy then keeps the default resolution.
+            if (bitmap.HorizontalResolution > 0 && bitmap.VerticalResolution > 0)
+                temp.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
 
             Graphics graphics = Graphics.FromImage(temp);
 
@@ -844,9 +853,9 @@ namespace IBookComposer.Presentation
                                 if (fileNameFixPartTxtBox.Text[0] != '#')
                                     fileNameFixPartTxtBox.Text = '#' + fileNameFixPartTxtBox.Text.Remove(0, 1);
 
-                            // Custom part is the chosen file name minus four characters. For
-                            // example, "photo.png" gives "photo" and "photo.jpeg" gives "photo.".
-                            fileNameCustomPartTxtBox.Text = fileTest.Name.Remove(fileTest.Name.Length - 4);
+                            // Custom part is the chosen file name without its extension. For
+                            // example, "photo.png" and "photo.jpeg" give "photo".
+                            fileNameCustomPartTxtBox.Text = Path.GetFileNameWithoutExtension(fileTest.Name);
                         }
 
                         // Set even when the chosen file no longer exists.
@@ -939,7 +948,7 @@ namespace IBookComposer.Presentation
                             if (!useOriginalFileName)
                                 fileNameFixPartTxtBox.Text = Properties.Descriptions.ImageNamePrefix + String.Format(CultureInfo.CurrentCulture, "{0:000}", link.OnPageLinkNr);
 
-                            fileNameCustomPartTxtBox.Text = fileTest.Name.Remove(fileTest.Name.Length - 4);
+                            fileNameCustomPartTxtBox.Text = Path.GetFileNameWithoutExtension(fileTest.Name);
                         }
 
                         // Extension match is case-sensitive, so ".AVI" falls to the default and
@@ -1462,10 +1471,9 @@ namespace IBookComposer.Presentation
 
                     if (test.Exists)
                     {
-                        // Last four characters are replaced by .fro. For example, "pic.png" gives
-                        // "pic.fro" and "pic.jpeg" gives "pic..fro". A same-named file is
-                        // overwritten.
-                        contentFileName = test.Name.Remove(test.Name.Length - 4) + ".fro";
+                        // The extension is replaced by .fro. For example, "pic.png" and "pic.jpeg"
+                        // give "pic.fro". A same-named file is overwritten.
+                        contentFileName = Path.GetFileNameWithoutExtension(test.Name) + ".fro";
                         
                         var imagesDir = new DirectoryInfo(IBsettings.OpenedBookDir + "\\Media\\L" + link.LayerID + "\\Obrazky");
                         

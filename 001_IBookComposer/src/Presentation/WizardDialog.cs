@@ -168,7 +168,7 @@ namespace IBookComposer.Presentation
             // 
             // sourcePDFOpenFileDialog
             // 
-            this.sourcePDFOpenFileDialog.DefaultExt = "*.pdf";
+            this.sourcePDFOpenFileDialog.DefaultExt = "pdf";
             resources.ApplyResources(this.sourcePDFOpenFileDialog, "sourcePDFOpenFileDialog");
             // 
             // bookNameLbl
