@@ -637,6 +637,16 @@ namespace IBookComposer.Presentation
         }
 
         /// <summary>
+        /// Gives the copy the source's resolution. Under Mono a JPEG read from a .fro reports
+        /// 0 dpi, which SetResolution refuses; the copy then keeps the default resolution.
+        /// </summary>
+        private static void CopyResolution(System.Drawing.Image bitmap, Bitmap temp)
+        {
+            if (bitmap.HorizontalResolution > 0 && bitmap.VerticalResolution > 0)
+                temp.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
+        }
+
+        /// <summary>
         /// Adds a 30 px white band under the image, for example 200x100 to 200x130. The resolution
         /// is copied, and 24bpp flattens transparency onto white.
         /// </summary>
@@ -644,10 +654,7 @@ namespace IBookComposer.Presentation
         {
             Bitmap temp = new Bitmap(bitmap.Width, bitmap.Height + 30, PixelFormat.Format24bppRgb);
 
-            // Under Mono a JPEG read from a .fro reports 0 dpi, which SetResolution refuses; the
-            // copy then keeps the default resolution.
-            if (bitmap.HorizontalResolution > 0 && bitmap.VerticalResolution > 0)
-                temp.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
+            CopyResolution(bitmap, temp);
 
             Graphics graphics = Graphics.FromImage(temp);
 
@@ -669,10 +676,7 @@ namespace IBookComposer.Presentation
         {
             Bitmap temp = new Bitmap(bitmap.Width, bitmap.Height - 30, PixelFormat.Format24bppRgb);
 
-            // Under Mono a JPEG read from a .fro reports 0 dpi, which SetResolution refuses; the
-            // copy then keeps the default resolution.
-            if (bitmap.HorizontalResolution > 0 && bitmap.VerticalResolution > 0)
-                temp.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
+            CopyResolution(bitmap, temp);
 
             Graphics graphics = Graphics.FromImage(temp);
 
@@ -693,10 +697,7 @@ namespace IBookComposer.Presentation
         {
             Bitmap temp = new Bitmap(bitmap.Width, bitmap.Height, PixelFormat.Format24bppRgb);
 
-            // Under Mono a JPEG read from a .fro reports 0 dpi, which SetResolution refuses; the
-            // copy then keeps the default resolution.
-            if (bitmap.HorizontalResolution > 0 && bitmap.VerticalResolution > 0)
-                temp.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
+            CopyResolution(bitmap, temp);
 
             Graphics graphics = Graphics.FromImage(temp);
 

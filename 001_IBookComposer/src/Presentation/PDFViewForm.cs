@@ -1772,16 +1772,23 @@ namespace IBookComposer.Presentation
                 if (delete)
                 {
                     this.Controls.Remove(foundBtn);
-                    // A removed button is never shown again: its picture, own font and window go
-                    // with it; the shared default font of a button never sized stays.
-                    if (foundBtn.BackgroundImage != null)
-                        foundBtn.BackgroundImage.Dispose();
-                    if (foundBtn.Font != Control.DefaultFont)
-                        foundBtn.Font.Dispose();
-                    foundBtn.Dispose();
+                    DisposeRemovedButton(foundBtn);
                 }
             }
 
+        }
+
+        /// <summary>
+        /// A removed button is never shown again: its picture, own font and window go with it;
+        /// the shared default font of a button never sized stays.
+        /// </summary>
+        private static void DisposeRemovedButton(LinkButton button)
+        {
+            if (button.BackgroundImage != null)
+                button.BackgroundImage.Dispose();
+            if (button.Font != Control.DefaultFont)
+                button.Font.Dispose();
+            button.Dispose();
         }
 
         /// <summary>
@@ -1814,13 +1821,7 @@ namespace IBookComposer.Presentation
                 if (delete)
                 {
                     this.Controls.Remove(foundBtn);
-                    // A removed button is never shown again: its picture, own font and window go
-                    // with it; the shared default font of a button never sized stays.
-                    if (foundBtn.BackgroundImage != null)
-                        foundBtn.BackgroundImage.Dispose();
-                    if (foundBtn.Font != Control.DefaultFont)
-                        foundBtn.Font.Dispose();
-                    foundBtn.Dispose();
+                    DisposeRemovedButton(foundBtn);
                 }
             }
         }
