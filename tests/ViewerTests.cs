@@ -21,9 +21,9 @@ namespace Tests
             File.Delete(movie);
         }
 
-        static CustomShowckwaveFlash Flash(InteractiveAnimationViewerFrm form)
+        static CustomShockwaveFlash Flash(InteractiveAnimationViewerFrm form)
         {
-            return Priv.Get<CustomShowckwaveFlash>(form, "flash");
+            return Priv.Get<CustomShockwaveFlash>(form, "flash");
         }
 
         [Fact]

@@ -100,8 +100,7 @@ namespace InteractiveAnimationViewer
             {
                 // Only property 2 is read, and the percent becomes a factor, so 150 gives 1.5. A
                 // result of -1 marks failure.
-                double scale = flash.TGetPropertyAsNumber("/", 2) / 100;
-                return scale;
+                return flash.TGetPropertyAsNumber("/", 2) / 100;
             }
             catch (AxHost.InvalidActiveXStateException)
             {

@@ -24,7 +24,7 @@ namespace InteractiveAnimationViewer
         private ToolStripButton helpBtn;
         private ToolStripButton closeBtn;
         private ToolStripButton minimizeBtn;
-        private CustomShowckwaveFlash flash;
+        private CustomShockwaveFlash flash;
 
         private string moviePath;
         private Point movingStart;
@@ -47,7 +47,7 @@ namespace InteractiveAnimationViewer
             helpBtn = new ToolStripButton(Properties.Resources.help);
             closeBtn = new ToolStripButton(Properties.Resources.window_close);
             minimizeBtn = new ToolStripButton(Properties.Resources.minimize);
-            flash = new CustomShowckwaveFlash();
+            flash = new CustomShockwaveFlash();
             toolStrip.SuspendLayout();
             this.SuspendLayout();
             // 

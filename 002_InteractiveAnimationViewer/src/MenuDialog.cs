@@ -45,7 +45,7 @@ namespace InteractiveAnimationViewer
             ((System.ComponentModel.ISupportInitialize)(showDictionaryPictureBox)).BeginInit();
             this.SuspendLayout();
             // 
-            // backgroundPctureBox
+            // backgroundPictureBox
             // 
             backgroundPictureBox.BackColor = System.Drawing.Color.Transparent;
             backgroundPictureBox.Image = global::InteractiveAnimationViewer.Properties.Resources.postava;
@@ -55,7 +55,7 @@ namespace InteractiveAnimationViewer
             backgroundPictureBox.TabIndex = 7;
             backgroundPictureBox.TabStop = false;
             // 
-            // nadpisPctureBox
+            // nadpisPictureBox
             // 
             nadpisPictureBox.BackColor = System.Drawing.Color.Transparent;
             nadpisPictureBox.Image = global::InteractiveAnimationViewer.Properties.Resources.nadpis;
@@ -65,7 +65,7 @@ namespace InteractiveAnimationViewer
             nadpisPictureBox.TabIndex = 6;
             nadpisPictureBox.TabStop = false;
             // 
-            // closePctureBox
+            // closePictureBox
             // 
             closePictureBox.BackColor = System.Drawing.Color.Transparent;
             closePictureBox.Image = global::InteractiveAnimationViewer.Properties.Resources.close;
@@ -215,23 +215,21 @@ namespace InteractiveAnimationViewer
         {
             // The name is matched without ".exe". Nothing is launched when any process of that
             // name already runs.
-            Process[] etProcesses = System.Diagnostics.Process.GetProcessesByName(app);
+            Process[] processes = Process.GetProcessesByName(app);
             //if not found, open another app.
-            if (etProcesses.Length <= 0)
+            if (processes.Length <= 0)
             {
                 try
                 {
                     // Start the process.
-                    string processParameters = paramToSend;
-
                     // The executable is expected in this program's own folder, named app plus
                     // ".exe".
                     string applicationPath = AppDomain.CurrentDomain.BaseDirectory
                        + app + ".exe";
 
-                    ProcessStartInfo etProcessStartInfo =
-                        new ProcessStartInfo(applicationPath, processParameters);
-                    Process.Start(etProcessStartInfo);
+                    ProcessStartInfo startInfo =
+                        new ProcessStartInfo(applicationPath, paramToSend);
+                    Process.Start(startInfo);
 
                     // Relative paths used afterwards resolve against the program folder again.
                     Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
@@ -287,9 +285,9 @@ namespace InteractiveAnimationViewer
         {
             // If the menu process runs, it gets the "GamesMainForm" word instead of a second copy.
             // Either way the viewer owner is closed.
-            Process[] etProcesses = Process.GetProcessesByName(IViewerSettings.MenuProcessName);
+            Process[] processes = Process.GetProcessesByName(IViewerSettings.MenuProcessName);
             //pro start prohlizece 
-            if (etProcesses.Length <= 0)
+            if (processes.Length <= 0)
             {
                 StartApp(IViewerSettings.MenuProcessName, "GamesMainForm");
             }
@@ -317,9 +315,9 @@ namespace InteractiveAnimationViewer
         {
             // A running dictionary is brought forward. Otherwise it starts with "first_part". The
             // owner closes in both cases.
-            Process[] etProcesses = Process.GetProcessesByName(IViewerSettings.DictionaryProcessName);
+            Process[] processes = Process.GetProcessesByName(IViewerSettings.DictionaryProcessName);
             //pro start prohlizece 
-            if (etProcesses.Length <= 0)
+            if (processes.Length <= 0)
             {
                 StartApp(IViewerSettings.DictionaryProcessName, "first_part");
             }
@@ -347,15 +345,15 @@ namespace InteractiveAnimationViewer
         {
             // Each companion is checked on its own. One that is not running is skipped without
             // error.
-            Process[] etProcesses = Process.GetProcessesByName(IViewerSettings.DictionaryProcessName);
-            if (etProcesses.Length > 0)
+            Process[] processes = Process.GetProcessesByName(IViewerSettings.DictionaryProcessName);
+            if (processes.Length > 0)
             {
                 UnmanagedMethods um = new UnmanagedMethods();
                 um.SendEvent(IViewerSettings.DictionaryProcessName, UnmanagedMethods.WM_CLOSE);
             }
             // The menu gets the "close_all" word rather than WM_CLOSE.
-            etProcesses = Process.GetProcessesByName(IViewerSettings.MenuProcessName);
-            if (etProcesses.Length > 0)
+            processes = Process.GetProcessesByName(IViewerSettings.MenuProcessName);
+            if (processes.Length > 0)
             {
                 UnmanagedMethods um = new UnmanagedMethods();
                 um.SendWord(IViewerSettings.MenuProcessName, "close_all");

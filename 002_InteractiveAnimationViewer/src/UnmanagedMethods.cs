@@ -55,12 +55,12 @@ namespace InteractiveAnimationViewer
         // Prepočíta adresu Dim param As String tak, aby sa dala odoslať cez SendMessage ako param:
         // a copy in unmanaged memory that stays put until the caller frees it with
         // Marshal.FreeHGlobal once the message has been sent.
-        private IntPtr VarPtr(object __obj)
+        private IntPtr VarPtr(object obj)
         {
-            if (__obj is string)
-                return Marshal.StringToHGlobalUni((string)__obj);
-            IntPtr pObject = Marshal.AllocHGlobal(Marshal.SizeOf(__obj));
-            Marshal.StructureToPtr(__obj, pObject, false);
+            if (obj is string)
+                return Marshal.StringToHGlobalUni((string)obj);
+            IntPtr pObject = Marshal.AllocHGlobal(Marshal.SizeOf(obj));
+            Marshal.StructureToPtr(obj, pObject, false);
             return pObject;
         }
 

@@ -6,7 +6,7 @@ namespace InteractiveAnimationViewer
     /// <summary>
     /// Flash control subclass. The constants equal the Win32 mouse message codes of the same names.
     /// </summary>
-    class CustomShowckwaveFlash : AxShockwaveFlash
+    class CustomShockwaveFlash : AxShockwaveFlash
     {
         private const int WM_MOUSEMOVE = 512;
         private const int WM_LBUTTONDOWN = 513;
