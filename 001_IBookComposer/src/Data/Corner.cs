@@ -32,12 +32,12 @@ namespace IBookComposer.Data
         /// </summary>
         internal int LinkID
         {
-            get { return (this.linkID); }
+            get { return this.linkID; }
         }
 
         internal CornerTypes CornerType
         {
-            get { return (this.cornerType); }
+            get { return this.cornerType; }
         }
 
         internal double X

@@ -53,9 +53,9 @@ namespace IBookComposer.Data
                 new object[] { null, null, null, "TABLE" });
 
 
-            foreach (DataRow dt in userTables.Rows)
+            foreach (DataRow row in userTables.Rows)
             {
-                string tableName = (string)dt["TABLE_NAME"];
+                string tableName = (string)row["TABLE_NAME"];
                 if (string.Compare(tableName, neededTableName) == 0)
                 {
                     return true;
@@ -75,9 +75,9 @@ namespace IBookComposer.Data
                 new object[] { null, null,neededTableName, null });
 
 
-            foreach (DataRow dt in userTables.Rows)
+            foreach (DataRow row in userTables.Rows)
             {
-                string columnName = (string)dt["COLUMN_NAME"];
+                string columnName = (string)row["COLUMN_NAME"];
                 if (string.Compare(columnName, neededColumnName) == 0)
                 {
                     return true;

@@ -55,21 +55,21 @@ namespace IBookComposer.Data
             bool updated = false;
             foreach (XmlNode xmlNode in xmlNodeList)
             {
-                foreach (XmlNode xmlNode1 in xmlNode.ChildNodes)
+                foreach (XmlNode childNode in xmlNode.ChildNodes)
                 {
-                    if (xmlNode1.Name == "EAN")
+                    if (childNode.Name == "EAN")
                     {
-                        string destEan = xmlNode1.InnerText;
+                        string destEan = childNode.InnerText;
                         if (destEan == IBsettings.BookEan)
                         {
                             foundBookTagWithEan = true;
                         }
                     }
-                    if (xmlNode1.Name == "Path")
+                    if (childNode.Name == "Path")
                     {
                         if (foundBookTagWithEan)
                         {
-                            xmlNode1.InnerText = IBsettings.OpenedBookPath;
+                            childNode.InnerText = IBsettings.OpenedBookPath;
                             foundBookTagWithEan = false;
                             updated = true;
                         }
@@ -80,16 +80,16 @@ namespace IBookComposer.Data
             if (!updated)
             {//no EAN book in reg. file
                 XmlNode root = xmlDoc.GetElementsByTagName("Books")[0];
-                XmlElement xmlElement1 = xmlDoc.CreateElement("EAN");
-                xmlElement1.InnerText = IBsettings.BookEan;
-                XmlElement xmlElement2 = xmlDoc.CreateElement("Path");
-                xmlElement2.InnerText = IBsettings.OpenedBookPath;
+                XmlElement eanElement = xmlDoc.CreateElement("EAN");
+                eanElement.InnerText = IBsettings.BookEan;
+                XmlElement pathElement = xmlDoc.CreateElement("Path");
+                pathElement.InnerText = IBsettings.OpenedBookPath;
 
-                XmlElement xmlElement3 = xmlDoc.CreateElement("Book");
-                xmlElement3.AppendChild(xmlElement1);
-                xmlElement3.AppendChild(xmlElement2);
+                XmlElement bookElement = xmlDoc.CreateElement("Book");
+                bookElement.AppendChild(eanElement);
+                bookElement.AppendChild(pathElement);
 
-                root.AppendChild(xmlElement3);
+                root.AppendChild(bookElement);
             }
             xmlDoc.Save(IBsettings.BooksRegFolder + "\\" + IBsettings.BooksRegFileName);
         }
@@ -102,23 +102,22 @@ namespace IBookComposer.Data
             XmlNodeList xmlNodeList = xmlDoc.GetElementsByTagName("Book");
             foreach (XmlNode xmlNode in xmlNodeList)
             {
-                foreach (XmlNode xmlNode1 in xmlNode.ChildNodes)
+                foreach (XmlNode childNode in xmlNode.ChildNodes)
                 {
 
-                    if (xmlNode1.Name == "EAN")
+                    if (childNode.Name == "EAN")
                     {
-                        string ean = xmlNode1.InnerText;
+                        string ean = childNode.InnerText;
                         if (ean == destEan)
                         {
                             bookEanFound = true;
                         }
                     }
-                    if (xmlNode1.Name == "Path")
+                    if (childNode.Name == "Path")
                     {
                         if (bookEanFound)
                         {
-                            string path = xmlNode1.InnerText;
-                            return path;
+                            return childNode.InnerText;
                         }
                     }
 

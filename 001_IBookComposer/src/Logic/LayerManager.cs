@@ -36,7 +36,7 @@ namespace IBookComposer.Logic
 
         // A list of all Layers in the open Book.
         private List<LayerEvidence> layersEvidence = new List<LayerEvidence>();
-        private int activeLayerID = (-1);
+        private int activeLayerID = -1;
         /// <summary>
         /// Shared by export and import so the Layer row is written with the same columns in both
         /// directions. The column order matches the reader indexes 0 to 6 used in GetLayers.
@@ -75,26 +75,26 @@ namespace IBookComposer.Logic
 
             // Check if the current project contains the active layer.
             // If not, select the last one.
-            bool flag = false;
+            bool activeLayerFound = false;
             foreach (var item in layersEvidence)
             {
                 if (item.LayerID == ActiveLayerID)
                 {
-                    flag = true;
+                    activeLayerFound = true;
                 }
             }
             // When the stored active ID is no longer among the book's layers, the layer with the
             // highest ID becomes active.
-            if (!flag)
+            if (!activeLayerFound)
             {
                 activeLayerID = layersEvidence[layersEvidence.Count - 1].LayerID;
             }
 
 
             // Event for update the DropDown Layers List. 
-            LayerDropDownEventArgs drDwEvent = new LayerDropDownEventArgs(LayersEvidence);
+            LayerDropDownEventArgs dropDownEventArgs = new LayerDropDownEventArgs(LayersEvidence);
             // Subscribers receive the same list instance that LayersEvidence returns, not a copy.
-            OnLayersEvidenceChanged(drDwEvent);
+            OnLayersEvidenceChanged(dropDownEventArgs);
         }
 
 
@@ -174,7 +174,7 @@ namespace IBookComposer.Logic
             if (objLay != null)
             {
                 // Layer or Media are existing, check
-                FileInfo fix = new FileInfo("BaseLayerDB.mdb");
+                FileInfo templateDbFile = new FileInfo("BaseLayerDB.mdb");
                 // The package lands in destDir\<BookEan>\<layer name>.wcd, and an earlier export
                 // with the same layer name is overwritten.
                 string newDbFileName = destDir + "\\" + IBsettings.BookEan + "\\" + objLay.LayerName + ".wcd";
@@ -183,7 +183,7 @@ namespace IBookComposer.Logic
 
                 // The export starts from a template database in the working directory. Without it
                 // nothing is written, and no error is raised.
-                if (fix.Exists)
+                if (templateDbFile.Exists)
                 {
                     // Copy the basic database to the new location. 
                     // And set the new layer.
@@ -192,7 +192,7 @@ namespace IBookComposer.Logic
                     // ends silently without a database.
                     try
                     {
-                        fix.CopyTo(newDbFileName, true);
+                        templateDbFile.CopyTo(newDbFileName, true);
 
                     }
                     catch (System.ArgumentException) { blnResult = false; }
@@ -231,20 +231,16 @@ namespace IBookComposer.Logic
                         // Progress runs on a scale of 0 to 200: reading the data reaches 100,
                         // writing it reaches 200. Import reports the same steps through the same
                         // event.
-                        ProgressEventArgs event0 = new ProgressEventArgs(10);
-                        OnExportLayerProgress(event0);
+                        OnExportLayerProgress(new ProgressEventArgs(10));
 
                         List<Link> listLink = GetLinks(objLay.LayerID);
                         
                         List<AddedLink> listAddedLink = GetAddedLinks(objLay.LayerID);
-                        ProgressEventArgs event1 = new ProgressEventArgs(40);
-                        OnExportLayerProgress(event1);
+                        OnExportLayerProgress(new ProgressEventArgs(40));
                         List<RectangleData> listRect = GetRectangles(objLay.LayerID);
-                        ProgressEventArgs event2 = new ProgressEventArgs(70);
-                        OnExportLayerProgress(event2);
+                        OnExportLayerProgress(new ProgressEventArgs(70));
                         List<Corner> listCorn = GetCorners(objLay.LayerID);
-                        ProgressEventArgs event3 = new ProgressEventArgs(100);
-                        OnExportLayerProgress(event3);
+                        OnExportLayerProgress(new ProgressEventArgs(100));
 
                         // Links are written first, because added links, rectangles and corners
                         // refer to Link IDs.
@@ -260,16 +256,14 @@ namespace IBookComposer.Logic
                         }
                         objConnection.Close();
                         objConnection.Open();
-                        ProgressEventArgs event4 = new ProgressEventArgs(130);
-                        OnExportLayerProgress(event4);
+                        OnExportLayerProgress(new ProgressEventArgs(130));
                         foreach (RectangleData item in listRect)
                         {
                             WriteRectangle(item, objConnection);
                         }
                         objConnection.Close();
                         objConnection.Open();
-                        ProgressEventArgs event5 = new ProgressEventArgs(160);
-                        OnExportLayerProgress(event5);
+                        OnExportLayerProgress(new ProgressEventArgs(160));
                         foreach (Corner item in listCorn)
                         {
                             WriteCorner(item, objConnection);
@@ -279,8 +273,7 @@ namespace IBookComposer.Logic
                        
                       
 
-                        ProgressEventArgs event6 = new ProgressEventArgs(200);
-                        OnExportLayerProgress(event6);
+                        OnExportLayerProgress(new ProgressEventArgs(200));
 
 
 
@@ -347,8 +340,8 @@ namespace IBookComposer.Logic
                 // carry X and Y at indexes 7 and 8.
                 if ((LinkTypeEnum)myReader[3] == LinkTypeEnum.CustomShapeNavigation)
                 {
-                    List<Rect> xypoints = new List<Rect>();
-                    List<int> pagelinks = new List<int>();
+                    List<Rect> customShapeRectangles = new List<Rect>();
+                    List<int> rectanglesID = new List<int>();
 
                     Link objLink = new Link((int)myReader[0], ((int)myReader[1]),
                     ((int)myReader[2]),
@@ -357,8 +350,8 @@ namespace IBookComposer.Logic
                      myReader[12].ToString(),
                     (int)myReader[5],
                     myReader[6].ToString(),
-                    xypoints,
-                        pagelinks,
+                    customShapeRectangles,
+                        rectanglesID,
                         myReader[11].ToString());
 
                     listLink.Add(objLink);
@@ -382,16 +375,16 @@ namespace IBookComposer.Logic
                 }
                 else if ((LinkTypeEnum)myReader[3] == LinkTypeEnum.CustomShape)
                 {
-                    List<Rect> xypoints = new List<Rect>();
-                    List<int> pagelinks = new List<int>();
+                    List<Rect> customShapeRectangles = new List<Rect>();
+                    List<int> rectanglesID = new List<int>();
                     List<Corner> cornerList = new List<Corner>();
                     Link objLink = new Link((int)myReader[0], ((int)myReader[1]),
                     ((int)myReader[2]),
                     (LinkTypeEnum)myReader[3],
                     myReader[4].ToString(),
                     myReader[12].ToString(),
-                    xypoints,
-                    pagelinks,
+                    customShapeRectangles,
+                    rectanglesID,
                     cornerList,
                     (bool)myReader[10],
                     myReader[11].ToString());
@@ -504,10 +497,10 @@ namespace IBookComposer.Logic
             string strDbQryFirstPart =
            "INSERT INTO Link (ID,Page,Layer,Type,Path,NavPage,Ean,X1,Y1) VALUES";
 
-            string strDbQryFirstPartCrShNav =
+            string strDbQryFirstPartCustomShape =
             "INSERT INTO Link(ID,Page,Layer,Type,Path,LinkNr,Stripe) VALUES";
 
-            string strDbQryFirstPartCS =
+            string strDbQryFirstPartCustomShapeNav =
             "INSERT INTO Link(ID,Page,Layer,Type,Path,NavPage,Ean) VALUES";
 
             string strQuerry = "";
@@ -516,7 +509,7 @@ namespace IBookComposer.Logic
             // Rectangle and Corner tables.
             if (link.LinkType == LinkTypeEnum.CustomShapeNavigation)
             {
-                strQuerry = strDbQryFirstPartCS + "(" +
+                strQuerry = strDbQryFirstPartCustomShapeNav + "(" +
                             link.LinkID + "," + link.Page + "," + link.LayerID +
                             ",'" +
                             ((int)link.LinkType) +
@@ -529,7 +522,7 @@ namespace IBookComposer.Logic
 
 
 
-            else if ((int)link.LinkType != (int)LinkTypeEnum.CustomShape)
+            else if (link.LinkType != LinkTypeEnum.CustomShape)
             {
                 strQuerry = strDbQryFirstPart +
                             "(" + link.LinkID + "," + link.Page + "," + link.LayerID +
@@ -542,9 +535,9 @@ namespace IBookComposer.Logic
                 OleDbCommand oleCmd = new OleDbCommand(strQuerry, oleConnection);
                 oleCmd.ExecuteNonQuery();
             }
-            else if ((int)link.LinkType == (int)LinkTypeEnum.CustomShape)
+            else if (link.LinkType == LinkTypeEnum.CustomShape)
             {
-                strQuerry = strDbQryFirstPartCrShNav +
+                strQuerry = strDbQryFirstPartCustomShape +
                             "(" + link.LinkID + "," + link.Page + "," + link.LayerID +
                             ",'" + ((int)link.LinkType) + "','" + EscapeSql(link.Path) + "'," +
                              link.OnPageLinkNr + "," + link.WhiteStripe + ")";
@@ -634,8 +627,8 @@ namespace IBookComposer.Logic
                 // Open a connection to the database.
                 objConnection.Open();
 
-                ProgressEventArgs event0 = new ProgressEventArgs(10);
-                OnExportLayerProgress(event0);
+                ProgressEventArgs progressArgs = new ProgressEventArgs(10);
+                OnExportLayerProgress(progressArgs);
 
                 LayerEvidence objLay = null;
                 string strQuerry = "";
@@ -672,25 +665,24 @@ namespace IBookComposer.Logic
                     List<AddedLink> listAddedLink = GetAddedLinksFromLayerDB(
                         objLay.LayerID, objConnection);
 
-                    event0 = new ProgressEventArgs(40);
-                    OnExportLayerProgress(event0);
+                    progressArgs = new ProgressEventArgs(40);
+                    OnExportLayerProgress(progressArgs);
 
                     List<RectangleData> listRect = GetRectanglesFromLayerDB(
                         objLay.LayerID, objConnection);
 
-                    event0 = new ProgressEventArgs(70);
-                    OnExportLayerProgress(event0);
+                    progressArgs = new ProgressEventArgs(70);
+                    OnExportLayerProgress(progressArgs);
 
                     List<Corner> listCorn = GetCornersFromLayerDB(
                         objLay.LayerID, objConnection);
 
-                    event0 = new ProgressEventArgs(100);
-                    OnExportLayerProgress(event0);
+                    progressArgs = new ProgressEventArgs(100);
+                    OnExportLayerProgress(progressArgs);
 
                     // Open a new connection to the Open Book, because the db-reader object isn't finished.
                     DatabaseConnection objDatabaseConnection = DatabaseConnection.FirstInstance;
                     // First the import layer into the current file.
-                    strQuerry = "";
                     strQuerry = InsertLayerQueryStaticPart + "(" + objLay.LayerID + ","
                         + objLay.LayerVisibility + "," + objLay.LayerColor.R + "," + objLay.LayerColor.G + "," + objLay.LayerColor.B + ","
                         + "'" + EscapeSql(objLay.LayerName) + "',"
@@ -698,7 +690,7 @@ namespace IBookComposer.Logic
                         + ")";
                     // The result is not checked. If the book already has a layer with this ID, the
                     // existing Layer row is kept as it is, and only its links are replaced below.
-                    int intLayResult = objDatabaseConnection.SetSqlQueryWithoutRefresh(strQuerry);
+                    objDatabaseConnection.SetSqlQueryWithoutRefresh(strQuerry);
 
                     // Delete first all link in the layer with the same ID for the new link.
                     DeleteAllLinksFromLayer(objLay.LayerID);
@@ -719,8 +711,8 @@ namespace IBookComposer.Logic
                     objConnection.Close();
                     objConnection.Open();
 
-                    event0 = new ProgressEventArgs(130);
-                    OnExportLayerProgress(event0);
+                    progressArgs = new ProgressEventArgs(130);
+                    OnExportLayerProgress(progressArgs);
 
                     foreach (RectangleData item in listRect)
                     {
@@ -729,8 +721,8 @@ namespace IBookComposer.Logic
                     objConnection.Close();
                     objConnection.Open();
 
-                    event0 = new ProgressEventArgs(160);
-                    OnExportLayerProgress(event0);
+                    progressArgs = new ProgressEventArgs(160);
+                    OnExportLayerProgress(progressArgs);
 
                     foreach (Corner item in listCorn)
                     {
@@ -738,8 +730,8 @@ namespace IBookComposer.Logic
                     }
                     objConnection.Close();
 
-                    event0 = new ProgressEventArgs(200);
-                    OnExportLayerProgress(event0);
+                    progressArgs = new ProgressEventArgs(200);
+                    OnExportLayerProgress(progressArgs);
 
                     // Media folder must be copied to the currently open project
                     DirectoryInfo dirMedia = new DirectoryInfo(sourceDir + "\\Media\\L" + objLay.LayerID);
@@ -791,8 +783,8 @@ namespace IBookComposer.Logic
             {
                 if ((LinkTypeEnum)myReader[3] == LinkTypeEnum.CustomShapeNavigation)
                 {
-                    List<Rect> xypoints = new List<Rect>();
-                    List<int> pagelinks = new List<int>();
+                    List<Rect> customShapeRectangles = new List<Rect>();
+                    List<int> rectanglesID = new List<int>();
 
                     Link objLink = new Link((int)myReader[0], ((int)myReader[1]),
                     ((int)myReader[2]),
@@ -801,8 +793,8 @@ namespace IBookComposer.Logic
                      myReader[12].ToString(),
                     (int)myReader[5],
                     myReader[6].ToString(),
-                    xypoints,
-                        pagelinks,
+                    customShapeRectangles,
+                        rectanglesID,
                         myReader[11].ToString());
                     listLink.Add(objLink);
                 }
@@ -814,7 +806,7 @@ namespace IBookComposer.Logic
                     ((int)myReader[2]),
                     (LinkTypeEnum)myReader[3],
                     myReader[4].ToString(),
-                    myReader[12].ToString(),  //title
+                    myReader[12].ToString(),  // OfflineFile
                     (int)myReader[5],
                     myReader[6].ToString(),
                     (double)myReader[7],
@@ -825,16 +817,16 @@ namespace IBookComposer.Logic
                 }
                 else if ((LinkTypeEnum)myReader[3] == LinkTypeEnum.CustomShape)
                 {
-                    List<Rect> xypoints = new List<Rect>();
-                    List<int> pagelinks = new List<int>();
+                    List<Rect> customShapeRectangles = new List<Rect>();
+                    List<int> rectanglesID = new List<int>();
                     List<Corner> cornerList = new List<Corner>();
                     Link objLink = new Link((int)myReader[0], ((int)myReader[1]),
                     ((int)myReader[2]),
                     (LinkTypeEnum)myReader[3],
                     myReader[4].ToString(),
                     myReader[12].ToString(),
-                    xypoints,
-                    pagelinks,
+                    customShapeRectangles,
+                    rectanglesID,
                     cornerList,
                     (bool)myReader[10],
                     myReader[11].ToString());
@@ -965,17 +957,17 @@ namespace IBookComposer.Logic
             string strDbQryFirstPart =
            "INSERT INTO Link (ID,Page,Layer,Type,Path,NavPage,Ean,X1,Y1) VALUES";
 
-            string strDbQryFirstPartCrShNav =
+            string strDbQryFirstPartCustomShape =
             "INSERT INTO Link(ID,Page,Layer,Type,Path,LinkNr,Stripe) VALUES";
 
-            string strDbQryFirstPartCS =
+            string strDbQryFirstPartCustomShapeNav =
             "INSERT INTO Link(ID,Page,Layer,Type,Path,NavPage,Ean) VALUES";
 
             string strQuerry = "";
             int intResult;
             if (link.LinkType == LinkTypeEnum.CustomShapeNavigation)
             {
-                strQuerry = strDbQryFirstPartCS + "(" +
+                strQuerry = strDbQryFirstPartCustomShapeNav + "(" +
                             link.LinkID + "," + link.Page + "," + link.LayerID +
                             ",'" +
                             ((int)link.LinkType) +
@@ -1002,7 +994,7 @@ namespace IBookComposer.Logic
 
 
 
-            else if ((int)link.LinkType != (int)LinkTypeEnum.CustomShape)
+            else if (link.LinkType != LinkTypeEnum.CustomShape)
             {
                 strQuerry = strDbQryFirstPart +
                             "(" + link.LinkID + "," + link.Page + "," + link.LayerID +
@@ -1031,9 +1023,9 @@ namespace IBookComposer.Logic
                     return;
                 }
             }
-            else if ((int)link.LinkType == (int)LinkTypeEnum.CustomShape)
+            else if (link.LinkType == LinkTypeEnum.CustomShape)
             {
-                strQuerry = strDbQryFirstPartCrShNav +
+                strQuerry = strDbQryFirstPartCustomShape +
                             "(" + link.LinkID + "," + link.Page + "," + link.LayerID +
                             ",'" + ((int)link.LinkType) + "','" + EscapeSql(link.Path) + "'," +
                              link.OnPageLinkNr + "," + link.WhiteStripe + ")";

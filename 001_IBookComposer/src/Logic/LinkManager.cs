@@ -347,7 +347,7 @@ namespace IBookComposer.Logic
             OleDbDataReader linksReader = dbConnection.GetSqlQuerry(selectQuery);
             while (linksReader.Read())
             {
-                Link readedLink = null;
+                Link loadedLink = null;
                 // Sound links are read like custom shape navigation links, as a set of rectangles
                 // with no location.
                 if ((LinkTypeEnum) linksReader[3] == LinkTypeEnum.CustomShapeNavigation ||
@@ -371,20 +371,20 @@ namespace IBookComposer.Logic
                         rectanglesReader.Close();
 
                         // If the rectangle reader is null, no link is made and the row is skipped.
-                        readedLink = new Link((int) linksReader[0], (int) linksReader[1],
+                        loadedLink = new Link((int) linksReader[0], (int) linksReader[1],
                             (int) linksReader[2], (LinkTypeEnum) linksReader[3], linksReader[4].ToString(),
                             linksReader[12].ToString(), (int) linksReader[5], linksReader[6].ToString(),
                             rectanglesList, rectanglesIDList, linksReader[11].ToString());
                     }
                 }
-                else if ((int) (LinkTypeEnum) linksReader[3] != (int) LinkTypeEnum.CustomShape)
+                else if ((LinkTypeEnum) linksReader[3] != LinkTypeEnum.CustomShape)
                 {
-                    readedLink = new Link((int) linksReader[0], (int) linksReader[1],
+                    loadedLink = new Link((int) linksReader[0], (int) linksReader[1],
                         (int) linksReader[2], (LinkTypeEnum) linksReader[3], linksReader[4].ToString(),
                         linksReader[12].ToString(), (int) linksReader[5], linksReader[6].ToString(), (double)linksReader[7],
                         (double)linksReader[8], linksReader[11].ToString());
                 }
-                else if ((int)(LinkTypeEnum)linksReader[3] == (int)LinkTypeEnum.CustomShape)
+                else if ((LinkTypeEnum)linksReader[3] == LinkTypeEnum.CustomShape)
                 {
                     selectQuery = "SELECT Rectangle.ID,Rectangle.X1,Rectangle.Y1,Rectangle.X2,Rectangle.Y2 FROM " +
                                   "Rectangle WHERE Rectangle.LinkID =" + (int) linksReader[0];
@@ -416,7 +416,7 @@ namespace IBookComposer.Logic
                                 cornersList.Add(corner);
                             }
                             cornersReader.Close();
-                            readedLink = new Link((int) linksReader[0], (int) linksReader[1],
+                            loadedLink = new Link((int) linksReader[0], (int) linksReader[1],
                                 (int) linksReader[2], (LinkTypeEnum) linksReader[3], linksReader[4].ToString(),
                                 linksReader[12].ToString(), rectanglesList, rectanglesIDList, cornersList,
                                 (bool) linksReader[10], linksReader[11].ToString());
@@ -425,9 +425,9 @@ namespace IBookComposer.Logic
                 }
                 // Besides the Visibility filter in the query, a link is kept only when the layer
                 // manager also lists its layer as visible.
-                if (readedLink != null && GetLinkLayerVisibility(readedLink,layerManager))
+                if (loadedLink != null && GetLinkLayerVisibility(loadedLink,layerManager))
                 {
-                    selectQuery = "SELECT * FROM AddedLink WHERE AddedLink.LinkID =" + readedLink.LinkID;
+                    selectQuery = "SELECT * FROM AddedLink WHERE AddedLink.LinkID =" + loadedLink.LinkID;
                     OleDbDataReader addedLinksReader = dbConnection.GetSqlQuerry(selectQuery);
                     if (addedLinksReader != null)
                     {
@@ -440,9 +440,9 @@ namespace IBookComposer.Logic
                             addedLinks.Add(addedLink);
                         }
                         addedLinksReader.Close();
-                        readedLink.AddedLinks = addedLinks;
+                        loadedLink.AddedLinks = addedLinks;
                     }
-                    linkList.Add(readedLink);
+                    linkList.Add(loadedLink);
                 }
             }
             // Refreshes all three connections once every reader for the page has been used.
@@ -467,7 +467,7 @@ namespace IBookComposer.Logic
             }
             if(linkLayer!=null)
             {
-                if(linkLayer.LayerVisibility == true)
+                if(linkLayer.LayerVisibility)
                 {
                     return true;
                 }
@@ -487,8 +487,7 @@ namespace IBookComposer.Logic
             object result = dbConnection.ScalarSqlQuerry(selectQuery);
             if (!(result is System.DBNull))
             {
-                int maxPageLinkNr = (int)result;
-                return maxPageLinkNr;
+                return (int)result;
             }
             return -1;
         }
@@ -505,8 +504,7 @@ namespace IBookComposer.Logic
             object result = dbConnection.ScalarSqlQuerry(selectQuery);
             if (!(result is System.DBNull))
             {
-                int count = (int)result;
-                return count;
+                return (int)result;
             }
             return -1;
         }

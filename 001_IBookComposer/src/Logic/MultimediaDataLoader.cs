@@ -81,9 +81,9 @@ namespace IBookComposer.Logic
                         this.mp3control.RenderFile(fileName);
                         this.mp3control.Run();
                         int code = 0;
-                        // A timeout of -1 waits with no limit, so this call returns only when
+                        // An infinite timeout waits with no limit, so this call returns only when
                         // playback ends and blocks the calling thread until then.
-                        this.graphManager.WaitForCompletion(-1, out code);
+                        this.graphManager.WaitForCompletion(System.Threading.Timeout.Infinite, out code);
                     }
                     catch (COMException)
                     {

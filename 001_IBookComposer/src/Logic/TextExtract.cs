@@ -35,10 +35,10 @@ namespace IBookComposer.Logic
         {
             // Null or empty input is ignored. After trimming, a whitespace-only word is also
             // dropped, so nothing is sent.
-            if (string.IsNullOrEmpty(selectedWord) == false)
+            if (!string.IsNullOrEmpty(selectedWord))
             {
                 selectedWord = selectedWord.Trim();
-                if (string.IsNullOrEmpty(selectedWord) == false)
+                if (!string.IsNullOrEmpty(selectedWord))
                 {
                     MessageSend messageSend = new MessageSend();
                     messageSend.SendWord(selectedWord);
@@ -97,14 +97,14 @@ namespace IBookComposer.Logic
                                 // If the pointer is on the second half of a hyphen-split word, the
                                 // previous fragment loses its trailing hyphen and is put in front.
                                 // For example, prevTmp "dic-" and s "tionary" give "dictionary".
-                                if (string.IsNullOrEmpty(prevTmp) == false && prevTmp[prevTmp.Length - 1] == '-')
+                                if (!string.IsNullOrEmpty(prevTmp) && prevTmp[prevTmp.Length - 1] == '-')
                                 {
                                     s = prevTmp.Remove(prevTmp.Length - 1) + s;
                                 }
                                 // A word under the pointer that itself ends with a hyphen is not
                                 // returned yet. The next loop pass joins it with the following
                                 // word.
-                                if ((string.IsNullOrEmpty(s) == false && s[s.Length - 1] == '-'))
+                                if (!string.IsNullOrEmpty(s) && s[s.Length - 1] == '-')
                                 {
                                     isMoreThanOneLine = true;
                                 }
@@ -154,7 +154,7 @@ namespace IBookComposer.Logic
             PageIterator endPageIterator = pdfDoc.GetPageIterator(endPage + 1);
 
             //Inicijalizuje promenljivu u koju će se učitavati kordinate pojedinačnih pronađenih reči
-            pdftron.PDF.Rect lineRect = new pdftron.PDF.Rect();
+            pdftron.PDF.Rect wordRect = new pdftron.PDF.Rect();
 
             //Iteracije se vrše zaključno sa poslednjom stranicom
             for (PageIterator itr = startPageIterator; itr != endPageIterator; itr.Next())
@@ -174,7 +174,7 @@ namespace IBookComposer.Logic
                 // A hyphenated fragment at the end of the previous page is not joined with this
                 // page's first word, so its box is dropped too.
                 wordBoxes.Clear();
-                List<SearchedWordContext> SearchedWordsContext = new List<SearchedWordContext>();
+                List<SearchedWordContext> searchedWordsContext = new List<SearchedWordContext>();
 
                 // Počinje ekstrakcija teksta
                 for (TextExtractor.Line line = txt.GetFirstLine(); line.IsValid(); line = line.GetNextLine())
@@ -184,20 +184,20 @@ namespace IBookComposer.Logic
                         //uzimamo pojedinačne reči
                         tmp = word.GetString();
                         //uzimamo kordinate pojedinačnih reči
-                        lineRect = word.GetBBox();
+                        wordRect = word.GetBBox();
 
                         //ako reč koju smo učitali završava znakom "-" tada ne poredimo ovu reč sa traženom, već čuvamo u tmp promenljivu...
-                        if (string.IsNullOrEmpty(tmp) == false && tmp[tmp.Length - 1] == '-')
+                        if (!string.IsNullOrEmpty(tmp) && tmp[tmp.Length - 1] == '-')
                         {
                             prevTmp = tmp;
                             // This fragment's box is kept so that a match of the joined word
                             // carries the boxes of both halves.
-                            wordBoxes.Add(lineRect);
+                            wordBoxes.Add(wordRect);
                         }
                         else //inače...
                         {
                             //...ukoliko je tmp prazan sledeća iteracija će vršit poređenje tmp reči sa traženom sa...
-                            if (string.IsNullOrEmpty(prevTmp) == false && prevTmp[prevTmp.Length - 1] == '-')//... ako je tmp popunjen i predhodna iteracija materijalizovalab tmp tada prevTmp i tmp treba spojiti
+                            if (!string.IsNullOrEmpty(prevTmp) && prevTmp[prevTmp.Length - 1] == '-')//... ako je tmp popunjen i predhodna iteracija materijalizovalab tmp tada prevTmp i tmp treba spojiti
                             {
                                 // The hyphen is dropped before joining, so "book-" then "case" is
                                 // compared as "bookcase".
@@ -210,11 +210,11 @@ namespace IBookComposer.Logic
                             {
                                 // Both corners of the last word's box must be inside the search
                                 // area. A word touching a margin bar is treated as no match.
-                                if (searchArea.Contains(lineRect.x1, lineRect.y1) && searchArea.Contains(lineRect.x2, lineRect.y2))
+                                if (searchArea.Contains(wordRect.x1, wordRect.y1) && searchArea.Contains(wordRect.x2, wordRect.y2))
                                 {
-                                    wordBoxes.Add(lineRect);
+                                    wordBoxes.Add(wordRect);
                                     SearchedWordContext swContext = new SearchedWordContext(itr.GetPageNumber(), wordBoxes, searchedWord);
-                                    SearchedWordsContext.Add(swContext);
+                                    searchedWordsContext.Add(swContext);
                                     // A fresh list is started because the finished context keeps a
                                     // reference to the old one. Clearing that list would empty the
                                     // stored result.
@@ -235,9 +235,9 @@ namespace IBookComposer.Logic
                     }
                 }
                 //ako ništa nije naći pokušaj sa sledećom stranicom
-                if (SearchedWordsContext.Count > 0)
+                if (searchedWordsContext.Count > 0)
                 {
-                    return SearchedWordsContext;
+                    return searchedWordsContext;
                 }
             }//for ended
 
@@ -281,7 +281,7 @@ namespace IBookComposer.Logic
             PageIterator startPageIterator = pdfDoc.GetPageIterator(startPage);
 
             //Inicijalizuje promenljivu u koju će se učitavati kordinate pojedinačnih pronađenih reči
-            pdftron.PDF.Rect lineRect = new pdftron.PDF.Rect();
+            pdftron.PDF.Rect wordRect = new pdftron.PDF.Rect();
 
             //Iteracije se vrše do kraja dokumenta
             for (PageIterator itr = startPageIterator; itr.HasNext(); itr.Next())
@@ -299,7 +299,7 @@ namespace IBookComposer.Logic
                     string tmp = "";
                     string prevTmp = "";
                     wordBoxes.Clear();
-                    List<SearchedWordContext> SearchedWordsContext = new List<SearchedWordContext>();
+                    List<SearchedWordContext> searchedWordsContext = new List<SearchedWordContext>();
 
                     for (TextExtractor.Line line = txt.GetFirstLine(); line.IsValid(); line = line.GetNextLine())
                     {
@@ -310,16 +310,16 @@ namespace IBookComposer.Logic
                             //uzimamo pojedinačne reči
                             tmp = word.GetString();
                             //uzimamo kordinate pojedinačnih reči
-                            lineRect = word.GetBBox();
+                            wordRect = word.GetBBox();
 
                             //ako reč koju smo učitali završava znakom "-" tada ne poredimo ovu reč sa traženom, već čuvamo u tmp promenljivu...
-                            if (string.IsNullOrEmpty(tmp) == false && tmp[tmp.Length - 1] == '-')
+                            if (!string.IsNullOrEmpty(tmp) && tmp[tmp.Length - 1] == '-')
                             {
                                 prevTmp = tmp;
                                 // When earlier results are not ignored, a fragment box already
                                 // present in a previous result is not collected again. This keeps
                                 // the same hyphen-split word from being reported twice.
-                                if (ignoreLastResult == false)
+                                if (!ignoreLastResult)
                                 {
                                     bool boxUnique = true;
                                     foreach (SearchedWordContext swContext in lastSearchedWordsContext)//provjeri da li razlikuje graničnu rijeć
@@ -330,10 +330,10 @@ namespace IBookComposer.Logic
                                             // only the identical box extracted from the same page
                                             // counts as already found.
                                             if (swContext.Page == itr.GetPageNumber() &&
-                                                box.x1 == lineRect.x1 &&
-                                                box.y1 == lineRect.y1 &&
-                                                box.x2 == lineRect.x2 &&
-                                                box.y2 == lineRect.y2)
+                                                box.x1 == wordRect.x1 &&
+                                                box.y1 == wordRect.y1 &&
+                                                box.x2 == wordRect.x2 &&
+                                                box.y2 == wordRect.y2)
                                             {
                                                 boxUnique = false;
                                             }
@@ -341,18 +341,18 @@ namespace IBookComposer.Logic
                                     }
                                     if (boxUnique)
                                     {
-                                        wordBoxes.Add(lineRect);
+                                        wordBoxes.Add(wordRect);
                                     }
                                 }
                                 else
                                 {
-                                    wordBoxes.Add(lineRect);
+                                    wordBoxes.Add(wordRect);
                                 }
                             }
                             else //inače...
                             {
                                 //...ukoliko je tmp prazan sledeća iteracija će vršit poređenje tmp reči sa traženom sa...
-                                if (string.IsNullOrEmpty(prevTmp) == false && prevTmp[prevTmp.Length - 1] == '-')//... ako je tmp popunjen i predhodna iteracija materijalizovalab tmp tada prevTmp i tmp treba spojiti
+                                if (!string.IsNullOrEmpty(prevTmp) && prevTmp[prevTmp.Length - 1] == '-')//... ako je tmp popunjen i predhodna iteracija materijalizovalab tmp tada prevTmp i tmp treba spojiti
                                 {
                                     tmp = prevTmp.Remove(prevTmp.Length - 1) + tmp;
                                     prevTmp = "";
@@ -361,7 +361,7 @@ namespace IBookComposer.Logic
                                 //...ukoliko je tmp popunjen, cijela riječ će biti poređena sa traženom.
                                 if (string.Compare(tmp, lastSearchedWordsContext[0].Keyword, true) == 0)
                                 {
-                                    if (ignoreLastResult == false)
+                                    if (!ignoreLastResult)
                                     {
                                         bool boxUnique = true;
                                         foreach (SearchedWordContext swContext in lastSearchedWordsContext)
@@ -369,10 +369,10 @@ namespace IBookComposer.Logic
                                             foreach (pdftron.PDF.Rect box in swContext.WordBoxes)
                                             {
                                                 if (swContext.Page == itr.GetPageNumber() &&
-                                                    box.x1 == lineRect.x1 &&
-                                                    box.y1 == lineRect.y1 &&
-                                                    box.x2 == lineRect.x2 &&
-                                                    box.y2 == lineRect.y2)
+                                                    box.x1 == wordRect.x1 &&
+                                                    box.y1 == wordRect.y1 &&
+                                                    box.x2 == wordRect.x2 &&
+                                                    box.y2 == wordRect.y2)
                                                 {
                                                     boxUnique = false;
                                                 }
@@ -383,10 +383,10 @@ namespace IBookComposer.Logic
                                         // non-matching word clears them.
                                         if (boxUnique)
                                         {
-                                            wordBoxes.Add(lineRect);
+                                            wordBoxes.Add(wordRect);
 
                                             SearchedWordContext swContext = new SearchedWordContext(itr.GetPageNumber(), wordBoxes, lastSearchedWordsContext[0].Keyword);
-                                            SearchedWordsContext.Add(swContext);
+                                            searchedWordsContext.Add(swContext);
                                             // As in FindTextBox, a new list is started because the
                                             // stored context holds the old one.
                                             wordBoxes = new List<pdftron.PDF.Rect>();
@@ -394,9 +394,9 @@ namespace IBookComposer.Logic
                                     }
                                     else
                                     {
-                                        wordBoxes.Add(lineRect);
+                                        wordBoxes.Add(wordRect);
                                         SearchedWordContext swContext = new SearchedWordContext(itr.GetPageNumber(), wordBoxes, lastSearchedWordsContext[0].Keyword);
-                                        SearchedWordsContext.Add(swContext);
+                                        searchedWordsContext.Add(swContext);
                                         wordBoxes = new List<pdftron.PDF.Rect>();
                                     }
                                 }
@@ -409,11 +409,11 @@ namespace IBookComposer.Logic
                         }
                     }
                     //ako ništa nije naći pokušaj sa sledećom stranicom
-                    if (SearchedWordsContext.Count > 0)
+                    if (searchedWordsContext.Count > 0)
                     {
                         // The search stops at the first later page with any new match and returns
                         // only that page's results.
-                        return SearchedWordsContext;
+                        return searchedWordsContext;
                     }
                 }
                 //send progress to parent form
