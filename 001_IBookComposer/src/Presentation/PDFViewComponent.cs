@@ -503,7 +503,7 @@ namespace IBookComposer.Presentation
 
 
 
-            if (this.IsFinishedRendering() == true)
+            if (this.IsFinishedRendering())
             {
                 //pokud došlo k posunu okna, je třeba obnovit umístění kontrolních prvků (ukazatelů zarovnávacích prostředků
                 double newHScrollPos = GetHScrollPos();
@@ -560,22 +560,22 @@ namespace IBookComposer.Presentation
                         lineWidth,
                         PDFRect.Height);
 
-                System.Drawing.Color cz = System.Drawing.Color.FromArgb(252, 239, 126);
-                System.Drawing.Brush b = new System.Drawing.SolidBrush(cz);
+                System.Drawing.Color frameColor = System.Drawing.Color.FromArgb(252, 239, 126);
+                System.Drawing.Brush fillBrush = new System.Drawing.SolidBrush(frameColor);
 
-                g.FillRectangle(b, rectL);
-                g.FillRectangle(b, rectR);
-                g.FillRectangle(b, rectT);
-                g.FillRectangle(b, rectB);
-                g.FillRectangle(b, rectLine);
-                b.Dispose();
+                g.FillRectangle(fillBrush, rectL);
+                g.FillRectangle(fillBrush, rectR);
+                g.FillRectangle(fillBrush, rectT);
+                g.FillRectangle(fillBrush, rectB);
+                g.FillRectangle(fillBrush, rectLine);
+                fillBrush.Dispose();
 
                 System.Drawing.RectangleF rectT2
                     = new RectangleF(0, 0, Width, 2);
-                System.Drawing.Brush b2 = new System.Drawing.SolidBrush(System.Drawing.Color.White);
+                System.Drawing.Brush topLineBrush = new System.Drawing.SolidBrush(System.Drawing.Color.White);
 
-                g.FillRectangle(b2, rectT2);
-                b2.Dispose();
+                g.FillRectangle(topLineBrush, rectT2);
+                topLineBrush.Dispose();
             }
         }
 
@@ -602,17 +602,17 @@ namespace IBookComposer.Presentation
 
                 foreach (Rect rect in link.CustomShapeRectangles)
                 {
-                    double recleftX = rect.x1;
-                    double rectrightX = rect.x2;
-                    double rectbottomY = rect.y1;
-                    double recttopY = rect.y2;
-                    ConvPagePtToScreenPt(ref recleftX, ref rectbottomY, page);
-                    ConvPagePtToScreenPt(ref rectrightX, ref recttopY, page);
+                    double rectLeftX = rect.x1;
+                    double rectRightX = rect.x2;
+                    double rectTopY = rect.y1;
+                    double rectBottomY = rect.y2;
+                    ConvPagePtToScreenPt(ref rectLeftX, ref rectTopY, page);
+                    ConvPagePtToScreenPt(ref rectRightX, ref rectBottomY, page);
                     Rectangle drawedRect = new System.Drawing.Rectangle(
-                        (int)recleftX,
-                        (int)rectbottomY,
-                        (int)(rectrightX - recleftX),
-                        (int)(recttopY - rectbottomY)
+                        (int)rectLeftX,
+                        (int)rectTopY,
+                        (int)(rectRightX - rectLeftX),
+                        (int)(rectBottomY - rectTopY)
                     );
                     // The grabbed rectangle is green, rectangles of links with a text note are
                     // blue and all others are red.
@@ -637,17 +637,17 @@ namespace IBookComposer.Presentation
                 //a vytvárených obdélníků pro možný korespondující akci
                 foreach (Rect rect in customShapeRectangles)
                 {
-                    double recleftX = rect.x1;
-                    double rectrightX = rect.x2;
-                    double rectbottomY = rect.y1;
-                    double recttopY = rect.y2;
-                    ConvPagePtToScreenPt(ref recleftX, ref rectbottomY, page);
-                    ConvPagePtToScreenPt(ref rectrightX, ref recttopY, page);
+                    double rectLeftX = rect.x1;
+                    double rectRightX = rect.x2;
+                    double rectTopY = rect.y1;
+                    double rectBottomY = rect.y2;
+                    ConvPagePtToScreenPt(ref rectLeftX, ref rectTopY, page);
+                    ConvPagePtToScreenPt(ref rectRightX, ref rectBottomY, page);
                     Rectangle drawedRect = new Rectangle(
-                        (int)recleftX,
-                        (int)rectbottomY,
-                        (int)(rectrightX - recleftX),
-                        (int)(recttopY - rectbottomY)
+                        (int)rectLeftX,
+                        (int)rectTopY,
+                        (int)(rectRightX - rectLeftX),
+                        (int)(rectBottomY - rectTopY)
                     );
                     g.DrawRectangle(Pens.Red, drawedRect);
                 }
@@ -656,17 +656,17 @@ namespace IBookComposer.Presentation
                 {
                     foreach (Rect rect in preciseModeSquares)
                     {
-                        double recleftX = rect.x1;
-                        double rectrightX = rect.x2;
-                        double rectbottomY = rect.y1;
-                        double recttopY = rect.y2;
-                        ConvPagePtToScreenPt(ref recleftX, ref rectbottomY, page);
-                        ConvPagePtToScreenPt(ref rectrightX, ref recttopY, page);
+                        double rectLeftX = rect.x1;
+                        double rectRightX = rect.x2;
+                        double rectTopY = rect.y1;
+                        double rectBottomY = rect.y2;
+                        ConvPagePtToScreenPt(ref rectLeftX, ref rectTopY, page);
+                        ConvPagePtToScreenPt(ref rectRightX, ref rectBottomY, page);
                         Rectangle drawedRect = new Rectangle(
-                            (int)recleftX,
-                            (int)rectbottomY,
-                            (int)(rectrightX - recleftX),
-                            (int)(recttopY - rectbottomY)
+                            (int)rectLeftX,
+                            (int)rectTopY,
+                            (int)(rectRightX - rectLeftX),
+                            (int)(rectBottomY - rectTopY)
                         );
                         g.DrawRectangle(Pens.Red, drawedRect);
                         g.FillRectangle(Brushes.Red, drawedRect);
@@ -701,21 +701,21 @@ namespace IBookComposer.Presentation
                 Rect wholeRect = link.GetWholeRectangle();
                 double lowerX = wholeRect.x1;
                 double upperX = wholeRect.x2;
-                double lowerY = wholeRect.y1;
-                double upperY = wholeRect.y2;
-                ConvPagePtToScreenPt(ref lowerX, ref lowerY, page);
-                ConvPagePtToScreenPt(ref upperX, ref upperY, page);
-                // The underline runs along the upper page edge of the link, which is the lower
+                double topY = wholeRect.y1;
+                double bottomY = wholeRect.y2;
+                ConvPagePtToScreenPt(ref lowerX, ref topY, page);
+                ConvPagePtToScreenPt(ref upperX, ref bottomY, page);
+                // The underline runs along the lower page edge of the link, which is the lower
                 // screen edge after conversion, with a darker line one pixel below.
-                var topPoint = new PointF((float)lowerX, (float)upperY);
-                var rightPoint = new PointF((float)upperX, (float)upperY);
+                var leftPoint = new PointF((float)lowerX, (float)bottomY);
+                var rightPoint = new PointF((float)upperX, (float)bottomY);
                 // kreslí se šedé plný linky
-                g.DrawLine(grayLight, topPoint, rightPoint);
+                g.DrawLine(grayLight, leftPoint, rightPoint);
 
-                topPoint = new PointF((float)lowerX, (float)(upperY + lineWidth));
-                rightPoint = new PointF((float)upperX, (float)(upperY + lineWidth));
+                leftPoint = new PointF((float)lowerX, (float)(bottomY + lineWidth));
+                rightPoint = new PointF((float)upperX, (float)(bottomY + lineWidth));
                 // kreslí se šedé plný linky
-                g.DrawLine(graySolid, topPoint, rightPoint);
+                g.DrawLine(graySolid, leftPoint, rightPoint);
             }
             graySolid.Dispose();
             grayLight.Dispose();
@@ -751,7 +751,7 @@ namespace IBookComposer.Presentation
                     float x = (float)xCoor;
                     float y = (float)yCoor;
                     float lineWidth = 1;
-                    int cornerLenght = IBsettings.CornerLength;
+                    int cornerLength = IBsettings.CornerLength;
                     Pen graySolid = new Pen(Color.FromArgb(81, 81, 81), lineWidth);
                     Pen grayLight = new Pen(Color.FromArgb(221, 221, 221), lineWidth);
 
@@ -760,44 +760,44 @@ namespace IBookComposer.Presentation
                     if (corner.CornerType == CornerTypes.UpperLeft)
                     {
                         var rightPoint = new System.Drawing.PointF(x - lineWidth / 2, y);
-                        var leftPoint = new System.Drawing.PointF(x + cornerLenght, y);
+                        var leftPoint = new System.Drawing.PointF(x + cornerLength, y);
                         // kreslí se tmavěšedé plný linky
                         g.DrawLine(graySolid, rightPoint, leftPoint);
 
                         var bottomPoint = new System.Drawing.PointF(x, y - lineWidth / 2);
-                        var topPoint = new System.Drawing.PointF(x, y + cornerLenght);
+                        var topPoint = new System.Drawing.PointF(x, y + cornerLength);
                         // kreslí se tmavěšedé plný linky
                         g.DrawLine(graySolid, bottomPoint, topPoint);
 
                         rightPoint = new System.Drawing.PointF(x + lineWidth / 2, y + lineWidth);
-                        leftPoint = new System.Drawing.PointF(x + cornerLenght, y + lineWidth);
+                        leftPoint = new System.Drawing.PointF(x + cornerLength, y + lineWidth);
                         // kreslí se světlešedé plný linky
                         g.DrawLine(grayLight, rightPoint, leftPoint);
 
                         bottomPoint = new System.Drawing.PointF(x + lineWidth, y + lineWidth);
-                        topPoint = new System.Drawing.PointF(x + lineWidth, y + cornerLenght);
+                        topPoint = new System.Drawing.PointF(x + lineWidth, y + cornerLength);
                         // kreslí se světlešedé plný linky
                         g.DrawLine(grayLight, bottomPoint, topPoint);
                     }
                     if (corner.CornerType == CornerTypes.LowerRight)
                     {
                         var rightPoint = new System.Drawing.PointF(x + lineWidth / 2, y);
-                        var leftPoint = new System.Drawing.PointF(x - cornerLenght, y);
+                        var leftPoint = new System.Drawing.PointF(x - cornerLength, y);
                         // kreslí se tmavěšedé plný linky
                         g.DrawLine(graySolid, rightPoint, leftPoint);
 
                         var bottomPoint = new System.Drawing.PointF(x, y + lineWidth / 2);
-                        var topPoint = new System.Drawing.PointF(x, y - cornerLenght);
+                        var topPoint = new System.Drawing.PointF(x, y - cornerLength);
                         // kreslí se tmavěšedé plný linky
                         g.DrawLine(graySolid, bottomPoint, topPoint);
 
                         rightPoint = new System.Drawing.PointF(x - lineWidth / 2, y - lineWidth);
-                        leftPoint = new System.Drawing.PointF(x - cornerLenght, y - lineWidth);
+                        leftPoint = new System.Drawing.PointF(x - cornerLength, y - lineWidth);
                         // kreslí se světlešedé plný linky
                         g.DrawLine(grayLight, rightPoint, leftPoint);
 
                         bottomPoint = new System.Drawing.PointF(x - lineWidth, y - lineWidth);
-                        topPoint = new System.Drawing.PointF(x - lineWidth, y - cornerLenght);
+                        topPoint = new System.Drawing.PointF(x - lineWidth, y - cornerLength);
                         // kreslí se světlešedé plný linky
                         g.DrawLine(grayLight, bottomPoint, topPoint);
                     }
@@ -888,15 +888,15 @@ namespace IBookComposer.Presentation
 
                             float circleCenterX = (float)((polygonLeftX + polygonRightX) / 2);
                             float circleCenterY = (float)((polygonTopY + polygonBottomY) / 2);
-                            // Despite the name, this is half the side of the ellipse's bounding
+                            // This is half the side of the ellipse's bounding
                             // square. For example, a step of 2 with a counter of 5 gives 10, so
                             // the ring is 20 wide around the word's centre.
-                            float circleHalfRadius = IBsettings.CircleStep * (float)circlesCounter;
+                            float circleRadius = IBsettings.CircleStep * (float)circlesCounter;
 
-                            RectangleF ellipseRectF = new RectangleF(circleCenterX - circleHalfRadius,
-                                circleCenterY - circleHalfRadius,
-                                2 * circleHalfRadius,
-                                2 * circleHalfRadius);
+                            RectangleF ellipseRectF = new RectangleF(circleCenterX - circleRadius,
+                                circleCenterY - circleRadius,
+                                2 * circleRadius,
+                                2 * circleRadius);
 
                             g.DrawEllipse(myPen, ellipseRectF);
                         }
@@ -915,76 +915,76 @@ namespace IBookComposer.Presentation
 
             // Each Resources property already gives a new bitmap; the one taken is disposed after
             // drawing, because this runs on every paint.
-            Bitmap b = null;
+            Bitmap buttonImage = null;
 
             switch (IBsettings.linkType)
             {
                 case IBookComposer.Data.LinkTypeEnum.ExcerciseBook:
 
-                    b = IBookComposer.Properties.Resources.cviceni_cervena;
+                    buttonImage = IBookComposer.Properties.Resources.cviceni_cervena;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.ExcerciseSheet:
 
-                    b = IBookComposer.Properties.Resources.cviceni_modra;
+                    buttonImage = IBookComposer.Properties.Resources.cviceni_modra;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.ExcerciseOther:
 
-                    b = IBookComposer.Properties.Resources.cviceni_seda;
+                    buttonImage = IBookComposer.Properties.Resources.cviceni_seda;
                     break;
 
 
                 case IBookComposer.Data.LinkTypeEnum.Test:
 
-                    b = IBookComposer.Properties.Resources.test;
+                    buttonImage = IBookComposer.Properties.Resources.test;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.Web:
 
                     if (IBsettings.IsConnected)
-                        b = IBookComposer.Properties.Resources.internet;
+                        buttonImage = IBookComposer.Properties.Resources.internet;
                     else
-                        b = IBookComposer.Properties.Resources.internet_offline;
+                        buttonImage = IBookComposer.Properties.Resources.internet_offline;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.Navigation:
 
-                    b = IBookComposer.Properties.Resources.skok_mistni;
+                    buttonImage = IBookComposer.Properties.Resources.skok_mistni;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.Document:
 
-                    b = IBookComposer.Properties.Resources.dokument;
+                    buttonImage = IBookComposer.Properties.Resources.dokument;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.Image:
 
-                    b = IBookComposer.Properties.Resources.obrazek;
+                    buttonImage = IBookComposer.Properties.Resources.obrazek;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.Audio:
 
-                    b = IBookComposer.Properties.Resources.audio;
+                    buttonImage = IBookComposer.Properties.Resources.audio;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.Video:
 
-                    b = IBookComposer.Properties.Resources.video;
+                    buttonImage = IBookComposer.Properties.Resources.video;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.Animation:
 
-                    b = IBookComposer.Properties.Resources.animace;
+                    buttonImage = IBookComposer.Properties.Resources.animace;
                     break;
 
                 case IBookComposer.Data.LinkTypeEnum.Interactive:
 
-                    b = IBookComposer.Properties.Resources.animace_interaktivni;
+                    buttonImage = IBookComposer.Properties.Resources.animace_interaktivni;
                     break;
 
                 default:
-                    b = IBookComposer.Properties.Resources.dokument;
+                    buttonImage = IBookComposer.Properties.Resources.dokument;
                     break;
             }
             
@@ -995,11 +995,11 @@ namespace IBookComposer.Presentation
                 int imgWidthResized = (int)(IBsettings.ImageLinkBtnWidth * zoom);
                 int imgHeightResized = (int)(IBsettings.ImageLinkBtnHeight * zoom);
 
-              System.Drawing.Point t = PointToClient(new System.Drawing.Point(Control.MousePosition.X, Control.MousePosition.Y));
+              System.Drawing.Point cursorPoint = PointToClient(new System.Drawing.Point(Control.MousePosition.X, Control.MousePosition.Y));
                 
                 g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
-                g.DrawImage(b, new Rectangle(t.X, t.Y, imgWidthResized, imgHeightResized), new Rectangle(0, 0, b.Width, b.Height), GraphicsUnit.Pixel);
-                b.Dispose();
+                g.DrawImage(buttonImage, new Rectangle(cursorPoint.X, cursorPoint.Y, imgWidthResized, imgHeightResized), new Rectangle(0, 0, buttonImage.Width, buttonImage.Height), GraphicsUnit.Pixel);
+                buttonImage.Dispose();
             
             
         }
@@ -1120,8 +1120,8 @@ namespace IBookComposer.Presentation
 
         private void DrawUserName(Graphics g, int page)
         {
-            float strokeSize = 10 * (float)GetZoom();
-            System.Drawing.Font drawFont = new System.Drawing.Font("Arial CE", strokeSize);
+            float fontSize = 10 * (float)GetZoom();
+            System.Drawing.Font drawFont = new System.Drawing.Font("Arial CE", fontSize);
 
             double x1 = 15;
             double y1 = 35;
@@ -1200,7 +1200,7 @@ namespace IBookComposer.Presentation
         {
             // Hit tests use page coordinates from the rendered layout, so clicks during rendering
             // are ignored.
-            if (this.IsFinishedRendering() == false)
+            if (!this.IsFinishedRendering())
             {
                 return;
             }
@@ -1294,20 +1294,18 @@ namespace IBookComposer.Presentation
                         linkToMove = hittedLink;
                         double rectangleLeftX = rectToMove.x1;
                         double rectangleTopY = rectToMove.y1;
-                        double rectangleRigthX = rectToMove.x2;
+                        double rectangleRightX = rectToMove.x2;
                         double rectangleBottomY = rectToMove.y2;
                         ConvPagePtToScreenPt(ref rectangleLeftX, ref rectangleTopY, page);
-                        ConvPagePtToScreenPt(ref rectangleRigthX, ref rectangleBottomY, page);
-                        movingRectWidth = rectangleRigthX - rectangleLeftX;
+                        ConvPagePtToScreenPt(ref rectangleRightX, ref rectangleBottomY, page);
+                        movingRectWidth = rectangleRightX - rectangleLeftX;
                         movingRectHeight = rectangleBottomY - rectangleTopY;
 
-                        int deltaX = e.X;
-                        int deltaY = e.Y;
                         // The offset between the click and the rectangle's left and upper edge
                         // keeps the grab point fixed. The screen width and height are stored so
                         // the size survives the move.
-                        x_offset_on_client_control = deltaX - (int)rectangleLeftX;
-                        y_offset_on_client_control = deltaY - (int)rectangleTopY;
+                        x_offset_on_client_control = e.X - (int)rectangleLeftX;
+                        y_offset_on_client_control = e.Y - (int)rectangleTopY;
                         moving = true;
                     }
                     else if (e.Button == MouseButtons.Right)
@@ -1548,7 +1546,7 @@ namespace IBookComposer.Presentation
                 return;
             }
 
-            if (this.IsFinishedRendering() == false)
+            if (!this.IsFinishedRendering())
             {
                 return;
             }
@@ -2340,14 +2338,14 @@ namespace IBookComposer.Presentation
                     MouseMovePan(e);
                     break;
                 case IBsettings.CustomToolMode.ButtonLink:
-                    MoseMoveButtonLink();
+                    MouseMoveButtonLink();
                     break;
                 default:
                     break;
             }
         }
 
-        private void MoseMoveButtonLink()
+        private void MouseMoveButtonLink()
         {
             this.Cursor = Cursors.Cross;
             Invalidate();
@@ -2355,7 +2353,7 @@ namespace IBookComposer.Presentation
 
         private void MouseMovePan(MouseEventArgs e)
         {
-            if (this.IsFinishedRendering() == false)
+            if (!this.IsFinishedRendering())
             {
                 return;
             }
@@ -3051,13 +3049,13 @@ namespace IBookComposer.Presentation
             _end_pt.X = (float)crop.x2;
             // A height of 1 makes y_factor very large, so Math.Min always picks the width factor.
             // This zooms to the page width plus a 50-unit margin.
-            _end_pt.Y = (float)1;
+            _end_pt.Y = 1;
             const float ZOOM_MARGIN = 50;
             double deltaX = _end_pt.X - _start_pt.X + ZOOM_MARGIN;
             double deltaY = _end_pt.Y - _start_pt.Y;
 
-            double x_factor = GetBufferWidth() / (double)Math.Abs(deltaX);
-            double y_factor = GetBufferHeight() / (double)Math.Abs(deltaY);
+            double x_factor = GetBufferWidth() / Math.Abs(deltaX);
+            double y_factor = GetBufferHeight() / Math.Abs(deltaY);
 
             double zoom_factor = Math.Min(x_factor, y_factor) * GetZoom();
             SetZoom((int)(_start_pt.X + deltaX / 2), (int)(_start_pt.Y + deltaY / 2), zoom_factor);
@@ -3200,8 +3198,8 @@ namespace IBookComposer.Presentation
 
                 if (e.Modifiers == Keys.Control)
                 {
-                    // KeyValue 48 is the '0' key on the main row, next to NumPad0.
-                    if (e.KeyCode == Keys.NumPad0 || e.KeyValue == 48)
+                    // Keys.D0 is the '0' key on the main row, next to NumPad0.
+                    if (e.KeyCode == Keys.NumPad0 || e.KeyCode == Keys.D0)
                     {
                         SetPageViewMode(PageViewMode.e_fit_page);
                     }
@@ -3560,53 +3558,53 @@ namespace IBookComposer.Presentation
             this.Cursor = Cursors.SizeAll;
             //první obdélník - horní hrana
 
-            double deltaTop = precisedRect.x1 + linkWidth / 2 - 1;
-            double deltaRight = precisedRect.x1 + linkWidth / 2 + 1;
-            double deltaBottom = precisedRect.y1 + 1;
-            double deltaLeft = precisedRect.y1 - 1;
-            Rect r = new Rect(deltaTop, deltaBottom, deltaRight, deltaLeft);
+            double squareLeft = precisedRect.x1 + linkWidth / 2 - 1;
+            double squareRight = precisedRect.x1 + linkWidth / 2 + 1;
+            double squareTop = precisedRect.y1 + 1;
+            double squareBottom = precisedRect.y1 - 1;
+            Rect r = new Rect(squareLeft, squareTop, squareRight, squareBottom);
             preciseModeSquares.Add(r);
             //druhý obdélník - dolní hrana
 
-            deltaTop = precisedRect.x1 + linkWidth / 2 - 1;
-            deltaRight = precisedRect.x1 + linkWidth / 2 + 1;
-            deltaBottom = precisedRect.y2 + 1;
-            deltaLeft = precisedRect.y2 - 1;
-            r = new Rect(deltaTop, deltaBottom, deltaRight, deltaLeft);
+            squareLeft = precisedRect.x1 + linkWidth / 2 - 1;
+            squareRight = precisedRect.x1 + linkWidth / 2 + 1;
+            squareTop = precisedRect.y2 + 1;
+            squareBottom = precisedRect.y2 - 1;
+            r = new Rect(squareLeft, squareTop, squareRight, squareBottom);
             preciseModeSquares.Add(r);
             //třetí obdélník - levá hrana
 
-            deltaTop = precisedRect.x1 - 1;
-            deltaRight = precisedRect.x1 + 1;
-            deltaBottom = precisedRect.y1 - linkHeight / 2 + 1;
-            deltaLeft = precisedRect.y1 - linkHeight / 2 - 1;
-            r = new Rect(deltaTop, deltaBottom, deltaRight, deltaLeft);
+            squareLeft = precisedRect.x1 - 1;
+            squareRight = precisedRect.x1 + 1;
+            squareTop = precisedRect.y1 - linkHeight / 2 + 1;
+            squareBottom = precisedRect.y1 - linkHeight / 2 - 1;
+            r = new Rect(squareLeft, squareTop, squareRight, squareBottom);
             preciseModeSquares.Add(r);
             //čtvrtý obdélník - pravá hrana
 
-            deltaTop = precisedRect.x2 - 1;
-            deltaRight = precisedRect.x2 + 1;
-            deltaBottom = precisedRect.y1 - linkHeight / 2 + 1;
-            deltaLeft = precisedRect.y1 - linkHeight / 2 - 1;
-            r = new Rect(deltaTop, deltaBottom, deltaRight, deltaLeft);
+            squareLeft = precisedRect.x2 - 1;
+            squareRight = precisedRect.x2 + 1;
+            squareTop = precisedRect.y1 - linkHeight / 2 + 1;
+            squareBottom = precisedRect.y1 - linkHeight / 2 - 1;
+            r = new Rect(squareLeft, squareTop, squareRight, squareBottom);
             preciseModeSquares.Add(r);
 
             //vycentrování na obdélník
-            double recLeftX = precisedRect.x1;
-            double recRightX = precisedRect.x2;
-            double recTopY = precisedRect.y1;
-            double recbottomY = precisedRect.y2;
-            ConvPagePtToScreenPt(ref recLeftX, ref recTopY, _cur_page);
-            ConvPagePtToScreenPt(ref recRightX, ref recbottomY, _cur_page);
+            double rectLeftX = precisedRect.x1;
+            double rectRightX = precisedRect.x2;
+            double rectTopY = precisedRect.y1;
+            double rectBottomY = precisedRect.y2;
+            ConvPagePtToScreenPt(ref rectLeftX, ref rectTopY, _cur_page);
+            ConvPagePtToScreenPt(ref rectRightX, ref rectBottomY, _cur_page);
 
             double x_factor;
             double y_factor;
 
-            double widthRec = recRightX - recLeftX;
-            double heightRec = recbottomY - recTopY;
+            double rectWidth = rectRightX - rectLeftX;
+            double rectHeight = rectBottomY - rectTopY;
 
-            x_factor = GetBufferWidth() / (double)Math.Abs(widthRec);
-            y_factor = GetBufferHeight() / (double)Math.Abs(heightRec);
+            x_factor = GetBufferWidth() / Math.Abs(rectWidth);
+            y_factor = GetBufferHeight() / Math.Abs(rectHeight);
 
             // Multiplying by 0.8 leaves a margin around the rectangle after zooming in. The result
             // is capped at MaxZoom so that tiny rectangles cannot zoom without limit.
@@ -3615,10 +3613,10 @@ namespace IBookComposer.Presentation
 
             // Half the screen width and height of the rectangle, added to its left and upper
             // screen edges, give the zoom centre.
-            double centerX = widthRec / 2;
-            double centerY = heightRec / 2;
+            double halfWidth = rectWidth / 2;
+            double halfHeight = rectHeight / 2;
 
-            SetZoom((int)(recLeftX + centerX), (int)(recTopY + centerY), zoom_factor);
+            SetZoom((int)(rectLeftX + halfWidth), (int)(rectTopY + halfHeight), zoom_factor);
 
 
         }
@@ -3664,8 +3662,8 @@ namespace IBookComposer.Presentation
         {
             Collection<System.Drawing.Image> outputImages = new Collection<System.Drawing.Image>();
             ElementReader er = new ElementReader();
-            PDFDoc mydoc = GetDoc();
-            Page pg = mydoc.GetPage(_cur_page);
+            PDFDoc doc = GetDoc();
+            Page pg = doc.GetPage(_cur_page);
             er.Begin(pg);
 
             for (Element element = er.Next(); element != null; element = er.Next())
