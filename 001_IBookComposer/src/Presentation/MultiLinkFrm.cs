@@ -102,8 +102,8 @@ namespace IBookComposer.Presentation
             int panelCounter = 0;
             if (this.mainLink.LinkType == LinkTypeEnum.Web)
             {
-                Panel internetBigPanel = this.CreateMainPanel();
-                this.Controls.Add(internetBigPanel);
+                Panel panel = this.CreateMainPanel();
+                this.Controls.Add(panel);
                 panelCounter++;
             }
             else
@@ -270,7 +270,7 @@ namespace IBookComposer.Presentation
                 case LinkTypeEnum.Web:
                     // The icon reflects IBsettings.IsConnected at the moment the menu is built and
                     // does not change while it is open.
-                    if (IBsettings.IsConnected == true)
+                    if (IBsettings.IsConnected)
                     {
                         pictureBox.Image = Resources.internet;
                     }
@@ -343,12 +343,12 @@ namespace IBookComposer.Presentation
             // stays open while the pointer is on it.
             this.displayedTimeTimer.Enabled = false;
 
-            Control findControl = (Control)sender;
+            Control senderControl = (Control)sender;
             // The cast relies on sender being a direct child of a row panel, which holds for the
             // picture box and label built here.
-            Panel findPanel = (Panel)findControl.Parent;
+            Panel rowPanel = (Panel)senderControl.Parent;
 
-            findPanel.BackColor = Color.FromArgb(255, 200, 200);
+            rowPanel.BackColor = Color.FromArgb(255, 200, 200);
             this.Invalidate();
         }
 
@@ -361,10 +361,10 @@ namespace IBookComposer.Presentation
         {
             this.displayedTimeTimer.Enabled = true;
 
-            Control findControl = (Control)sender;
-            Panel findPanel = (Panel)findControl.Parent;
+            Control senderControl = (Control)sender;
+            Panel rowPanel = (Panel)senderControl.Parent;
             
-            findPanel.BackColor = Color.White;
+            rowPanel.BackColor = Color.White;
             this.Invalidate();
         }
 
@@ -375,8 +375,8 @@ namespace IBookComposer.Presentation
         /// <param name="e">parametry události</param>
         private void panel_MouseClick(object sender, MouseEventArgs e)
         {
-            Control findControl = (Control)sender;
-            Panel clickedPanel = (Panel)findControl.Parent;
+            Control senderControl = (Control)sender;
+            Panel clickedPanel = (Panel)senderControl.Parent;
             // The main row is matched first. Otherwise every added link whose name matches raises
             // the event, so duplicate IDs would raise it more than once.
             if (string.Compare(clickedPanel.Name, this.mainLink.LinkID.ToString()) == 0)
@@ -386,14 +386,14 @@ namespace IBookComposer.Presentation
             }
             else
             {
-                foreach (AddedLink link in this.mainLink.AddedLinks)
+                foreach (AddedLink added in this.mainLink.AddedLinks)
                 {
-                    if (string.Compare("added" + link.AddedLinkID.ToString(), clickedPanel.Name) == 0)
+                    if (string.Compare("added" + added.AddedLinkID.ToString(), clickedPanel.Name) == 0)
                     {
                         // The hit carries the added link's type, path, file, target page, EAN and
                         // text, but the main link's ID, page, layer and shape rectangles.
-                        Link addedLink = new Link(this.mainLink.LinkID, this.mainLink.Page, this.mainLink.LayerID, link.LinkType, link.Path, link.OfflineFile, link.LinkToPageNr, link.Ean, this.mainLink.CustomShapeRectangles, this.mainLink.RectanglesID, link.TextInfo);
-                        InteractivityEventArgs args = new InteractivityEventArgs(addedLink);
+                        Link hitLink = new Link(this.mainLink.LinkID, this.mainLink.Page, this.mainLink.LayerID, added.LinkType, added.Path, added.OfflineFile, added.LinkToPageNr, added.Ean, this.mainLink.CustomShapeRectangles, this.mainLink.RectanglesID, added.TextInfo);
+                        InteractivityEventArgs args = new InteractivityEventArgs(hitLink);
                         this.OnInteractivityHit(args);
                     }
                 }

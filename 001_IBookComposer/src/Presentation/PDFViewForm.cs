@@ -186,7 +186,7 @@ namespace IBookComposer.Presentation
 
             //EVENTS
             //buttons events
-            pdfView.ButtonToAdd += new EventHandler<InteractivityEventArgs>(pdfview_ButtonToAdd);
+            pdfView.ButtonToAdd += new EventHandler<InteractivityEventArgs>(pdfView_ButtonToAdd);
             //shapes events
             pdfView.CustomShapeLinkToAdd += new EventHandler<InteractivityEventArgs>(pdfView_CustomShapeLinkToAdd);
             pdfView.CustomShapeLinkToEdit += new EventHandler<InteractivityEventArgs>(pdfView_CustomShapeLinkToEdit);
@@ -235,10 +235,6 @@ namespace IBookComposer.Presentation
         {
             TextExtract textExtract = new TextExtract();
 
-            // Neither currentPage nor numberOfPages is used below. The range comes only from the
-            // settings and the first letters of the text.
-            int currentPage = GetCurrentPage();
-            int numberOfPages = GetNumberOfPages();
             int searchStartPage = IBsettings.SearchStartPage;
             int searchEndPage = IBsettings.SearchEndPage;
 
@@ -535,7 +531,7 @@ namespace IBookComposer.Presentation
         #region LinkButtonEvents
 
         //LinkButtons
-        private void pdfview_ButtonToAdd(object sender, InteractivityEventArgs e)
+        private void pdfView_ButtonToAdd(object sender, InteractivityEventArgs e)
         {
             e.InteractivityLink.LayerID = layerManager.ActiveLayerID;
             LinkManager.WriteLink(e.InteractivityLink);
@@ -561,7 +557,7 @@ namespace IBookComposer.Presentation
                         // Arguments to Illustration.exe are the quoted file path, the number of
                         // images in the group, and the position of this image. With 2 added links
                         // the main image is sent as "... 3 1".
-                        string param = "\"" + IBsettings.OpenedBookDir + @"\" + btn.BtnLink.Path + "\" " + (btn.BtnLink.AddedLinks.Count + 1).ToString() + " " + 1.ToString();
+                        string param = "\"" + IBsettings.OpenedBookDir + @"\" + btn.BtnLink.Path + "\" " + (btn.BtnLink.AddedLinks.Count + 1).ToString() + " 1";
                         try
                         {
                             ProcessStartInfo startInfo = new ProcessStartInfo(AppDomain.CurrentDomain.BaseDirectory + @"Illustration.exe", param);
@@ -614,9 +610,9 @@ namespace IBookComposer.Presentation
                         multiLinkForm.InteractivityHit += new EventHandler<InteractivityEventArgs>(pdfView_CustomShapeHit);
                         multiLinkForm.Owner = this;
                         // The location is set after Show, once the form's final size is known,
-                        // because SetMultiLinkLocation uses that size.
+                        // because GetMultiLinkLocation uses that size.
                         multiLinkForm.Show();
-                        multiLinkForm.Location = SetMultiLinkLocation(btn, multiLinkForm);
+                        multiLinkForm.Location = GetMultiLinkLocation(btn, multiLinkForm);
                     }
                 }
                 else
@@ -647,9 +643,9 @@ namespace IBookComposer.Presentation
         }
 
         /// <summary>
-        /// Set multilink dialog position.
+        /// Get multilink dialog position.
         /// </summary>
-        private Point SetMultiLinkLocation(LinkButton linkBtn, MultiLinkFrm multiLinkFrm)
+        private Point GetMultiLinkLocation(LinkButton linkBtn, MultiLinkFrm multiLinkFrm)
         {
             double linkX = linkBtn.XPDFLocation;
             double linkY = linkBtn.YPDFLocation;
@@ -689,9 +685,6 @@ namespace IBookComposer.Presentation
         /// </summary>
         private void btn_MouseDown(object sender, MouseEventArgs e)
         {
-            LinkButton btn = (LinkButton)sender;
-            IBsettings.CustomToolMode toolMode = IBsettings.toolMode;
-
             if (IBsettings.toolMode == IBsettings.CustomToolMode.ControlMove)
             {
                 int absBtnX;
@@ -806,8 +799,7 @@ namespace IBookComposer.Presentation
         {
             if (MessageBox.Show(this, IBookComposer.Properties.Messages.DeleteButtonLong, IBookComposer.Properties.Messages.DeleteButtonShort, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, Utils.GetMessageBoxOptions(sender)) == DialogResult.Yes)
             {
-                LinkButton linkedBtn = contextMenuLinkedBtn;
-                DeleteLink(linkedBtn);
+                DeleteLink(contextMenuLinkedBtn);
             }
         }
 
@@ -841,7 +833,7 @@ namespace IBookComposer.Presentation
         {
             // Only Enter saves the text. Other keys just edit the box, so an unsaved change is
             // lost when the menu closes.
-            if (e.KeyChar == (char)13) //enter
+            if (e.KeyChar == '\r') //enter
             {
                 contextMenuLinkedBtn.BtnLink.TextInfo = textInfoBtnTxtBox.Text;
                 LinkManager.UpdateTextInfo(contextMenuLinkedBtn.BtnLink);
@@ -861,14 +853,14 @@ namespace IBookComposer.Presentation
             if (e.Button == MouseButtons.Left && moving)
             {
                 LinkButton linkedBtn = sender as LinkButton;
-                Point clientControlLocation = linkedBtn.PointToScreen(e.Location);
+                Point screenLocation = linkedBtn.PointToScreen(e.Location);
 
                 int btnX;
                 int btnY;
        
-                Point tempPoint = PointToClient(clientControlLocation);
-                btnX = tempPoint.X - x_offset_on_client_control;
-                btnY = PointToClient(clientControlLocation).Y - y_offset_on_client_control;
+                Point clientPoint = PointToClient(screenLocation);
+                btnX = clientPoint.X - x_offset_on_client_control;
+                btnY = PointToClient(screenLocation).Y - y_offset_on_client_control;
                 
                 linkedBtn.Location = new Point(btnX, btnY);
             }
@@ -914,8 +906,8 @@ namespace IBookComposer.Presentation
         /// </summary>
         private void UpdateLink(LinkButton linkBtn)
         {
-            double pagePTX = (double)endPoint.X;
-            double pagePTY = (double)endPoint.Y;
+            double pagePTX = endPoint.X;
+            double pagePTY = endPoint.Y;
 
             pdfView.ConvScreenPtToPagePt(ref pagePTX, ref pagePTY, linkBtn.BtnLink.Page);
             linkBtn.XPDFLocation = pagePTX;
@@ -997,8 +989,8 @@ namespace IBookComposer.Presentation
         private void DeleteLinkData(string path)
         {
             //delete data
-            int rowsAffected = LinkManager.GetLinksCountWithSameFile(path);
-            if (rowsAffected == 0)//file can be deleted, there is no other link which use this file;
+            int linksUsingFile = LinkManager.GetLinksCountWithSameFile(path);
+            if (linksUsingFile == 0)//file can be deleted, there is no other link which use this file;
             {
                 try
                 {
@@ -1118,7 +1110,7 @@ namespace IBookComposer.Presentation
         /// </summary>
         private void ImageExecute(Link link)
         {
-            string param = "\"" + IBsettings.OpenedBookDir + @"\" + link.Path + "\" " + (link.AddedLinks.Count + 1).ToString() + " " + 1.ToString();
+            string param = "\"" + IBsettings.OpenedBookDir + @"\" + link.Path + "\" " + (link.AddedLinks.Count + 1).ToString() + " 1";
             try
             {
                 ProcessStartInfo startInfo = new ProcessStartInfo(AppDomain.CurrentDomain.BaseDirectory + @"Illustration.exe", param);
@@ -1243,15 +1235,15 @@ namespace IBookComposer.Presentation
 
             if (link.Ean == IBsettings.BookEan) //the same book, the same book type
             {
-                int backButtonDisplayPage = pdfView.GetCurrentPage();
+                int backNavPage = pdfView.GetCurrentPage();
                 int navPage = link.LinkToPageNr;
-                int backNavPage = navPage;
+                int backBtnDisplayPage = navPage;
 
                 // The target is moved to the left page of its spread, as in OpenPDF. The
                 // back-button page number is raised by one in odd-first mode.
                 if (IBsettings.IsOddFirstPage)
                 {
-                    backNavPage = backNavPage + 1; //incetive for backbtn display
+                    backBtnDisplayPage = backBtnDisplayPage + 1; //increment for backbtn display
                     if (navPage % 2 == 0)
                     {
                         navPage++;
@@ -1272,16 +1264,16 @@ namespace IBookComposer.Presentation
                 RenewButtons();
 
                 //every nav link has back button
-                CreateBackBtn(link, backNavPage, backButtonDisplayPage);
+                CreateBackBtn(link, backBtnDisplayPage, backNavPage);
 
             }
             else
             {
                 //search for book with a new ean
-                string tempPath = XMLHandler.ReadPathOfBook(link.Ean);
-                if (!string.IsNullOrEmpty(tempPath))//book was found
+                string bookPath = XMLHandler.ReadPathOfBook(link.Ean);
+                if (!string.IsNullOrEmpty(bookPath))//book was found
                 {
-                    BookToOpenEventArgs args = new BookToOpenEventArgs(tempPath, link.LinkToPageNr);
+                    BookToOpenEventArgs args = new BookToOpenEventArgs(bookPath, link.LinkToPageNr);
                     OnBookToOpen(args);
                 }
                 else //default link action 
@@ -1318,14 +1310,14 @@ namespace IBookComposer.Presentation
                 if ((backBtnDisplayPage-1) % 2 == 0)
                 {
                     backLink = new LinkButton(link.LinkID, link.LayerID, LinkTypeEnum.BackNavigation, backBtnDisplayPage,
-                        (double)550, (double)46, link.Page.ToString(),
+                        550, 46, link.Page.ToString(),
                          link.Ean, backNavPage, "");
                 }
                 else
                 {
                     backLink = new LinkButton(link.LinkID, link.LayerID, LinkTypeEnum.BackNavigation, backBtnDisplayPage,
-                        (double)68,
-                        (double)46, link.Page.ToString(),
+                        68,
+                        46, link.Page.ToString(),
                          link.Ean, backNavPage, "");
                 }
             }
@@ -1334,13 +1326,13 @@ namespace IBookComposer.Presentation
                 if (backBtnDisplayPage % 2 != 0)
                 {
                     backLink = new LinkButton(link.LinkID, link.LayerID, LinkTypeEnum.BackNavigation, backBtnDisplayPage,
-                        (double)550, (double)46, link.Page.ToString(),
+                        550, 46, link.Page.ToString(),
                          link.Ean, backNavPage, "");
                 }
                 else
                 {
                     backLink = new LinkButton(link.LinkID, link.LayerID, LinkTypeEnum.BackNavigation, backBtnDisplayPage,
-                        (double)68, (double)46, link.Page.ToString(),
+                        68, 46, link.Page.ToString(),
                          link.Ean, backNavPage, "");
                 }
             }
@@ -1451,7 +1443,7 @@ namespace IBookComposer.Presentation
         void layerManagerFrm_LayerToChange(object sender, LayerChangeEventArgs e)
         {
             //set visibility/invisibility of buttons on the appropriate layers
-            if (e.LayerEvidenceArg.LayerVisibility == false)
+            if (!e.LayerEvidenceArg.LayerVisibility)
             {
                 RemoveInvisibleButtons();
                 RenewLinks();
@@ -1519,8 +1511,6 @@ namespace IBookComposer.Presentation
             }
             else if (GetCurrentPage() == IBsettings.SecondPartPage)
             {
-                int currPage = this.pdfView.GetCurrentPage();
-
                 this.pdfView.ClearWindow();
                 this.pdfView.SetCurrentPage(IBsettings.FirstPartPage);
                 OnPageChanged(new EventArgs());
@@ -1580,8 +1570,6 @@ namespace IBookComposer.Presentation
             }
             else if (GetCurrentPage() == IBsettings.FirstPartPage)
             {
-                int currPage = this.pdfView.GetCurrentPage();
-
                 this.pdfView.ClearWindow();
                 this.pdfView.SetCurrentPage(IBsettings.SecondPartPage);
                 OnPageChanged(new EventArgs());
@@ -1709,7 +1697,7 @@ namespace IBookComposer.Presentation
                 foreach (LinkTypeInfo linkInfo in linkManager.LinkTypeInfoList)
                 {
                     if (link.LinkType != LinkTypeEnum.CustomShape && link.LinkType != LinkTypeEnum.CustomShapeNavigation
-                        && linkInfo.Type == link.LinkType && linkInfo.Visible == true)
+                        && linkInfo.Type == link.LinkType && linkInfo.Visible)
                     {
                         //find appropriate layer evidance of a link
                         currLayerEvidence = null;
@@ -1718,7 +1706,7 @@ namespace IBookComposer.Presentation
                             if (layerEvidence.LayerID == link.LayerID)
                                 currLayerEvidence = layerEvidence;
                         }
-                        if (currLayerEvidence != null && currLayerEvidence.LayerVisibility == true)
+                        if (currLayerEvidence != null && currLayerEvidence.LayerVisibility)
                         {
                             LinkButton linkBtn = CreateLinkButton(link);
                             this.Controls.Add(linkBtn);
@@ -1809,7 +1797,7 @@ namespace IBookComposer.Presentation
                         LayerEvidence layerEvidence = GetLayerEvidence(linkButton.BtnLink.LayerID);
                         if (layerEvidence != null)
                         {
-                            if (layerEvidence.LayerVisibility == false)
+                            if (!layerEvidence.LayerVisibility)
                             {
                                 foundBtn = linkButton;
                                 delete = true;
@@ -1837,7 +1825,8 @@ namespace IBookComposer.Presentation
                 {
                     return layerEv;
                 }
-            } return null;
+            }
+            return null;
         }
 
         /// <summary>
@@ -2297,9 +2286,9 @@ namespace IBookComposer.Presentation
             //change button size
             double zoom = pdfView.GetZoom();
 
-            int tempWidth = (int)((double)IBsettings.ImageLinkBtnWidth * zoom);
-            int tempHeigth = (int)((double)IBsettings.ImageLinkBtnHeight * zoom);
-            linkBtn.Size = new Size(tempWidth, tempHeigth);
+            int width = (int)(IBsettings.ImageLinkBtnWidth * zoom);
+            int height = (int)(IBsettings.ImageLinkBtnHeight * zoom);
+            linkBtn.Size = new Size(width, height);
 
             //change button font size
             Font oldFont = linkBtn.Font;
