@@ -38,7 +38,7 @@ namespace IBookComposer.Presentation
         /// <summary>
         /// Počet obrázků v jednom řádku.
         /// </summary>
-        private const int PictureBoxsInOneLine = 3;
+        private const int PictureBoxesInOneLine = 3;
 
         /// <summary>
         /// Potomek objektu SelectedExtractedImageEventArgs, který se inicializuje v metodě <see cref="pictureBox_Click"/>
@@ -81,22 +81,22 @@ namespace IBookComposer.Presentation
         /// <returns>Velikost formu podle velikosti a rozmístění obrázků.</returns>
         private Size DisplayImages()
         {
-            int counter = 0;
-            int imageCounter = 0;
+            int index = 0;
+            int column = 0;
 
-            int positionCounter = 0;
+            int row = 0;
             // The first cell starts at the margin (5, 5). Later cells come from the formulas at
             // the end of the loop.
-            int locationX = 5;
-            int locationY = 5;
+            int locationX = PictureBoxMargin;
+            int locationY = PictureBoxMargin;
             // These hold a running maximum of the right and bottom edges plus spacing. With no
             // images the form stays 5 by 5.
-            int sizeX = 5;
-            int sizeY = 5;
+            int sizeX = PictureBoxMargin;
+            int sizeY = PictureBoxMargin;
             foreach (Image image in imagesList)
             {
                 Point location = new Point(locationX, locationY);
-                this.CreatePictureBox(image, location, counter);
+                this.CreatePictureBox(image, location, index);
 
                 // With four images the cells sit at (5,5), (115,5), (225,5) and (5,115), which
                 // gives a client size of 335 by 225.
@@ -110,14 +110,14 @@ namespace IBookComposer.Presentation
                     sizeY = locationY + PictureBoxSizeY + PictureBoxLocationIntervalY;
                 }
 
-                counter++;
+                index++;
                 // The grid is filled row by row with three columns. After the increment, the
                 // remainder picks the column and the quotient picks the row, and each step is 100
                 // + 10 pixels.
-                imageCounter = counter % PictureBoxsInOneLine;
-                positionCounter = counter / PictureBoxsInOneLine;
-                locationX = imageCounter * (PictureBoxSizeX + PictureBoxLocationIntervalX) + PictureBoxMargin;
-                locationY = positionCounter * (PictureBoxSizeY + PictureBoxLocationIntervalY) + PictureBoxMargin;               
+                column = index % PictureBoxesInOneLine;
+                row = index / PictureBoxesInOneLine;
+                locationX = column * (PictureBoxSizeX + PictureBoxLocationIntervalX) + PictureBoxMargin;
+                locationY = row * (PictureBoxSizeY + PictureBoxLocationIntervalY) + PictureBoxMargin;               
             }
             return new Size(sizeX,sizeY);
         }
@@ -126,14 +126,14 @@ namespace IBookComposer.Presentation
         /// Create a new picture box with a image.
         /// </summary>
         /// <param name="image">Image.</param>
-        /// <param name="panelLocation">Panel location.</param>
-        /// <param name="counter">The count action.</param>
-        private void CreatePictureBox(Image image, Point panelLocation, int counter)
+        /// <param name="location">Picture box location.</param>
+        /// <param name="index">Index into imagesList.</param>
+        private void CreatePictureBox(Image image, Point location, int index)
         {
             PictureBox pictureBox = new PictureBox();
             // The name holds the index into imagesList. pictureBox_Click parses it back with the
             // same culture, so the two must stay in step.
-            pictureBox.Name = counter.ToString(System.Globalization.CultureInfo.CurrentCulture);
+            pictureBox.Name = index.ToString(System.Globalization.CultureInfo.CurrentCulture);
             pictureBox.ClientSize = new Size(PictureBoxSizeX, PictureBoxSizeY);
             pictureBox.BackColor = Color.White;
             pictureBox.BorderStyle = BorderStyle.Fixed3D;
@@ -145,7 +145,7 @@ namespace IBookComposer.Presentation
             pictureBox.MouseLeave += new EventHandler(this.pictureBox_MouseLeave);
 
             this.Controls.Add(pictureBox);
-            pictureBox.Location = panelLocation;
+            pictureBox.Location = location;
         }
 
         /// <summary>
@@ -160,8 +160,8 @@ namespace IBookComposer.Presentation
             {
                 // The index refers to imagesList as it is now, so the collection must not be
                 // reordered while the form is open.
-                int image = int.Parse(senderPictureBox.Name, System.Globalization.CultureInfo.CurrentCulture);
-                SelectedExtractedImageEventArgs selectedImageFromRectangle = new SelectedExtractedImageEventArgs(this.imagesList[image]);
+                int imageIndex = int.Parse(senderPictureBox.Name, System.Globalization.CultureInfo.CurrentCulture);
+                SelectedExtractedImageEventArgs selectedImageFromRectangle = new SelectedExtractedImageEventArgs(this.imagesList[imageIndex]);
                 // The event is raised before Close, so handlers run while the form still exists.
                 // The form closes even when no one is subscribed.
                 this.OnSelectedImageFromRectangle(selectedImageFromRectangle);

@@ -31,14 +31,14 @@ namespace IBookComposer.Presentation
         /// <summary>
         /// True between launching the editor and pressing Use.
         /// </summary>
-        private Boolean isImageExternalyEdited = false;
+        private Boolean isImageExternallyEdited = false;
 
-        private String externalyEditedImagePath = null;
+        private String externallyEditedImagePath = null;
 
         /// <summary>
         /// Set once the edited file is in the book, so createBtn skips saving.
         /// </summary>
-        private Boolean wasExternalyEdited = false;
+        private Boolean wasExternallyEdited = false;
 
         //zda se na dosavadni vybrane oblasti nachazi bila linka
         private Boolean isWhiteStripeInImage = false;
@@ -253,7 +253,6 @@ namespace IBookComposer.Presentation
                         imageCutBtn.Enabled = false;
                         imageExtractBtn.Enabled = false;
                         externalLinkBtn.Enabled = false;
-                        externalEditBtn.Enabled = false;
 
                         this.useOriginalFileName = true;
                     }
@@ -321,7 +320,7 @@ namespace IBookComposer.Presentation
         {
             // pdfView events stay bound after the form closes, so events for a disposed form are
             // ignored.
-            if (IsDisposed == false)
+            if (!IsDisposed)
             {
                 using (var formSelectImage = new ImageSelectionForm(e.ImagesList))
                 {
@@ -368,7 +367,7 @@ namespace IBookComposer.Presentation
             {
                 // An externally edited image was already copied into the book when Use was
                 // pressed, so it is not written again.
-                if (selectedImage != null && !wasExternalyEdited)
+                if (selectedImage != null && !wasExternallyEdited)
                 {
                     PrepareWhiteStripe();
 
@@ -554,30 +553,30 @@ namespace IBookComposer.Presentation
         }
 
         // Save Image with Compression param
-        private static void SaveJPGWithCompressionSetting(Bitmap image, string szFileName, Int64 lCompression)
+        private static void SaveJPGWithCompressionSetting(Bitmap image, string fileName, Int64 quality)
         {
             var eps = new EncoderParameters(1);
 
-            eps.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, lCompression);
+            eps.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, quality);
 
             // Returns null when no JPEG encoder is installed.
             ImageCodecInfo ici = GetEncoderInfo("image/jpeg");
 
             // Saved through a stream: GDI+ on Mono would take the book path's '\' as part of the name.
-            using (var stream = new FileStream(szFileName, FileMode.Create))
+            using (var stream = new FileStream(fileName, FileMode.Create))
                 image.Save(stream, ici, eps);
         }
 
         // Save Image with Compression param for binary data stream
-        private static void SaveJPGWithCompressionSetting(Bitmap image, FileStream szFileStream, Int64 lCompression)
+        private static void SaveJPGWithCompressionSetting(Bitmap image, FileStream stream, Int64 quality)
         {
             var eps = new EncoderParameters(1);
 
-            eps.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, lCompression);
+            eps.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, quality);
 
             ImageCodecInfo ici = GetEncoderInfo("image/jpeg");
 
-            image.Save(szFileStream, ici, eps);
+            image.Save(stream, ici, eps);
         }
 
         // Get Encoder
@@ -640,10 +639,10 @@ namespace IBookComposer.Presentation
         /// Gives the copy the source's resolution. Under Mono a JPEG read from a .fro reports
         /// 0 dpi, which SetResolution refuses; the copy then keeps the default resolution.
         /// </summary>
-        private static void CopyResolution(System.Drawing.Image bitmap, Bitmap temp)
+        private static void CopyResolution(System.Drawing.Image source, Bitmap copy)
         {
-            if (bitmap.HorizontalResolution > 0 && bitmap.VerticalResolution > 0)
-                temp.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
+            if (source.HorizontalResolution > 0 && source.VerticalResolution > 0)
+                copy.SetResolution(source.HorizontalResolution, source.VerticalResolution);
         }
 
         /// <summary>
@@ -894,7 +893,6 @@ namespace IBookComposer.Presentation
                             imageExtractBtn.Checked = true;
                             break;
                         case CheckedImageType.Current:
-                            checkedImageType = CheckedImageType.Current;
                             currentImageBtn.Visible = true;
                             currentImageBtn.Checked = true;
                             break;
@@ -942,7 +940,6 @@ namespace IBookComposer.Presentation
                             imageCutBtn.Enabled = false;
                             imageExtractBtn.Enabled = false;
                             externalLinkBtn.Enabled = false;
-                            externalEditBtn.Enabled = false;
 
                             //for save
 
@@ -998,7 +995,6 @@ namespace IBookComposer.Presentation
                             imageExtractBtn.Checked = true;
                             break;
                         case CheckedImageType.Current:
-                            checkedImageType = CheckedImageType.Current;
                             currentImageBtn.Visible = true;
                             currentImageBtn.Checked = true;
                             break;
@@ -1117,7 +1113,7 @@ namespace IBookComposer.Presentation
         /// </summary>
         private void externalEditBtn_Click(object sender, EventArgs e)
         {
-            if (!isImageExternalyEdited)
+            if (!isImageExternallyEdited)
             {
                 if (selectedImage != null)
                 {
@@ -1130,7 +1126,7 @@ namespace IBookComposer.Presentation
                         isWhiteStripeInImage = true;
                     }
 
-                    externalyEditedImagePath = SaveImage(selectedImage, ".jpg");
+                    externallyEditedImagePath = SaveImage(selectedImage, ".jpg");
 
                     try
                     {
@@ -1144,7 +1140,7 @@ namespace IBookComposer.Presentation
                             {
                                 // The path is quoted so that spaces in it reach the editor as one
                                 // argument.
-                                var psi = new ProcessStartInfo(Properties.Settings.Default.ExternalEditorPath, "\"" + externalyEditedImagePath + "\"");
+                                var psi = new ProcessStartInfo(Properties.Settings.Default.ExternalEditorPath, "\"" + externallyEditedImagePath + "\"");
 
                                 Process.Start(psi);
 
@@ -1158,7 +1154,7 @@ namespace IBookComposer.Presentation
                         else
                         {
                             // Shell-open needs the application folder as working directory.
-                            var psi = new ProcessStartInfo(externalyEditedImagePath);
+                            var psi = new ProcessStartInfo(externallyEditedImagePath);
 
                             psi.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
 
@@ -1182,7 +1178,7 @@ namespace IBookComposer.Presentation
 
                         createBtn.Enabled = false;        //prepnu tlacitko na use
 
-                        isImageExternalyEdited = true;
+                        isImageExternallyEdited = true;
 
                         externalEditBtn.Text = Properties.Descriptions.UseBtnText;
                     }
@@ -1194,7 +1190,7 @@ namespace IBookComposer.Presentation
             }
             else
             {
-                var externallyEditedFile = new FileInfo(externalyEditedImagePath);
+                var externallyEditedFile = new FileInfo(externallyEditedImagePath);
 
                 if (externallyEditedFile.Exists)
                 {
@@ -1265,11 +1261,11 @@ namespace IBookComposer.Presentation
 
                     // Tells createBtn to skip re-saving. The edit button is disabled, so the
                     // editor is used only once per dialog.
-                    wasExternalyEdited = true;
+                    wasExternallyEdited = true;
 
                     createBtn.Enabled = true;     //prepnu tlacitko na use
 
-                    isImageExternalyEdited = false;
+                    isImageExternallyEdited = false;
 
                     externalEditBtn.Text = Properties.Descriptions.EditBtnText;
 
@@ -1407,7 +1403,7 @@ namespace IBookComposer.Presentation
 
         private void CreateNextWebLink()
         {
-            String contentFileName = null;
+            String ean = null;
             String hyperLink = null;
             String offlinePath = "";
 
@@ -1443,7 +1439,7 @@ namespace IBookComposer.Presentation
 
                 if (!String.IsNullOrEmpty(hyperLink))
                 {
-                    var newAddedLink = new Data.AddedLink(Data.LinkTypeEnum.Web, hyperLink, offlinePath, link.Page, contentFileName, dialog.TextInfo);
+                    var newAddedLink = new Data.AddedLink(Data.LinkTypeEnum.Web, hyperLink, offlinePath, link.Page, ean, dialog.TextInfo);
 
                     link.AddedLinks.Add(newAddedLink);
                 }
@@ -1468,20 +1464,20 @@ namespace IBookComposer.Presentation
 
                 try
                 {
-                    var test = new FileInfo(linkFileOpenFileDialog.FileName);
+                    var sourceFile = new FileInfo(linkFileOpenFileDialog.FileName);
 
-                    if (test.Exists)
+                    if (sourceFile.Exists)
                     {
                         // The extension is replaced by .fro. For example, "pic.png" and "pic.jpeg"
                         // give "pic.fro". A same-named file is overwritten.
-                        contentFileName = Path.GetFileNameWithoutExtension(test.Name) + ".fro";
+                        contentFileName = Path.GetFileNameWithoutExtension(sourceFile.Name) + ".fro";
                         
                         var imagesDir = new DirectoryInfo(IBsettings.OpenedBookDir + "\\Media\\L" + link.LayerID + "\\Obrazky");
                         
                         if (!imagesDir.Exists)
                             imagesDir.Create();
                         
-                        test.CopyTo(imagesDir.FullName + "\\" + contentFileName, true);
+                        sourceFile.CopyTo(imagesDir.FullName + "\\" + contentFileName, true);
                         
                         destFilePath = "Media\\L" + link.LayerID + "\\Obrazky\\" + contentFileName;
                     }
@@ -1532,19 +1528,19 @@ namespace IBookComposer.Presentation
 
                 try
                 {
-                    var test = new FileInfo(linkFileOpenFileDialog.FileName);
+                    var sourceFile = new FileInfo(linkFileOpenFileDialog.FileName);
 
-                    if (test.Exists)
+                    if (sourceFile.Exists)
                     {
                         // Same scheme with .frz in the Audio folder.
-                        contentFileName = test.Name.Remove(test.Name.Length - 4) + ".frz";
+                        contentFileName = sourceFile.Name.Remove(sourceFile.Name.Length - 4) + ".frz";
                         
                         var audioDir = new DirectoryInfo(IBsettings.OpenedBookDir + "\\Media\\L" + link.LayerID + "\\Audio");
                         
                         if (!audioDir.Exists)
                             audioDir.Create();
                         
-                        test.CopyTo(audioDir.FullName + "\\" + contentFileName, true);
+                        sourceFile.CopyTo(audioDir.FullName + "\\" + contentFileName, true);
                         
                         destFilePath = "Media\\L" + link.LayerID + "\\Audio\\" + contentFileName;
                     }
@@ -1566,9 +1562,9 @@ namespace IBookComposer.Presentation
 
                     if (dialogResult == DialogResult.OK)
                     {
-                        var AudioTxtInfo = dialog.TextInfo;
+                        var audioTxtInfo = dialog.TextInfo;
 
-                        var newAddedLink = new Data.AddedLink(Data.LinkTypeEnum.Audio, destFilePath, "", link.Page, ean, AudioTxtInfo);
+                        var newAddedLink = new Data.AddedLink(Data.LinkTypeEnum.Audio, destFilePath, "", link.Page, ean, audioTxtInfo);
 
                         link.AddedLinks.Add(newAddedLink);
                     }
@@ -1593,19 +1589,19 @@ namespace IBookComposer.Presentation
 
                 try
                 {
-                    var test = new FileInfo(linkFileOpenFileDialog.FileName);
+                    var sourceFile = new FileInfo(linkFileOpenFileDialog.FileName);
 
-                    if (test.Exists)
+                    if (sourceFile.Exists)
                     {
                         // Same scheme with .frv, stored as LinkTypeEnum.Image.
-                        contentFileName = test.Name.Remove(test.Name.Length - 4) + ".frv";
+                        contentFileName = sourceFile.Name.Remove(sourceFile.Name.Length - 4) + ".frv";
                         
                         var videoDir = new DirectoryInfo(IBsettings.OpenedBookDir + "\\Media\\L" + link.LayerID + "\\Video");
                         
                         if (!videoDir.Exists)
                             videoDir.Create();
                         
-                        test.CopyTo(videoDir.FullName + "\\" + contentFileName, true);
+                        sourceFile.CopyTo(videoDir.FullName + "\\" + contentFileName, true);
                         
                         destFilePath = "Media\\L" + link.LayerID + "\\Video\\" + contentFileName;
                     }
@@ -1654,18 +1650,18 @@ namespace IBookComposer.Presentation
 
                 try
                 {
-                    var test = new FileInfo(linkFileOpenFileDialog.FileName);
+                    var sourceFile = new FileInfo(linkFileOpenFileDialog.FileName);
 
-                    if (test.Exists)
+                    if (sourceFile.Exists)
                     {
-                        contentFileName = test.Name.Remove(test.Name.Length - 4) + ".frv";
+                        contentFileName = sourceFile.Name.Remove(sourceFile.Name.Length - 4) + ".frv";
                         
                         var animationDir = new DirectoryInfo(IBsettings.OpenedBookDir + "\\Media\\L" + link.LayerID + "\\Animace");
                         
                         if (!animationDir.Exists)
                             animationDir.Create();
                         
-                        test.CopyTo(animationDir.FullName + "\\" + contentFileName, true);
+                        sourceFile.CopyTo(animationDir.FullName + "\\" + contentFileName, true);
                         
                         destFilePath = "Media\\L" + link.LayerID + "\\Animace\\" + contentFileName;
                     }
@@ -1714,19 +1710,19 @@ namespace IBookComposer.Presentation
 
                 try
                 {
-                    var test = new FileInfo(linkFileOpenFileDialog.FileName);
+                    var sourceFile = new FileInfo(linkFileOpenFileDialog.FileName);
 
-                    if (test.Exists)
+                    if (sourceFile.Exists)
                     {
                         // Same scheme with .frf in the Interaktivni folder.
-                        contentFileName = test.Name.Remove(test.Name.Length - 4) + ".frf";
+                        contentFileName = sourceFile.Name.Remove(sourceFile.Name.Length - 4) + ".frf";
                         
                         var interactiveDir = new DirectoryInfo(IBsettings.OpenedBookDir + "\\Media\\L" + link.LayerID + "\\Interaktivni");
                         
                         if (!interactiveDir.Exists)
                             interactiveDir.Create();
                         
-                        test.CopyTo(interactiveDir.FullName + "\\" + contentFileName, true);
+                        sourceFile.CopyTo(interactiveDir.FullName + "\\" + contentFileName, true);
                         
                         destFilePath = "Media\\L" + link.LayerID + "\\Interaktivni\\" + contentFileName;
                     }
@@ -1773,9 +1769,9 @@ namespace IBookComposer.Presentation
                 String destFilePath = null;
                 String contentFileName = null;
 
-                var test = new FileInfo(linkFileOpenFileDialog.FileName);
+                var sourceFile = new FileInfo(linkFileOpenFileDialog.FileName);
 
-                if (test.Exists)
+                if (sourceFile.Exists)
                 {
                     var documentDir = new DirectoryInfo(IBsettings.OpenedBookDir + "\\Media\\L" + link.LayerID + "\\Dokument");
                     
@@ -1786,9 +1782,9 @@ namespace IBookComposer.Presentation
                     {
                         // Documents keep their own name and extension. contentFileName stays null
                         // for the text dialog.
-                        test.CopyTo(documentDir.FullName + "\\" + test.Name, true);
+                        sourceFile.CopyTo(documentDir.FullName + "\\" + sourceFile.Name, true);
 
-                        destFilePath = "Media\\L" + link.LayerID + "\\Dokument\\" + test.Name;
+                        destFilePath = "Media\\L" + link.LayerID + "\\Dokument\\" + sourceFile.Name;
                     }
                     catch (ArgumentException) { }
                     catch (System.Security.SecurityException) { }
