@@ -15,7 +15,7 @@ namespace IBookComposer.Presentation
         private System.Windows.Forms.ToolStripMenuItem openBookToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem closeBookToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem layersToolStripMenuItem;
-        private MouseHookComponent mouseHooK;
+        private MouseHookComponent mouseHook;
         private System.Windows.Forms.PictureBox themesPictureBox;
         private System.Windows.Forms.PictureBox abecedaPictureBox;
         private System.Windows.Forms.PictureBox gamesPictureBox;
@@ -62,7 +62,7 @@ namespace IBookComposer.Presentation
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(IBookComposerForm));
-            this.mouseHooK = new MouseHookComponent(this.components);
+            this.mouseHook = new MouseHookComponent(this.components);
             this.bookOpenFileDialog = new System.Windows.Forms.OpenFileDialog();
             this.licenseOpenFileDialog = new System.Windows.Forms.OpenFileDialog();
             this.menuStrip = new System.Windows.Forms.MenuStrip();

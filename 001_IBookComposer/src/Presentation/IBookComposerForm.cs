@@ -125,9 +125,9 @@ namespace IBookComposer.Presentation
                         RectangleF displayRect = new RectangleF(387.0f, 5.0f, 67.0f, 29.0f);
 
                         Rectangle invalidRect = new Rectangle(ps.rcPaint.left, ps.rcPaint.top, ps.rcPaint.right - ps.rcPaint.left, ps.rcPaint.bottom - ps.rcPaint.top);
-                        SolidBrush blueBrush = new SolidBrush(Color.White);
+                        SolidBrush whiteBrush = new SolidBrush(Color.White);
                         StringFormat format = new StringFormat();
-                        format.FormatFlags = (StringFormatFlags.NoWrap);
+                        format.FormatFlags = StringFormatFlags.NoWrap;
                         Font arialFont = new Font("Arial CE", 18, FontStyle.Regular);
                         PDFViewForm pdfViewFrm = (PDFViewForm)this.ActiveMdiChild;
 
@@ -138,17 +138,17 @@ namespace IBookComposer.Presentation
                             // drawing the " / total" text. The fixed rectangle sits between the
                             // prev and next buttons, whose highlight rectangles start at x = 332
                             // and x = 443.
-                            g.DrawString(GetActualNumberOfPages(pdfViewFrm.GetCurrentPage()), arialFont, blueBrush, displayRect, format);
+                            g.DrawString(GetActualNumberOfPages(pdfViewFrm.GetCurrentPage()), arialFont, whiteBrush, displayRect, format);
                         }
 
                         arialFont.Dispose();
                         format.Dispose();
-                        blueBrush.Dispose();
+                        whiteBrush.Dispose();
 
                         // The highlight is drawn after the page text. Its rectangles are
                         // hard-coded, so they have to be moved by hand whenever the toolbar layout
                         // in the resources changes.
-                        DrawBoxArroundBtn(g);
+                        DrawBoxAroundBtn(g);
 
                         g.Dispose();
 
@@ -204,7 +204,7 @@ namespace IBookComposer.Presentation
         }
 
 
-        private void DrawBoxArroundBtn(Graphics g)
+        private void DrawBoxAroundBtn(Graphics g)
         {
             if (selectedPictureBox != null)
             {
@@ -258,7 +258,7 @@ namespace IBookComposer.Presentation
                         break;
                 }
 
-                using (Pen p = new Pen(Color.FromArgb(255, 255, 255), 2.5f))
+                using (Pen p = new Pen(Color.White, 2.5f))
                     g.DrawRectangle(p, rect);
             }
         }
@@ -282,7 +282,7 @@ namespace IBookComposer.Presentation
         private void DrawBackground(Graphics g)
         {
             LinearGradientBrush linGradientBrush = new LinearGradientBrush(new Point(0, 0),
-            new Point(0, this.Height), Color.FromArgb(255, 255, 255), Color.FromArgb(255, 204, 0));
+            new Point(0, this.Height), Color.White, Color.FromArgb(255, 204, 0));
 
             g.FillRectangle(linGradientBrush, this.ClientRectangle);
 
@@ -332,12 +332,12 @@ namespace IBookComposer.Presentation
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
         }
 
-        private void OpenBook(string pdfPath, int page)
+        private void OpenBook(string bookPath, int page)
         {
-            FileInfo bookFileInfo = new FileInfo(pdfPath);
-            if (bookFileInfo.Exists == true)
+            FileInfo bookFileInfo = new FileInfo(bookPath);
+            if (bookFileInfo.Exists)
             {
-                using (FileStream bookStream = new FileStream(pdfPath, FileMode.Open, FileAccess.Read))
+                using (FileStream bookStream = new FileStream(bookPath, FileMode.Open, FileAccess.Read))
                 {
                     // The .wcb header is three lines: EAN, then "True"/"False" for the leading
                     // extra page, then the caption. bool.Parse throws on any other second line,
@@ -360,14 +360,14 @@ namespace IBookComposer.Presentation
                     IBsettings.OpenedBookDir = bookFileInfo.DirectoryName + Path.DirectorySeparatorChar + IBsettings.BookEan;
                     IBsettings.OpenedBookPath = bookFileInfo.FullName;
                     IBsettings.OpenedBookName = bookFileInfo.Name;
-                    pdfPath = IBsettings.OpenedBookDir + "\\" + bookFileInfo.Name.Replace(".wcb", ".wcp");
+                    string pdfPath = IBsettings.OpenedBookDir + "\\" + bookFileInfo.Name.Replace(".wcb", ".wcp");
                     string pelmetec = IBsettings.OpenedBookDir + "\\" + bookFileInfo.Name.Replace(".wcb", ".wcd");
                     FileInfo pdfFileInfo = new FileInfo(pdfPath);
                     FileInfo database = new FileInfo(pelmetec);
 
                     // If either the .wcp or the .wcd file is missing, the method returns without a
                     // message and no book is shown.
-                    if (pdfFileInfo.Exists == true && database.Exists == true)
+                    if (pdfFileInfo.Exists && database.Exists)
                     {
                         ValidateBook(page, pdfCaption, pdfPath, pelmetec);
                     }
@@ -634,9 +634,8 @@ namespace IBookComposer.Presentation
             {
                 try
                 {
-                    string text = paramToSend;
                     string applicationToOpen = AppDomain.CurrentDomain.BaseDirectory + IBsettings.MenuProcessName + ".exe";
-                    ProcessStartInfo pro = new ProcessStartInfo(applicationToOpen, text);
+                    ProcessStartInfo pro = new ProcessStartInfo(applicationToOpen, paramToSend);
                     Process.Start(pro);
                     Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
                 }
@@ -681,11 +680,11 @@ namespace IBookComposer.Presentation
         /// Returns the first layer with the given depth, or null if there is none or the list is
         /// empty.
         /// </summary>
-        private LayerEvidence GetSelectedLayer(int index, List<LayerEvidence> layersEvidence)
+        private LayerEvidence GetSelectedLayer(int depth, List<LayerEvidence> layersEvidence)
         {            
             foreach (var item in layersEvidence)
 	        {
-		        if(item.LayerDepth == index)
+		        if(item.LayerDepth == depth)
                 {
                     return item;
                 }
@@ -941,7 +940,7 @@ namespace IBookComposer.Presentation
             {
                 // checking whether handled key is NOT Backspace
                 // or Enter.
-                if (e.KeyChar != 8 && e.KeyChar != '\r')
+                if (e.KeyChar != (char)Keys.Back && e.KeyChar != '\r')
                 {
                     //checking whether the entered charackter is digit
                     Regex regex = new Regex("^([0-9])[0-9]*$");
@@ -1025,7 +1024,7 @@ namespace IBookComposer.Presentation
         }
 
         /// <summary>
-        /// selectedPictureBox decides which highlight DrawBoxArroundBtn draws. Refresh repaints at
+        /// selectedPictureBox decides which highlight DrawBoxAroundBtn draws. Refresh repaints at
         /// once so the box appears and disappears with the cursor.
         /// </summary>
         private void themesPictureBox_MouseEnter(object sender, EventArgs e)

@@ -236,8 +236,7 @@ namespace IBookComposer.Presentation
 
             foreach (LayerEvidence layerEv in this.layerManager.LayersEvidence)
             {
-                string layerName = layerEv.LayerName;
-                this.layersEvidenceCheckedListBox.Items.Add(layerName, layerEv.LayerVisibility);
+                this.layersEvidenceCheckedListBox.Items.Add(layerEv.LayerName, layerEv.LayerVisibility);
 
                 if (layerEv.LayerID == this.layerManager.ActiveLayerID)
                 {
@@ -258,10 +257,10 @@ namespace IBookComposer.Presentation
             {
                 if(lEvidence.LayerDepth == index)
                 {
-                    return (lEvidence);
+                    return lEvidence;
                 }
             }
-            return (null);
+            return null;
         }
 
         private void renameLayerBtn_Click(object sender, EventArgs e)
@@ -292,7 +291,7 @@ namespace IBookComposer.Presentation
             if (lEvidence != null)
             {
                 // The list is not refreshed here because it does not display the lock state.
-                lEvidence.Locked = !(lEvidence.Locked);
+                lEvidence.Locked = !lEvidence.Locked;
 
                 LayerChangeEventArgs ea = new LayerChangeEventArgs(lEvidence);
                 this.OnLayerToChange(ea);

@@ -731,9 +731,9 @@ namespace IBookComposer.Presentation
 		/// Writes &lt;bookName&gt;.wcb as three UTF-8 lines: the barcode, "True" or "False" for an
 		/// odd first page, and the caption. FileMode.Create overwrites an existing file.
 		/// </summary>
-		private void CreateInfoFile(string creationFolder, string bookName)
+		private void CreateInfoFile(string folder, string bookName)
 		{
-			FileStream fs = new FileStream(creationFolder + @"\" + bookName + @".wcb", FileMode.Create);
+			FileStream fs = new FileStream(folder + @"\" + bookName + @".wcb", FileMode.Create);
 			StreamWriter writer = new StreamWriter(fs, Encoding.UTF8);
 			writer.WriteLine(eanTxtBox.Text);
 			writer.WriteLine(isOddFirstPage.ToString());
@@ -771,8 +771,7 @@ namespace IBookComposer.Presentation
 					// The last digit is included, so a valid code gives a multiple of 10. For
 					// example, "1000000000009" gives 1 + 9 = 10, which is valid.
 					sum = (ean1 + 3 * ean2 + ean3 + 3 * ean4 + ean5 + 3 * ean6 + ean7 + 3 * ean8 + ean9 + 3 * ean10 + ean11 + 3 * ean12 + ean13);
-					bool isModZeroSum = (sum % 10 == 0);
-					if(isModZeroSum)
+					if (sum % 10 == 0)
 					{
 						isEanSet = true;
 						// Next is enabled only if the PDF is already chosen; otherwise
@@ -815,10 +814,7 @@ namespace IBookComposer.Presentation
 		/// </summary>
 		private void oddFirstPage_CheckedChanged(object sender, System.EventArgs e)
 		{
-			if(oddFirstPage.Checked)
-				isOddFirstPage = true;
-			else
-				isOddFirstPage = false;
+			isOddFirstPage = oddFirstPage.Checked;
 		}
 
 	}
