@@ -45,7 +45,7 @@ namespace IBookComposer
             // The spinner only shows the layer's own ID here, which may lie below the range offered
             // for new layers (a new book's layer has ID 1).
             layerIDNumericUpDown.Minimum = Math.Min(id, layerIDNumericUpDown.Minimum);
-            layerIDNumericUpDown.Value = (int)id;
+            layerIDNumericUpDown.Value = id;
             layerIDNumericUpDown.Enabled = false;
         }
 

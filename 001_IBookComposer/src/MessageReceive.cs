@@ -34,12 +34,11 @@ namespace IBookComposer
         internal static string GetTextFromMessage(Message m)
         {
             
-            COPYDATASTRUCT mystr = new COPYDATASTRUCT();
-            Type mytype = mystr.GetType();
-            mystr = (COPYDATASTRUCT)Marshal.PtrToStructure(m.LParam, mytype);
+            COPYDATASTRUCT copyData = new COPYDATASTRUCT();
+            Type copyDataType = copyData.GetType();
+            copyData = (COPYDATASTRUCT)Marshal.PtrToStructure(m.LParam, copyDataType);
             
-            string book = Marshal.PtrToStringUni(mystr.lpData);
-             return book;
+            return Marshal.PtrToStringUni(copyData.lpData);
         }
     }
 }

@@ -35,9 +35,9 @@ namespace IBookComposer
         {
             if (e is string)
                 return Marshal.StringToHGlobalUni((string)e);
-            IntPtr gcH = Marshal.AllocHGlobal(Marshal.SizeOf(e));
-            Marshal.StructureToPtr(e, gcH, false);
-            return gcH;
+            IntPtr hGlobal = Marshal.AllocHGlobal(Marshal.SizeOf(e));
+            Marshal.StructureToPtr(e, hGlobal, false);
+            return hGlobal;
         }
 
         #region Metody pro Poslání stránky
@@ -61,7 +61,7 @@ namespace IBookComposer
             windows.GetWindows();
             EnumWindowsCollection enWindows = windows.Items;
 
-            IntPtr myHandle = (IntPtr)0;
+            IntPtr myHandle = IntPtr.Zero;
             foreach (EnumWindowsItem window in enWindows)
             {
                 if (window.Visible)
@@ -83,17 +83,15 @@ namespace IBookComposer
                 }//if window vis
             }//foreach
             //jednou by to melo stacit, pokud v menu je, protoze v puvodni aplikaci je v jednom metode jedno posilani
-            string processName = IBsettings.MenuProcessName;
-            Process[] ps = Process.GetProcessesByName(processName);
+            Process[] ps = Process.GetProcessesByName(IBsettings.MenuProcessName);
             if (ps.Length > 0)
             {
-                int count = 0;
                 foreach (Process p in ps)
                 {
                     // The word goes to the chosen window once, however many processes have the
                     // menu name.
                     IntPtr pCds = VarPtr(cds);
-                    count++; SendMessage(myHandle, WM_COPYDATA, IntPtr.Zero, pCds);
+                    SendMessage(myHandle, WM_COPYDATA, IntPtr.Zero, pCds);
                     Marshal.FreeHGlobal(pCds);
                     break;
                 }
@@ -115,17 +113,13 @@ namespace IBookComposer
         {
              EnumWindows windows = new EnumWindows();
             windows.GetWindows();
-            EnumWindowsCollection enWindows = windows.Items;
 
-             IntPtr myHandle = (IntPtr)0;
-            string processName = app;
-            Process[] ps = Process.GetProcessesByName(processName);
+            Process[] ps = Process.GetProcessesByName(app);
             if (ps.Length > 0)
             {
-                int count = 0;
                 foreach (Process p in ps)
                 {
-                    count++; SendMessage(p.MainWindowHandle, eventConst, 0, 0);
+                    SendMessage(p.MainWindowHandle, eventConst, 0, 0);
 
                 }
             }

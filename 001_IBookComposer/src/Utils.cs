@@ -64,7 +64,7 @@ namespace IBookComposer
                 eRightToLeft = oControl.RightToLeft;
                 // Climbs the parent chain only while the value is Inherit; the first explicit Yes
                 // or No ends the walk.
-                for (Control Thread = oControl; eRightToLeft == RightToLeft.Inherit && Thread != null; Thread = Thread.Parent, eRightToLeft = Thread.RightToLeft)
+                for (Control control = oControl; eRightToLeft == RightToLeft.Inherit && control != null; control = control.Parent, eRightToLeft = control.RightToLeft)
                 {
                 }
                 if (eRightToLeft == RightToLeft.Yes)
@@ -118,7 +118,7 @@ namespace IBookComposer
         /// under both HKCU and HKLM. Program paths come from the current working directory, so this
         /// must run while that directory holds the viewers.
         /// </summary>
-        internal static void ReasociateApps()
+        internal static void ReassociateApps()
         {
             SetRegistryValue(Registry.ClassesRoot, ".wlp", "IBook.IBookLightBook");
             SetRegistryValue(Registry.ClassesRoot, "IBook.IBookLightBook\\shell\\open\\command", "\"" + System.Environment.CurrentDirectory + "\\IBookLightViewer.exe" + "\" \"%1\"");
@@ -154,9 +154,9 @@ namespace IBookComposer
          }
 
         /// <summary>
-        /// Same associations as ReasociateApps but without the HKLM Extensions entries.
+        /// Same associations as ReassociateApps but without the HKLM Extensions entries.
         /// </summary>
-        internal static void ReasociateAppsInHKCU()
+        internal static void ReassociateAppsInHKCU()
         {
             SetRegistryValue(Registry.ClassesRoot, ".wlp", "IBook.IBookLightBook");
             SetRegistryValue(Registry.ClassesRoot, "IBook.IBookLightBook\\shell\\open\\command", "\"" + System.Environment.CurrentDirectory + "\\IBookLightViewer.exe" + "\" \"%1\"");
@@ -190,37 +190,37 @@ namespace IBookComposer
         /// it is missing. The listed failures, such as missing rights, are swallowed, so the caller
         /// gets no sign that the value was not written.
         /// </summary>
-        private static void SetRegistryValue(RegistryKey key, string valueName, object valueValue)
+        private static void SetRegistryValue(RegistryKey key, string subKeyPath, object value)
         {
             try
             {
-                RegistryKey regkey=key.OpenSubKey(valueName, true);
+                RegistryKey regkey=key.OpenSubKey(subKeyPath, true);
                 if (regkey==null)
                 {
-                    key.CreateSubKey(valueName).Close();
-                    regkey = key.OpenSubKey(valueName, true);
+                    key.CreateSubKey(subKeyPath).Close();
+                    regkey = key.OpenSubKey(subKeyPath, true);
 
                 }
-                regkey.SetValue(null, valueValue);
+                regkey.SetValue(null, value);
                 regkey.Close();
             }
-            catch(System.ObjectDisposedException e)
+            catch(System.ObjectDisposedException)
             {
 
             }
-            catch(System.Security.SecurityException e)
+            catch(System.Security.SecurityException)
             {
 
             }
-            catch (System.ArgumentException e)
+            catch (System.ArgumentException)
             {
 
             }
-            catch (System.IO.IOException e)
+            catch (System.IO.IOException)
             {
 
             }
-            catch (System.UnauthorizedAccessException e)
+            catch (System.UnauthorizedAccessException)
             {
 
             }

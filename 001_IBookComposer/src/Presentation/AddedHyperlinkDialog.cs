@@ -84,7 +84,7 @@ namespace IBookComposer.Presentation
         this.isHyperlinkSet = false;
 
       // Create is re-evaluated only here; editing the text box alone does not change it.
-      if (this.isHyperlinkSet == true && !string.IsNullOrEmpty(this.textInfoTxtBox.Text))
+      if (this.isHyperlinkSet && !string.IsNullOrEmpty(this.textInfoTxtBox.Text))
         this.createBtn.Enabled = true;
       else
         this.createBtn.Enabled = false;

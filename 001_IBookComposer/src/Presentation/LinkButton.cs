@@ -143,7 +143,7 @@ namespace IBookComposer.Presentation
                     // A target in another book uses a different text offset: Width 25 gives x = 25
                     // / 4 + 2 = 8, Height 22 gives y = 5 - 1.5 = 3.5.
                     x = (this.Width / 4) + 2;
-                    y = (this.Height / 4) - (float)1.5;
+                    y = (this.Height / 4) - 1.5f;
                     using (Font font = new Font("Arial Narrow", this.Font.Size, FontStyle.Bold, GraphicsUnit.Point))
                         pevent.Graphics.DrawString(btnLink.LinkToPageNr.ToString(), font, Brushes.Black,x, y);
                 }

@@ -113,7 +113,7 @@ namespace IBookComposer.Presentation
                     // EAN-13 check: weights alternate 1,3 from the first digit and the weighted
                     // sum, check digit included, must end in 0. For example, 4006381333931 gives
                     // 4+0+0+18+3+24+1+9+3+9+9+9+1 = 90, which passes.
-                    int allDigitsSummary =
+                    int weightedSum =
                         firstDigit +
                         (3 * secondDigit) +
                         thirdDigit +
@@ -128,7 +128,7 @@ namespace IBookComposer.Presentation
                         (3 * twelfthDigit) +
                         thirteenthDigit;
 
-                    if (allDigitsSummary % 10 == 0)
+                    if (weightedSum % 10 == 0)
                     {
                         this.isEanSet = true;
 
@@ -238,10 +238,10 @@ namespace IBookComposer.Presentation
                 Environment.CurrentDirectory =
                 AppDomain.CurrentDomain.BaseDirectory;
 
-                FileInfo pdf2Set = new FileInfo(this.pdfOpenFileDialog.FileName);
-                if (pdf2Set.Exists)
+                FileInfo pickedPdf = new FileInfo(this.pdfOpenFileDialog.FileName);
+                if (pickedPdf.Exists)
                 {
-                    this.pdfToCopy = pdf2Set.FullName;
+                    this.pdfToCopy = pickedPdf.FullName;
 
                     this.isExternalPdfSet = true;
                     if (this.isEanSet && this.isPageNrSet)
@@ -266,20 +266,20 @@ namespace IBookComposer.Presentation
                 {
                     this.pdfPath = fileInfo.FullName;
 
-                    DirectoryInfo sourceFolderInfo =
+                    DirectoryInfo targetFolderInfo =
                         new DirectoryInfo(IBsettings.OpenedBookDir + "\\Media\\L" + this.layerID + "\\PDF");
 
-                    if (!sourceFolderInfo.Exists)
+                    if (!targetFolderInfo.Exists)
                     {
                         // Creates the per-layer PDF folder on first use.
-                        sourceFolderInfo.Create();
+                        targetFolderInfo.Create();
                     }
 
                     // Overwrites a file with the same name already in the layer folder; a PDF picked
                     // from that folder itself is already in place, and copying it onto itself fails.
-                    if (!string.Equals(fileInfo.DirectoryName, sourceFolderInfo.FullName, StringComparison.OrdinalIgnoreCase))
+                    if (!string.Equals(fileInfo.DirectoryName, targetFolderInfo.FullName, StringComparison.OrdinalIgnoreCase))
                     {
-                        fileInfo.CopyTo(sourceFolderInfo.FullName + @"\" + fileInfo.Name, true);
+                        fileInfo.CopyTo(targetFolderInfo.FullName + @"\" + fileInfo.Name, true);
                     }
 
                     // PdfPath ends up relative to the book folder; for layer 2 and "a.pdf" it is
@@ -296,7 +296,7 @@ namespace IBookComposer.Presentation
         /// </summary>
         private void NavigationDialog_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == (char)13 && this.okBtn.Enabled)
+            if (e.KeyChar == '\r' && this.okBtn.Enabled)
             {
                 if (!string.IsNullOrEmpty(this.pdfToCopy))
                 {
@@ -306,17 +306,17 @@ namespace IBookComposer.Presentation
                     {
                         this.pdfPath = fileInfo.FullName;
 
-                        DirectoryInfo sourceFolderInfo =
+                        DirectoryInfo targetFolderInfo =
                             new DirectoryInfo(IBsettings.OpenedBookDir + "\\Media\\L" + this.layerID + "\\PDF");
 
-                        if (!sourceFolderInfo.Exists)
+                        if (!targetFolderInfo.Exists)
                         {
-                            sourceFolderInfo.Create();
+                            targetFolderInfo.Create();
                         }
 
-                        if (!string.Equals(fileInfo.DirectoryName, sourceFolderInfo.FullName, StringComparison.OrdinalIgnoreCase))
+                        if (!string.Equals(fileInfo.DirectoryName, targetFolderInfo.FullName, StringComparison.OrdinalIgnoreCase))
                         {
-                            fileInfo.CopyTo(sourceFolderInfo.FullName + @"\" + fileInfo.Name, true);
+                            fileInfo.CopyTo(targetFolderInfo.FullName + @"\" + fileInfo.Name, true);
                         }
 
                         this.pdfPath =

@@ -90,7 +90,7 @@ namespace IBookComposer.Presentation
         private void NotFoundDialog_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Esc (27) closes the popup; KeyPreview lets the form get the key first.
-            if (e.KeyChar == (char)27)
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 this.Close();
             }
