@@ -111,9 +111,6 @@ namespace IBookComposer
         /// </summary>
         internal void SendEvent(string app,int eventConst)
         {
-             EnumWindows windows = new EnumWindows();
-            windows.GetWindows();
-
             Process[] ps = Process.GetProcessesByName(app);
             if (ps.Length > 0)
             {
